@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic; both methods are empty.
+/// </summary>
+public class RCRacerManager : MonoBehaviour
+{
+    private void Start()
+    {
+
+    }
+
+    private void Update()
+    {
+
+    }
+}

@@ -1,0 +1,131 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Spawns a minimap marker that follows this car, choosing the prefab by single player, local
+/// player or remote player.
+/// </summary>
+public class RCVehicleMapHandler : MonoBehaviour
+{
+
+    public GameObject m_MapReprentPrefab;
+    public GameObject m_LocalPlayerRepresentPrefab;
+    public GameObject m_RemotePlayerRepresentPrefab;
+
+    /// <summary>
+    /// Destroys the GameObject this handler is on, not the spawned marker.
+    /// </summary>
+    public void KillMarker()
+    {
+        Destroy(transform.gameObject);
+    }
+
+    /// <summary>
+    /// The marker is a separate object and not parented, so it tracks the car through
+    /// RCOrthoSmoothFollow.
+    /// </summary>
+    private void AddSmoothFollow(GameObject _instancedMarker)
+    {
+        RCOrthoSmoothFollow _template = _instancedMarker.AddComponent<RCOrthoSmoothFollow>();
+        _template.target = transform;
+    }
+
+    private void InstanceSinglePlayerMarker()
+    {
+        
+        if (m_MapReprentPrefab)
+        {
+           GameObject scrollMomentumScroller =  GameObject.Instantiate(m_MapReprentPrefab, transform.position, transform.rotation) as GameObject;
+
+            AddSmoothFollow(scrollMomentumScroller);
+
+            AtachToMinimap(scrollMomentumScroller.transform);
+        }
+        else
+        {
+            Debug.LogError("RCVehicleMapHandler : Start() : m_MapReprentPrefab == null");
+        }
+        
+    }
+
+      private void InstanceMultiplayerMarkerMain()
+    {
+        if(m_LocalPlayerRepresentPrefab)
+        {
+           GameObject newmarker = GameObject.Instantiate(m_LocalPlayerRepresentPrefab, transform.position, transform.rotation) as GameObject;
+
+           AddSmoothFollow(newmarker);
+            AtachToMinimap(newmarker.transform);
+        }
+        else
+        {
+            Debug.LogError("RCVehicleMapHandler : Start() : m_MapReprentPrefab == null");
+        }
+        
+    }
+    private void InstanceMultiplayerMarkerRemote()
+    {
+        if(m_RemotePlayerRepresentPrefab)
+        {
+            GameObject newmarker = GameObject.Instantiate(m_RemotePlayerRepresentPrefab, transform.position, transform.rotation) as GameObject;
+            AddSmoothFollow(newmarker);
+            AtachToMinimap(newmarker.transform);
+        }
+        else
+        {
+            Debug.LogError("RCVehicleMapHandler : Start() : m_MapReprentPrefab == null");
+        }
+        
+    }
+
+    private void AtachToMinimap(Transform _marker)
+    {
+        if(_marker == null)
+        {
+            Debug.LogError("RCVehicleMapHandler : AtachToMinimap : _marker == null");
+            return;
+        }
+
+        // The flag passed to the minimap is true for AI cars, so it is set for AI rather than for
+        // the player car.
+        bool _isMainCar = false;
+        if (GetComponent<RCC_AICarController>())
+        {
+            _isMainCar = true;
+        }
+
+        if(Minimap.Instance)
+        {
+            Minimap.Instance.RegTarget(_marker, _isMainCar);
+        }
+        else
+        {
+            Debug.LogError("MinimapTarget : Start : Minimap.Instance == null");
+        }
+    }
+
+    private void Start()
+    {
+        // Exactly one marker is created: single player, or in multiplayer the local or remote
+        // prefab by PhotonView ownership.
+        if (!GlobalMultiplayerValues.IsMultiplayer)
+        {
+			InstanceSinglePlayerMarker();
+        }
+
+        
+        if (GlobalMultiplayerValues.IsMultiplayer)
+        {
+            // Assumes a PhotonView exists in multiplayer; without one this throws.
+            PhotonView photonView = GetComponent<PhotonView>();
+            if (photonView.isMine)
+            {
+                InstanceMultiplayerMarkerMain();
+            }
+            if (!photonView.isMine)
+            {
+                InstanceMultiplayerMarkerRemote();
+            }
+        }
+    }
+}
