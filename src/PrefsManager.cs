@@ -213,7 +213,7 @@ public class PrefsManager
     /// </summary>
     /// <returns>The selected avatar.</returns>
     /// <param name="defaultValue">Default value.</param>
-    public int getSelectedAvatar( int defaultValue)
+    public int getSelectedAvatar( int defaultValue = 0)
 	{
 		return PlayerPrefs.HasKey(GAME_SELECTED_CHARACTER)?PlayerPrefs.GetInt(GAME_SELECTED_CHARACTER):defaultValue;
 		
@@ -236,7 +236,7 @@ public class PrefsManager
     /// </summary>
     /// <returns>The class of Selected vehicle.</returns>
     /// <param name="defaultValue">Default value.</param>
-    public int getSelectedVehicle( int defaultValue)
+    public int getSelectedVehicle( int defaultValue = 0)
 	{
 		return PlayerPrefs.HasKey(GAME_SELECTED_VEHICLE)?PlayerPrefs.GetInt(GAME_SELECTED_VEHICLE):defaultValue;
 		
@@ -370,7 +370,7 @@ public class PrefsManager
     /// Gets the total coins collected.
     /// </summary>
     /// <returns>The total coins collected.</returns>
-    public int getTotalCoinsCollected( int defaultValue)
+    public int getTotalCoinsCollected( int defaultValue = 0)
 	{
 		return PlayerPrefs.HasKey(GAME_COINS_COLLECTED)?PlayerPrefs.GetInt(GAME_COINS_COLLECTED):defaultValue;
 		
@@ -717,7 +717,7 @@ public class PrefsManager
     /// <summary>
     /// Attempt to get the Difficulty Level
     /// </summary>
-    public int getDifficultyLevel(int defaultValue)
+    public int getDifficultyLevel(int defaultValue = 1)
     {
         return PlayerPrefs.HasKey(GAME_DIFFICULTYLEVEL) ? PlayerPrefs.GetInt(GAME_DIFFICULTYLEVEL) : defaultValue;
     }
@@ -765,7 +765,7 @@ public class PrefsManager
     /// <summary>
     /// Attempts to get the Total RC Race Points
     /// </summary>
-    public float getRCTotalRacePoints(float defaultValue)
+    public float getRCTotalRacePoints(float defaultValue = 0)
     {
         return PlayerPrefs.HasKey(GAME_TOTALRACEPOINTS) ? PlayerPrefs.GetFloat(GAME_TOTALRACEPOINTS) : defaultValue;
     }

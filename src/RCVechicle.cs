@@ -1,5 +1,4 @@
 using UnityEngine;
-public enum VechicleType {RACECAR=0, RACECARStoneMonsterTruck, RACECARMonster, RACECARBigFoot, RACECAROldSchool, RACECARSuperBike, RACECARTrashMaster};
 
 /// <summary>
 /// Vehicle data asset; stats are derived from the prefab's car controller.

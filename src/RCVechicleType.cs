@@ -4,8 +4,15 @@ using UnityEngine.UI;
 
 public enum VechicleType
 {
+    Cars,
+    Trucks,
+    Rovers,
+    ElectricVehicles,
+    Hovercrafts,
+    Spacecraft,
     Car,
-    HoverCraft
+    HoverCraft,
+    RACECAR
 }
 
 /// <summary>

@@ -79,7 +79,7 @@ namespace  GamePlay{
         /// </summary>
         IEnumerator RefreshData()
         {
-            if(!PrefsManager.getInstance())
+            if(PrefsManager.getInstance() == null)
             {
                 Debug.LogError("WndGamePlaySettings : RefreshData : PrefsManager.getInstance() == null");
                 yield return null;

@@ -1590,7 +1590,7 @@ namespace StartScreen
             {
                 // Debug only: passes 3 to UpdateLevelParams for the current season and level, then
                 // redraws.
-                LevelSelectionMenuManger.Instance.m_solneNiaSeasonManager.UpdateLevelParams(_curSeasonId, _currentLevelId, 3);
+                LevelSelectionMenuManger.Instance.m_solneNiaSeasonManager.UpdateLevelParams(_curSeasonId, _currentLevelId, 3, 0);
             }
             else { Debug.LogError("OnClicked_DEBUG_AddStars : LevelSelectionMenuManger.Instance == null"); }
 

@@ -1,4 +1,4 @@
-using MenuLobby;
+using static MenuLobby;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -67,9 +67,9 @@ namespace StartScreen
             // lobby.
             if (name == string.Empty)
                 return;
-            if (MenuLobby.MenuLobby.Instance)
+            if (MenuLobby.Instance)
             {
-                MenuLobby.MenuLobby.Instance.onRoomNameUpdateEnd(name);
+                MenuLobby.Instance.onRoomNameUpdateEnd(name);
             }
             else
             {
@@ -83,9 +83,9 @@ namespace StartScreen
             // lobby.
             if (name == string.Empty)
                 return;
-            if (MenuLobby.MenuLobby.Instance)
+            if (MenuLobby.Instance)
             {
-                MenuLobby.MenuLobby.Instance.onPlayerNameUpdateEnd(name);
+                MenuLobby.Instance.onPlayerNameUpdateEnd(name);
             }
             else
             {
@@ -402,9 +402,9 @@ namespace StartScreen
         #region ON CLICK EVENTS:
         public void OnClick_CreateNewRoom()
         {
-            if (MenuLobby.MenuLobby.Instance)
+            if (MenuLobby.Instance)
             {
-                MenuLobby.MenuLobby.Instance.OnCreateNewRoom();
+                MenuLobby.Instance.OnCreateNewRoom();
             }
             else
             {
@@ -415,9 +415,9 @@ namespace StartScreen
 
         public void OnClick_Back()
         {
-            if (MenuLobby.MenuLobby.Instance)
+            if (MenuLobby.Instance)
             {
-                MenuLobby.MenuLobby.Instance.OnBackFromRoomDetails();
+                MenuLobby.Instance.OnBackFromRoomDetails();
             }
             else
             {
@@ -443,15 +443,15 @@ namespace StartScreen
 
         private void RefreshPlayerNameInpField()
         {
-            if (!MenuLobby.MenuLobby.Instance)
+            if (!MenuLobby.Instance)
             {
                 Debug.LogError("WndStartScreenRoomDetails : RefreshPlayerNameInpField : MenuLobby.Instance == null");
                 return;
             }
             // The player name goes to the 2D and 3D player fields, and the default room name goes
             // to the 2D and VR room fields.
-            string playerNamestr = MenuLobby.MenuLobby.Instance.GetPlayerName();
-            string roomName = MenuLobby.MenuLobby.Instance.GetDefaultRoomName();
+            string playerNamestr = MenuLobby.Instance.GetPlayerName();
+            string roomName = MenuLobby.Instance.GetDefaultRoomName();
 
             if (m_InpPlayerName_2d)
             {
