@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// What the Unity project's build settings and Resources folder hold: the scenes by build index and
+/// name, and the assets the game loads by path.
+/// </summary>
+public static class GameSetup
+{
+    public static void Register()
+    {
+        Resources.Register("solneNiaSeasonList", SeasonData.Build());
+
+        SceneManager.Register(0, "SplashScreen", SplashScene.Build);
+        SceneManager.Register(1, "StartScreen", StartScreenScene.Build);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The start: plays Unity's part. It registers the scenes and assets, loads scene 0, runs frames
+/// and reads typed commands from standard input (see README).
+/// </summary>
+public static class Program
+{
+    public static int Main()
+    {
+        GameSetup.Register();
+        SceneManager.LoadScene(0);
+        EngineHost.Frame();
+        new Shell(Console.Out).Run(Console.In);
+        return 0;
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// The few object shapes the scene builders repeat: a node, a label, a button wired to its target.
+/// </summary>
+public static class SceneKit
+{
+    public static GameObject Node(string name, Transform parent = null)
+    {
+        GameObject node = new GameObject(name);
+        if (parent != null)
+        {
+            node.transform.SetParent(parent, false);
+        }
+        return node;
+    }
+
+    public static T Add<T>(string name, Transform parent) where T : Component
+    {
+        return Node(name, parent).AddComponent<T>();
+    }
+
+    public static Text Label(string name, Transform parent, string text = "")
+    {
+        Text label = Add<Text>(name, parent);
+        label.text = text;
+        return label;
+    }
+
+    public static Button Button(string name, Transform parent, UnityAction onClick)
+    {
+        Button button = Add<Button>(name, parent);
+        button.gameObject.AddComponent<Image>();
+        button.onClick.AddListener(onClick);
+        return button;
+    }
+}

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Reads the typed commands (one a line) and prints what Unity would show: show, click, press,
+/// release, wait, prefs, quit. Every command but wait and quit is followed by one frame.
+/// </summary>
+public class Shell
+{
+    static readonly Assembly GameAssembly = typeof(SplashScreenImage).Assembly;
+
+    readonly TextWriter m_Out;
+
+    public Shell(TextWriter output)
+    {
+        m_Out = output;
+    }
+
+    public void Run(TextReader input)
+    {
+        string line;
+        while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#"))
+            {
+                continue;
+            }
+            m_Out.WriteLine("> " + line.Trim());
+            if (!Execute(words))
+            {
+                break;
+            }
+        }
+    }
+
+    bool Execute(string[] words)
+    {
+        string arg = words.Length > 1 ? words[1] : null;
+        switch (words[0])
+        {
+            case "quit":
+                return false;
+            case "wait":
+                EngineHost.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                return true;
+            case "show":
+                Show();
+                break;
+            case "prefs":
+                foreach (KeyValuePair<string, string> pref in PlayerPrefs.All())
+                {
+                    m_Out.WriteLine(pref.Key + " = " + pref.Value);
+                }
+                break;
+            case "press":
+            case "release":
+                bool down = words[0] == "press";
+                Input.SetButton(arg, down);
+                Input.SetAxis(arg, down ? (words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 1f) : 0f);
+                break;
+            case "click":
+                Click(arg, words.Length > 2 ? string.Join(" ", words.Skip(2)) : null);
+                break;
+            default:
+                m_Out.WriteLine("unknown command: " + words[0] + " (show, click Type.Method [arg], press/release NAME [value], wait SECONDS, prefs, quit)");
+                return true;
+        }
+        EngineHost.Frame();
+        return true;
+    }
+
+    /// <summary>
+    /// The active windows: active GameObjects that hold a game component, with the texts, sliders,
+    /// toggles and input fields that show under each.
+    /// </summary>
+    void Show()
+    {
+        List<GameObject> windows = new List<GameObject>();
+        foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+        {
+            if (behaviour.GetType().Assembly == GameAssembly && !windows.Contains(behaviour.gameObject))
+            {
+                windows.Add(behaviour.gameObject);
+            }
+        }
+        foreach (GameObject window in windows)
+        {
+            IEnumerable<string> names = window.GetComponents<MonoBehaviour>().Where(b => b.GetType().Assembly == GameAssembly).Select(b => b.GetType().Name);
+            m_Out.WriteLine("[" + PathOf(window.transform) + "] " + string.Join(", ", names));
+            foreach (Component part in window.GetComponentsInChildren<Component>())
+            {
+                string value = ValueOf(part);
+                if (value != null && OwnerOf(part.transform, windows) == window)
+                {
+                    m_Out.WriteLine("    " + part.name + ": " + value);
+                }
+            }
+        }
+    }
+
+    static GameObject OwnerOf(Transform t, List<GameObject> windows)
+    {
+        for (; t != null; t = t.parent)
+        {
+            if (windows.Contains(t.gameObject))
+            {
+                return t.gameObject;
+            }
+        }
+        return null;
+    }
+
+    static string ValueOf(Component part)
+    {
+        if (part is Text text && text.enabled)
+        {
+            return "\"" + text.text + "\"";
+        }
+        if (part is Slider slider)
+        {
+            return "slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
+        }
+        if (part is Toggle toggle)
+        {
+            return "toggle " + (toggle.isOn ? "on" : "off");
+        }
+        if (part is InputField field)
+        {
+            return "input \"" + field.text + "\"";
+        }
+        return null;
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+
+    /// <summary>
+    /// Calls a public method on the active instance of a game component, as the scene's button
+    /// (its onClick target) would.
+    /// </summary>
+    void Click(string target, string arg)
+    {
+        int dot = target == null ? -1 : target.LastIndexOf('.');
+        Type type = dot < 0 ? null : GameAssembly.GetTypes().FirstOrDefault(t => t.Name == target.Substring(0, dot) || t.FullName == target.Substring(0, dot));
+        if (type == null)
+        {
+            m_Out.WriteLine("no such game component: " + target);
+            return;
+        }
+        Component instance = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
+        if (instance == null)
+        {
+            m_Out.WriteLine("no active " + type.Name);
+            return;
+        }
+        string methodName = target.Substring(dot + 1);
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
+        if (method == null)
+        {
+            m_Out.WriteLine("no public method " + methodName + " on " + type.Name + (arg == null ? " without arguments" : " with one argument"));
+            return;
+        }
+        object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+        try
+        {
+            method.Invoke(instance, args);
+        }
+        catch (TargetInvocationException e)
+        {
+            m_Out.WriteLine("ERROR " + e.InnerException);
+        }
+    }
+
+    static object Convert(string arg, Type type)
+    {
+        if (type.IsEnum)
+        {
+            return Enum.Parse(type, arg);
+        }
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            return UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().FirstOrDefault(c => c.name == arg && c.gameObject.activeInHierarchy);
+        }
+        if (type == typeof(GameObject))
+        {
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == arg && g.activeInHierarchy);
+        }
+        return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+    }
+}

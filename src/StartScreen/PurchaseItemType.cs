@@ -1,0 +1,10 @@
+namespace Storage
+{
+    /// <summary>
+    /// What a store item gives. MUDRA: coins ("mudra" in this game).
+    /// </summary>
+    public enum PurchaseItemType
+    {
+        MUDRA
+    }
+}

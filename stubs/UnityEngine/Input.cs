@@ -1,0 +1,158 @@
+// Stand-in for UnityEngine's Input (engine stand-in; see README). The host sets buttons and axes;
+// keys and mouse buttons are buttons named after their KeyCode ("Escape", "Tab", "Mouse0").
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None = 0,
+        Tab = 9,
+        Escape = 27,
+        Mouse0 = 323,
+        Mouse1 = 324,
+        Mouse2 = 325
+    }
+
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4
+    }
+
+    public struct Touch
+    {
+        public TouchPhase phase { get; set; }
+
+        public Vector2 position { get; set; }
+    }
+
+    public class Input
+    {
+        private static readonly Dictionary<string, bool> s_Held = new Dictionary<string, bool>();
+        private static readonly Dictionary<string, bool> s_HeldLastFrame = new Dictionary<string, bool>();
+        private static readonly HashSet<string> s_Down = new HashSet<string>();
+        private static readonly HashSet<string> s_Up = new HashSet<string>();
+        private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+
+        // ---- host-facing ----
+
+        public static void SetButton(string name, bool down)
+        {
+            s_Held[name] = down;
+        }
+
+        public static void SetAxis(string name, float value)
+        {
+            s_Axes[name] = value;
+        }
+
+        internal static void Reset()
+        {
+            s_Held.Clear();
+            s_HeldLastFrame.Clear();
+            s_Down.Clear();
+            s_Up.Clear();
+            s_Axes.Clear();
+        }
+
+        // Called at the start of each frame: a change made since the last frame is "down"/"up" for this frame only.
+        internal static void NewFrame()
+        {
+            s_Down.Clear();
+            s_Up.Clear();
+            foreach (var kv in s_Held)
+            {
+                bool before;
+                s_HeldLastFrame.TryGetValue(kv.Key, out before);
+                if (kv.Value && !before)
+                {
+                    s_Down.Add(kv.Key);
+                }
+                else if (!kv.Value && before)
+                {
+                    s_Up.Add(kv.Key);
+                }
+            }
+            s_HeldLastFrame.Clear();
+            foreach (var kv in s_Held)
+            {
+                s_HeldLastFrame[kv.Key] = kv.Value;
+            }
+        }
+
+        // ---- Unity API ----
+
+        public static bool GetButton(string buttonName)
+        {
+            bool held;
+            return s_Held.TryGetValue(buttonName, out held) && held;
+        }
+
+        public static bool GetButtonDown(string buttonName)
+        {
+            return s_Down.Contains(buttonName);
+        }
+
+        public static bool GetButtonUp(string buttonName)
+        {
+            return s_Up.Contains(buttonName);
+        }
+
+        public static float GetAxis(string axisName)
+        {
+            float v;
+            return s_Axes.TryGetValue(axisName, out v) ? v : 0f;
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return GetButtonDown(key.ToString());
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return GetButtonUp(key.ToString());
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return GetButton("Mouse" + button);
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return GetButtonDown("Mouse" + button);
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return GetButtonUp("Mouse" + button);
+        }
+
+        // No touch screen, mouse pointer or accelerometer here.
+        public static int touchCount
+        {
+            get { return 0; }
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            throw new ArgumentException("Index out of bounds.");
+        }
+
+        public static Vector3 mousePosition
+        {
+            get { return Vector3.zero; }
+        }
+
+        public static Vector3 acceleration
+        {
+            get { return Vector3.zero; }
+        }
+    }
+}

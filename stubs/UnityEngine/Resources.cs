@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine's Resources (engine stand-in; see README): the host registers the assets by path.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Resources
+    {
+        private static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
+
+        public static void Register(string path, Object asset)
+        {
+            s_Assets[path] = asset;
+        }
+
+        internal static void Reset()
+        {
+            s_Assets.Clear();
+        }
+
+        public static Object Load(string path)
+        {
+            Object asset;
+            return s_Assets.TryGetValue(path, out asset) && asset != null ? asset : null;
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path) as T;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            AsyncOperation op = new AsyncOperation();
+            op.m_IsDone = true;
+            op.m_Progress = 1f;
+            return op;
+        }
+    }
+}
