@@ -46,6 +46,8 @@ public class Shell
         switch (words[0])
         {
             case "quit":
+                Application.Quit();
+                EngineHost.Frame();
                 return false;
             case "wait":
                 EngineHost.Run(float.Parse(arg, CultureInfo.InvariantCulture));
@@ -122,6 +124,10 @@ public class Shell
         if (part is Text text && text.enabled)
         {
             return "\"" + text.text + "\"";
+        }
+        if (part is Button)
+        {
+            return "button";
         }
         if (part is Slider slider)
         {

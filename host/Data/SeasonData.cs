@@ -13,12 +13,12 @@ public static class SeasonData
         list.solneNiaSeasons = new List<solneNiaSeason>
         {
             Season(0, "City Cup", 0, 0,
-                Level(0, "Downtown Sprint", "RaceTrack_City", 2, 2, 3, Level_Direction.FORWARD, Level_TrafficDensity.LOW, 0, 0),
-                Level(1, "Harbour Loop", "RaceTrack_City", 2, 3, 3, Level_Direction.REVERSED, Level_TrafficDensity.MEDIUM, 500, 0),
-                Level(2, "Night Circuit", "RaceTrack_City", 2, 3, 4, Level_Direction.FORWARD, Level_TrafficDensity.HIGH, 1500, 3)),
+                Level(1, "Downtown Sprint", "RaceTrack_City", 2, 2, 3, Level_Direction.FORWARD, Level_TrafficDensity.LOW, 0, 0),
+                Level(2, "Harbour Loop", "RaceTrack_City", 2, 3, 3, Level_Direction.REVERSED, Level_TrafficDensity.MEDIUM, 500, 0),
+                Level(3, "Night Circuit", "RaceTrack_City", 2, 3, 4, Level_Direction.FORWARD, Level_TrafficDensity.HIGH, 1500, 3)),
             Season(1, "Desert Cup", 3000, 6,
-                Level(0, "Dune Run", "RaceTrack_Desert", 3, 2, 3, Level_Direction.FORWARD, Level_TrafficDensity.NILL, 0, 0),
-                Level(1, "Canyon Rush", "RaceTrack_Desert", 3, 3, 4, Level_Direction.REVERSED, Level_TrafficDensity.LOW, 2500, 6))
+                Level(1, "Dune Run", "RaceTrack_Desert", 3, 2, 3, Level_Direction.FORWARD, Level_TrafficDensity.NILL, 0, 0),
+                Level(2, "Canyon Rush", "RaceTrack_Desert", 3, 3, 4, Level_Direction.REVERSED, Level_TrafficDensity.LOW, 2500, 6))
         };
         return list;
     }

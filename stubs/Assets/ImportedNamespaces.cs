@@ -48,12 +48,3 @@ namespace Starter.Bunch.VO
     {
     }
 }
-
-// namespace imported by src/Garage/WndStartScreenPaintShop.cs and src/StartScreen/WndStartScreenPurchase.cs;
-// no type of it is used.
-namespace Storage
-{
-    internal static class StoragePlaceholder
-    {
-    }
-}

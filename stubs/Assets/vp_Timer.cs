@@ -1,7 +1,5 @@
 // Stand-in for the UFPS timer vp_Timer: In(delay, callback) runs the callback once after the delay,
-// counted on the engine stand-in's real (unscaled) clock, from a hidden DontDestroyOnLoad runner (see README).
-// Real time because src's resume countdown (GamePlay/GamePlayWndCountDown.cs) schedules its steps
-// while Time.timeScale is 0 and only sets it back to 1 at the last step.
+// counted on the engine stand-in's scaled clock (Time.time), from a hidden DontDestroyOnLoad runner (see README).
 using System.Collections;
 using UnityEngine;
 
@@ -24,7 +22,7 @@ public class vp_Timer : MonoBehaviour
 
     private IEnumerator RunAfter(float delay, Callback callback)
     {
-        yield return new WaitForSecondsRealtime(delay);
+        yield return new WaitForSeconds(delay);
         callback();
     }
 }

@@ -7,6 +7,8 @@ public class RCC_Settings : ScriptableObject
     public enum AccelerationMode { AUTOMATIC, MANUAL }
 
     public AccelerationMode accelerationMode;
+    // Tilt steering sensitivity; held only (the stand-in has no tilt input).
+    public float gyroSensitivity = 2.5f;
 
     private static RCC_Settings s_Made;
 

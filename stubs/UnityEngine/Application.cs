@@ -20,6 +20,7 @@ namespace UnityEngine
             }
         }
 
+        // Unity's default Player Settings version (the project settings are not in the repository).
         public static string version
         {
             get { return "1.0"; }

@@ -15,11 +15,6 @@ namespace UnityEngine
             Console.WriteLine(Text(message));
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogWarning(object message)
         {
             Console.WriteLine("WARNING " + Text(message));
@@ -30,14 +25,19 @@ namespace UnityEngine
             Console.WriteLine("ERROR " + Text(message));
         }
 
-        public static void LogError(object message, Object context)
+        // The exception and its stack on one line, without the engine's reflection frames.
+        internal static void LogException(Exception exception)
         {
-            LogError(message);
-        }
-
-        public static void LogException(Exception exception)
-        {
-            LogError(exception);
+            var parts = new System.Collections.Generic.List<string>();
+            foreach (string line in exception.ToString().Split('\n'))
+            {
+                string l = line.Trim();
+                if (l.Length > 0 && !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_") && !l.Contains("UnityEngine.EngineHost."))
+                {
+                    parts.Add(l);
+                }
+            }
+            LogError(string.Join(" | ", parts));
         }
 
         // Drawing is for the editor's scene view: nothing to draw here.

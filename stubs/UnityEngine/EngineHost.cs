@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop (engine stand-in; see README). Not a Unity API: the host
-// drives the game through it (Reset, Frame, Run, BuildAsset, QuitRequested), and the other stand-ins use
-// its lifecycle helpers.
+// drives the game through it (Reset, Frame, Run, BuildAsset, QuitRequested); the engine stand-in
+// uses the same code for the whole lifecycle.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +23,6 @@ namespace UnityEngine
         private class LoadRequest
         {
             public Scene Scene;
-            public LoadSceneMode Mode;
             public Action Build;
             public AsyncOperation Op;
         }
@@ -528,20 +527,23 @@ namespace UnityEngine
             IEnumerator routine = Call(mb, m, null) as IEnumerator;
             if (routine != null && !mb.m_Destroyed)
             {
-                StartCoroutine(mb, routine, null);
+                StartCoroutine(mb, routine);
             }
         }
 
-        // Calls a method by name on a target (for Invoke, StartCoroutine(string), ScriptableObject messages).
-        internal static object CallMethod(object target, string name, object arg, bool hasArg)
+        // Calls a message by name on a target (for ScriptableObject messages).
+        internal static void CallMethod(object target, string name)
         {
-            MethodInfo m = Pick(target.GetType(), name, arg, hasArg);
-            return m == null ? null : Call(target, m, arg);
+            MethodInfo m = Pick(target.GetType(), name, null, false);
+            if (m != null)
+            {
+                Call(target, m, null);
+            }
         }
 
         // Delivers a message to every MonoBehaviour of an active GameObject (disabled ones too, as Unity does).
-        // Returns whether any had the method. Used by SendMessage and by the physics stand-in.
-        public static bool SendMessageToAll(GameObject go, string method, object arg)
+        // Returns whether any had the method.
+        internal static bool SendMessageToAll(GameObject go, string method, object arg)
         {
             if (!Object.IsAlive(go) || !go.activeInHierarchy)
             {
@@ -584,11 +586,6 @@ namespace UnityEngine
             s_Invokes.RemoveAll(e => e.Cancelled);
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_Invokes.Exists(e => !e.Cancelled && e.Owner == mb && e.Method == method);
-        }
-
         private static void RunInvokes()
         {
             foreach (InvokeEntry e in s_Invokes.ToArray())
@@ -627,7 +624,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -642,7 +639,6 @@ namespace UnityEngine
             Coroutine co = new Coroutine();
             co.m_Owner = mb;
             co.m_Root = routine;
-            co.m_MethodName = methodName;
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Step(co);
@@ -773,9 +769,9 @@ namespace UnityEngine
 
         // ---- scene loading ----
 
-        internal static void RequestLoad(Scene scene, LoadSceneMode mode, Action build, AsyncOperation op)
+        internal static void RequestLoad(Scene scene, Action build, AsyncOperation op)
         {
-            s_Loads.Add(new LoadRequest { Scene = scene, Mode = mode, Build = build, Op = op });
+            s_Loads.Add(new LoadRequest { Scene = scene, Build = build, Op = op });
         }
 
         private static void RunSyncLoads()
@@ -810,19 +806,15 @@ namespace UnityEngine
 
         private static void DoLoad(LoadRequest r)
         {
-            if (r.Mode == LoadSceneMode.Single)
+            foreach (GameObject go in s_Objects.ToArray())
             {
-                foreach (GameObject go in s_Objects.ToArray())
+                if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroyOnLoad)
                 {
-                    if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroyOnLoad)
-                    {
-                        DestroyGameObject(go);
-                    }
+                    DestroyGameObject(go);
                 }
-                s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
-                Time.s_LevelLoadTime = Time.s_Time;
-                SceneManager.SetActive(r.Scene);
             }
+            s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
+            SceneManager.SetActive(r.Scene);
             s_Deferring = true;
             try
             {
@@ -851,7 +843,7 @@ namespace UnityEngine
                 r.Op.m_Progress = 1f;
                 r.Op.m_IsDone = true;
             }
-            SceneManager.Loaded(r.Scene, r.Mode);
+            SceneManager.Loaded(r.Scene, LoadSceneMode.Single);
         }
 
         // ---- quitting ----

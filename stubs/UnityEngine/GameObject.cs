@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's GameObject (engine stand-in; see README): components, activity, tags, messages, Find.
+// Stand-in for UnityEngine's GameObject (engine stand-in; see README): components, activity, tags, messages.
 using System;
 using System.Collections.Generic;
 
@@ -23,24 +23,10 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name) : this(name, new Type[0])
+        public GameObject(string name)
         {
-        }
-
-        public GameObject(string name, params Type[] components)
-        {
-            bool rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
-            Init(name, rect ? typeof(RectTransform) : typeof(Transform));
-            var added = new List<Component>();
-            added.Add(m_Transform);
-            foreach (Type t in components)
-            {
-                if (!typeof(Transform).IsAssignableFrom(t))
-                {
-                    added.Add(AddComponentQuiet(t));
-                }
-            }
-            EngineHost.OnCreated(this, added);
+            Init(name, typeof(Transform));
+            EngineHost.OnCreated(this, new List<Component> { m_Transform });
         }
 
         private GameObject(bool bare)
@@ -109,11 +95,6 @@ namespace UnityEngine
             {
                 EngineHost.ActiveChanged(this);
             }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
 
         // ---- components ----
@@ -193,48 +174,20 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
-            CollectOwn(typeof(T), list);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            CollectOwn(type, list);
-            return list.ToArray();
-        }
-
-        private void CollectOwn<T>(Type type, List<T> into)
-        {
             foreach (Component c in m_Components)
             {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c))
+                if (!c.m_Destroyed && c is T)
                 {
-                    into.Add((T)(object)c);
+                    list.Add((T)(object)c);
                 }
             }
+            return list.ToArray();
         }
 
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            var list = new List<Component>();
-            CollectChildren(type, includeInactive, list, true);
-            return list.Count > 0 ? list[0] : null;
+            List<Component> found = FindInChildren(typeof(T), false, true);
+            return found.Count > 0 ? (T)(object)found[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -244,24 +197,18 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            var list = new List<T>();
-            CollectChildren(typeof(T), includeInactive, list, false);
-            return list.ToArray();
+            return FindInChildren(typeof(T), includeInactive, false).ConvertAll(c => (T)(object)c).ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        // Depth first, this object first; inactive objects only when asked for.
+        internal List<Component> FindInChildren(Type type, bool includeInactive, bool firstOnly)
         {
             var list = new List<Component>();
-            CollectChildren(type, includeInactive, list, false);
-            return list.ToArray();
+            CollectChildren(type, includeInactive, list, firstOnly);
+            return list;
         }
 
-        private bool CollectChildren<T>(Type type, bool includeInactive, List<T> into, bool firstOnly)
+        private bool CollectChildren(Type type, bool includeInactive, List<Component> into, bool firstOnly)
         {
             if (!includeInactive && !activeInHierarchy)
             {
@@ -271,7 +218,7 @@ namespace UnityEngine
             {
                 if (!c.m_Destroyed && type.IsInstanceOfType(c))
                 {
-                    into.Add((T)(object)c);
+                    into.Add(c);
                     if (firstOnly)
                     {
                         return true;
@@ -288,39 +235,21 @@ namespace UnityEngine
             return false;
         }
 
-        public T GetComponentInParent<T>()
+        // This object and its parents, active ones only.
+        internal Component FindInParent(Type type)
         {
-            return (T)(object)GetComponentInParent(typeof(T));
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!t.gameObject.activeInHierarchy)
-                {
-                    continue;
-                }
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
             {
                 if (t.gameObject.activeInHierarchy)
                 {
-                    t.gameObject.CollectOwn(typeof(T), list);
+                    Component c = t.gameObject.GetComponent(type);
+                    if (c != null)
+                    {
+                        return c;
+                    }
                 }
             }
-            return list.ToArray();
+            return null;
         }
 
         // ---- messages ----
@@ -335,11 +264,6 @@ namespace UnityEngine
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
         // Calls the method on every MonoBehaviour of this GameObject (disabled ones too, as Unity does).
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -352,57 +276,16 @@ namespace UnityEngine
 
         // ---- find ----
 
-        public static GameObject Find(string name)
+        public static GameObject FindGameObjectWithTag(string tag)
         {
-            string[] parts = name.Split('/');
-            bool rooted = name.StartsWith("/");
             foreach (GameObject go in EngineHost.LiveObjects())
             {
-                if (go.activeInHierarchy && MatchesPath(go.transform, parts, rooted))
+                if (go.activeInHierarchy && go.tag == tag)
                 {
                     return go;
                 }
             }
             return null;
-        }
-
-        private static bool MatchesPath(Transform t, string[] parts, bool rooted)
-        {
-            int last = parts.Length - 1;
-            int first = rooted ? 1 : 0;
-            for (int i = last; i >= first; i--)
-            {
-                if (t == null || t.gameObject.name != parts[i])
-                {
-                    return false;
-                }
-                t = t.m_Parent;
-            }
-            return !rooted || t == null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in EngineHost.LiveObjects())
-            {
-                if (go.activeInHierarchy && go.tag == tag)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 }

@@ -87,12 +87,6 @@ namespace UnityEngine
 
         // ---- Unity API ----
 
-        public static bool GetButton(string buttonName)
-        {
-            bool held;
-            return s_Held.TryGetValue(buttonName, out held) && held;
-        }
-
         public static bool GetButtonDown(string buttonName)
         {
             return s_Down.Contains(buttonName);
@@ -121,7 +115,8 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return GetButton("Mouse" + button);
+            bool held;
+            return s_Held.TryGetValue("Mouse" + button, out held) && held;
         }
 
         public static bool GetMouseButtonDown(int button)

@@ -10,7 +10,8 @@ namespace UnityEngine
 
     public sealed class SystemInfo
     {
-        public static bool supportsGyroscope { get { return false; } }
+        // The phone the game is made for has a gyroscope, so the splash offers its VR / normal choice.
+        public static bool supportsGyroscope { get { return true; } }
     }
 
     public class Cursor

@@ -14,24 +14,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return EngineHost.StartCoroutine(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object result = EngineHost.CallMethod(this, methodName, value, true);
-            IEnumerator routine = result as IEnumerator;
-            if (routine == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return EngineHost.StartCoroutine(this, routine, methodName);
+            return EngineHost.StartCoroutine(this, routine);
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -42,15 +25,10 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineHost.StopCoroutines(this, c => c.m_Root == routine);
-        }
-
-        // As in Unity, only coroutines started by name are stopped by name.
+        // As in Unity, only a coroutine started by name (StartCoroutine(string)) stops by name; the game
+        // starts none that way, so this stops nothing.
         public void StopCoroutine(string methodName)
         {
-            EngineHost.StopCoroutines(this, c => c.m_MethodName == methodName);
         }
 
         public void StopAllCoroutines()
@@ -68,39 +46,20 @@ namespace UnityEngine
             EngineHost.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            EngineHost.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             EngineHost.CancelInvoke(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return EngineHost.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject
         {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            EngineHost.CallMethod(so, "Awake", null, false);
-            EngineHost.CallMethod(so, "OnEnable", null, false);
+            T so = (T)Activator.CreateInstance(typeof(T), true);
+            EngineHost.CallMethod(so, "Awake");
+            EngineHost.CallMethod(so, "OnEnable");
             return so;
         }
     }

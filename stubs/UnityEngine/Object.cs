@@ -21,11 +21,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
-        }
-
         // A destroyed Object is "null" for ==, != and the bool conversion.
         internal static bool IsAlive(Object o)
         {
@@ -75,57 +70,17 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        public static Object Instantiate(Object original)
-        {
-            return CloneObject(original, null, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return CloneObject(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return CloneObject(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return CloneObject(original, null, false, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return CloneObject(original, parent, false, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
+            return (T)CloneObject(original, parent, false, Vector3.zero, Quaternion.identity);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Instantiate((Object)original, position, rotation);
+            return (T)CloneObject(original, null, true, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
-        private static Object CloneObject(Object original, Transform parent, bool worldStays, bool setPose, Vector3 position, Quaternion rotation)
+        private static Object CloneObject(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation)
         {
             if (!IsAlive(original))
             {
@@ -159,26 +114,13 @@ namespace UnityEngine
                 newComponents.Add(pair.Value);
             }
 
+            // With a parent the original's local values are kept under it; without one the clone sits
+            // at the given pose, or at the original's world pose.
             Transform t = cloneGo.transform;
             Transform st = sourceGo.transform;
             if (parent != null)
             {
-                if (setPose)
-                {
-                    t.SetParent(parent, false);
-                    t.position = position;
-                    t.rotation = rotation;
-                }
-                else if (worldStays)
-                {
-                    t.SetParent(parent, false);
-                    t.position = st.position;
-                    t.rotation = st.rotation;
-                }
-                else
-                {
-                    t.SetParent(parent, false);
-                }
+                t.SetParent(parent, false);
             }
             else if (setPose)
             {
@@ -242,9 +184,37 @@ namespace UnityEngine
                 }
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    f.SetValue(dst, CopyValue(f.GetValue(src), map));
+                    object v = f.GetValue(src);
+                    if (Copyable(v != null ? v.GetType() : f.FieldType))
+                    {
+                        f.SetValue(dst, CopyValue(v, map));
+                    }
                 }
             }
+        }
+
+        // What Unity's serializer would carry over; anything else (a Dictionary, a plain C# object) keeps the
+        // value the clone's own constructor gave it.
+        private static bool Copyable(Type t)
+        {
+            return IsPlain(t) || typeof(Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t) || t.IsArray
+                || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || IsOwn(t);
+        }
+
+        // The game's serializable classes and structs, and the engine stand-in's own types.
+        private static readonly Dictionary<Type, bool> s_OwnTypes = new Dictionary<Type, bool>();
+
+        private static bool IsOwn(Type t)
+        {
+            bool own;
+            if (!s_OwnTypes.TryGetValue(t, out own))
+            {
+                string asm = t.Assembly.GetName().Name;
+                bool framework = asm == "netstandard" || asm == "mscorlib" || asm.StartsWith("System") || asm.StartsWith("Microsoft");
+                own = !framework && (t.IsValueType || t.IsSerializable || t.Assembly == typeof(Object).Assembly);
+                s_OwnTypes[t] = own;
+            }
+            return own;
         }
 
         private static readonly Dictionary<Type, bool> s_PlainTypes = new Dictionary<Type, bool>();
@@ -343,9 +313,8 @@ namespace UnityEngine
                 }
                 return nl;
             }
-            // The game's own serializable classes and structs are copied deep, as Unity's serializer does.
-            bool own = t.Assembly != typeof(object).Assembly && (t.IsValueType || t.IsSerializable);
-            if (!own)
+            // Serializable classes and structs are copied deep, as Unity's serializer does.
+            if (!IsOwn(t))
             {
                 return v;
             }
@@ -451,7 +420,10 @@ namespace UnityEngine
                     }
                 }
             }
-            return result.ToArray();
+            // An array of the asked type, as Unity's, so callers can cast it to T[].
+            Array typed = Array.CreateInstance(type, result.Count);
+            Array.Copy(result.ToArray(), typed, result.Count);
+            return (Object[])typed;
         }
     }
 }

@@ -119,11 +119,6 @@ namespace UnityEngine
             return Get(key, 0);
         }
 
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Get(key, defaultValue);
-        }
-
         public static void SetFloat(string key, float value)
         {
             Set(key, value);
@@ -134,11 +129,6 @@ namespace UnityEngine
             return Get(key, 0f);
         }
 
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Get(key, defaultValue);
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, value ?? "");
@@ -147,11 +137,6 @@ namespace UnityEngine
         public static string GetString(string key)
         {
             return Get(key, "");
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            return Get(key, defaultValue);
         }
 
         public static bool HasKey(string key)
@@ -171,11 +156,6 @@ namespace UnityEngine
         {
             Values.Clear();
             Write();
-        }
-
-        // Every change is already on disk.
-        public static void Save()
-        {
         }
 
         // For the host's "prefs" command (not Unity's): every key and its value as text, sorted by key.

@@ -23,11 +23,6 @@ namespace UnityEngine
             return s_Assets.TryGetValue(path, out asset) && asset != null ? asset : null;
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path) as T;
-        }
-
         public static AsyncOperation UnloadUnusedAssets()
         {
             AsyncOperation op = new AsyncOperation();

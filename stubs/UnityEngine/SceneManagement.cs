@@ -13,8 +13,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public struct Scene
@@ -77,42 +76,22 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex)
         {
-            LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            Request(Find(sceneBuildIndex, null, "build index " + sceneBuildIndex), mode, null);
+            Request(Find(sceneBuildIndex, null, "build index " + sceneBuildIndex), null);
         }
 
         public static void LoadScene(string sceneName)
         {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
-            Request(Find(-1, sceneName, "'" + sceneName + "'"), mode, null);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
+            Request(Find(-1, sceneName, "'" + sceneName + "'"), null);
         }
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
-            return RequestAsync(Find(sceneBuildIndex, null, "build index " + sceneBuildIndex), mode);
+            return RequestAsync(Find(sceneBuildIndex, null, "build index " + sceneBuildIndex));
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            return RequestAsync(Find(-1, sceneName, "'" + sceneName + "'"), mode);
+            return RequestAsync(Find(-1, sceneName, "'" + sceneName + "'"));
         }
 
         // ---- loading ----
@@ -130,27 +109,27 @@ namespace UnityEngine.SceneManagement
             return null;
         }
 
-        private static AsyncOperation RequestAsync(Entry e, LoadSceneMode mode)
+        private static AsyncOperation RequestAsync(Entry e)
         {
             if (e == null)
             {
                 return null;
             }
             AsyncOperation op = new AsyncOperation();
-            op.m_RequestFrame = Time.frameCount;
-            Request(e, mode, op);
+            op.m_RequestFrame = Time.s_FrameCount;
+            Request(e, op);
             return op;
         }
 
         // A load is done by EngineHost at the end of the frame (at once when no frame is running).
-        private static void Request(Entry e, LoadSceneMode mode, AsyncOperation op)
+        private static void Request(Entry e, AsyncOperation op)
         {
             if (e == null)
             {
                 return;
             }
             Scene scene = new Scene(e.Name, e.BuildIndex);
-            EngineHost.RequestLoad(scene, mode, e.Build, op);
+            EngineHost.RequestLoad(scene, e.Build, op);
         }
 
         internal static void SetActive(Scene scene)

@@ -8,7 +8,6 @@ namespace UnityEngine
         internal static double s_Time;
         internal static float s_DeltaTime;
         internal static double s_UnscaledTime;
-        internal static double s_LevelLoadTime;
         internal static int s_FrameCount;
         internal static bool s_InFixedStep;
         private static float s_TimeScale = 1f;
@@ -18,7 +17,6 @@ namespace UnityEngine
             s_Time = 0f;
             s_DeltaTime = 0f;
             s_UnscaledTime = 0f;
-            s_LevelLoadTime = 0f;
             s_FrameCount = 0;
             s_InFixedStep = false;
             s_TimeScale = 1f;
@@ -48,29 +46,9 @@ namespace UnityEngine
             get { return Step; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Step; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)s_UnscaledTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)(s_Time - s_LevelLoadTime); }
-        }
-
-        public static int frameCount
-        {
-            get { return s_FrameCount; }
         }
 
         public static float timeScale

@@ -94,11 +94,6 @@ namespace UnityEngine
             get { return rotation * Vector3.forward; }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
@@ -256,11 +251,6 @@ namespace UnityEngine
             LookAt(target.position, worldUp);
         }
 
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 dir = worldPosition - position;
@@ -272,30 +262,12 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers)
         {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = m_LocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            localRotation = m_LocalRotation * Quaternion.Euler(eulers);
         }
 
         public void Rotate(float x, float y, float z)
         {
-            Rotate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            localRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
+            Rotate(new Vector3(x, y, z));
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -305,24 +277,14 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position = position + (relativeTo == Space.Self ? TransformDirection(translation) : translation);
-        }
-
         public void Translate(float x, float y, float z)
         {
-            Translate(new Vector3(x, y, z), Space.Self);
+            position = position + TransformDirection(x, y, z);
         }
 
         // ---- conversions ----
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 inParent = m_LocalRotation * Vector3.Scale(m_LocalScale, p) + m_LocalPosition;
             return m_Parent == null ? inParent : m_Parent.TransformPoint(inParent);
@@ -335,11 +297,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
-        }
-
         public Vector3 TransformDirection(float x, float y, float z)
         {
             return rotation * new Vector3(x, y, z);
@@ -349,12 +306,6 @@ namespace UnityEngine
         {
             return Quaternion.Inverse(rotation) * d;
         }
-    }
-
-    public enum Space
-    {
-        World = 0,
-        Self = 1
     }
 
     public sealed class RectTransform : Transform
