@@ -10,6 +10,7 @@ public static class GameSetup
     public static void Register()
     {
         Resources.Register("solneNiaSeasonList", SeasonData.Build());
+        Resources.Register("RCVehicle List", VehicleData.Build());
 
         SceneManager.Register(0, "SplashScreen", SplashScene.Build);
         SceneManager.Register(1, "StartScreen", StartScreenScene.Build);
