@@ -14,5 +14,7 @@ public static class GameSetup
 
         SceneManager.Register(0, "SplashScreen", SplashScene.Build);
         SceneManager.Register(1, "StartScreen", StartScreenScene.Build);
+        SceneManager.Register(2, "RaceTrack_City", RaceScene.Build);
+        SceneManager.Register(3, "RaceTrack_Desert", RaceScene.Build);
     }
 }

@@ -86,12 +86,10 @@ public class RCVehicleMapHandler : MonoBehaviour
             return;
         }
 
-        // The flag passed to the minimap is true for AI cars, so it is set for AI rather than for
-        // the player car.
-        bool _isMainCar = false;
+        bool _isMainCar = true;
         if (GetComponent<RCC_AICarController>())
         {
-            _isMainCar = true;
+            _isMainCar = false;
         }
 
         if(Minimap.Instance)

@@ -57,7 +57,8 @@ public static class SeasonData
                 noOfAis = ais,
                 AIExpertise = 1,
                 densityOfTraffic = traffic,
-                NonRacerVehicles = new GameObject[0]
+                NonRacerVehicles = new[] { VehicleData.Traffic },
+                addReverseTraffic = true
             }
         };
         return level;

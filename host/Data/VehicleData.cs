@@ -90,6 +90,8 @@ public static class VehicleData
         car.AddComponent<CarReseter>();
         car.AddComponent<OneCarAudioDisabler>();
         car.AddComponent<RCRankDistanceLabel>();
+        car.AddComponent<RCNotifyWrongDirection>();
+        car.transform.Find("Body").gameObject.AddComponent<RCVehicleBody>();
         // Garage parts (start screen: paint shop, workshop, stickers) are added here.
         return car;
     }
@@ -101,7 +103,48 @@ public static class VehicleData
         car.AddComponent<RCC_AICarController>();
         car.AddComponent<RCRelativeToPlayer>();
         car.AddComponent<RCRankDistanceLabel>();
+        car.AddComponent<CarReseter>();
         return car;
+    }
+
+    // The traffic car the levels name as their non-racer vehicle: it drives the route by itself.
+    static GameObject s_Traffic;
+
+    public static GameObject Traffic
+    {
+        get
+        {
+            if (s_Traffic == null)
+            {
+                s_Traffic = EngineHost.BuildAsset(() =>
+                {
+                    GameObject car = new GameObject("TrafficCar");
+                    RCC_CarControllerV3 controller = car.AddComponent<RCC_CarControllerV3>();
+                    controller.maxspeed = 60f;
+                    controller.engineRunning = true;
+                    car.AddComponent<Rigidbody>();
+                    car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.6f, 4.6f);
+                    car.AddComponent<RCC_AICarController>();
+                    car.AddComponent<TrafficVehicle>();
+                    return car;
+                });
+            }
+            return s_Traffic;
+        }
+    }
+
+    static GameObject s_MapMarker;
+
+    static GameObject MapMarker
+    {
+        get
+        {
+            if (s_MapMarker == null)
+            {
+                s_MapMarker = EngineHost.BuildAsset(() => new GameObject("MapMarker"));
+            }
+            return s_MapMarker;
+        }
     }
 
     static GameObject Car(string name, Spec spec, string tag)
@@ -120,6 +163,7 @@ public static class VehicleData
         car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.4f, 4.4f);
         car.AddComponent<RCCheckPointCounter>();
         car.AddComponent<RCVehicleManager>();
+        car.AddComponent<RCVehicleMapHandler>().m_MapReprentPrefab = MapMarker;
         GameObject body = new GameObject("Body");
         body.transform.SetParent(car.transform, false);
         body.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard")) { color = spec.Color };

@@ -1,10 +1,15 @@
 // Stand-in for the Realistic Car Controller asset's dashboard inputs (plain kinematic car; with the
-// game's own addition Instance; see README). It keeps the player's car, which RCC_Camera follows.
+// game's own addition Instance; see README). It keeps the player's car, which RCC_Camera follows,
+// and, as the asset's dashboard does, shows the car's speed (KMH) on its speed label.
 using UnityEngine;
+using UnityEngine.UI;
 
 public class RCC_DashboardInputs : MonoBehaviour
 {
     public static RCC_DashboardInputs Instance;
+
+    public Text KMHLabel;
+    public float KMH;
 
     internal RCC_CarControllerV3 vehicle;
 
@@ -16,5 +21,18 @@ public class RCC_DashboardInputs : MonoBehaviour
     public void SetVehicle(RCC_CarControllerV3 car)
     {
         vehicle = car;
+    }
+
+    private void Update()
+    {
+        if (vehicle == null)
+        {
+            return;
+        }
+        KMH = Mathf.Abs(vehicle.speed);
+        if (KMHLabel != null)
+        {
+            KMHLabel.text = Mathf.RoundToInt(KMH) + " km/h";
+        }
     }
 }
