@@ -92,6 +92,19 @@ public static class VehicleData
         car.AddComponent<RCRankDistanceLabel>();
         car.AddComponent<RCNotifyWrongDirection>();
         car.transform.Find("Body").gameObject.AddComponent<RCVehicleBody>();
+        NosCtrl nos = car.AddComponent<NosCtrl>();
+        nos.NosPrefab = NosFlame;
+        nos.NosInstanceLeftPos = car.transform.Find("NosLeft");
+        nos.NosInstanceRightPos = car.transform.Find("NosRight");
+        nos.NosAirPrefab = EngineHost.BuildAsset(() => new GameObject("NosAir").AddComponent<ParticleSystem>().gameObject);
+        nos.NosAirInstancePos = car.transform;
+        nos.NosGetedCarEffectrefab = EngineHost.BuildAsset(() => new GameObject("NosGot"));
+        nos.NosGetedPos = car.transform;
+        car.AddComponent<PerfectDriveCounter>();
+        car.AddComponent<OffroadBrackes>();
+        car.AddComponent<OnAirCounter>();
+        car.AddComponent<CarOpponentCollisionCounter>();
+        car.AddComponent<RCReplayHandler>();
         // Garage parts (start screen: paint shop, workshop, stickers) are added here.
         return car;
     }
@@ -104,6 +117,11 @@ public static class VehicleData
         car.AddComponent<RCRelativeToPlayer>();
         car.AddComponent<RCRankDistanceLabel>();
         car.AddComponent<CarReseter>();
+        NosAiCtrl nos = car.AddComponent<NosAiCtrl>();
+        nos.NosPrefab = NosFlame;
+        nos.NosInstanceLeftPos = car.transform.Find("NosLeft");
+        nos.NosInstanceRightPos = car.transform.Find("NosRight");
+        car.AddComponent<AiCarDependValues>();
         return car;
     }
 
@@ -123,13 +141,38 @@ public static class VehicleData
                     controller.maxspeed = 60f;
                     controller.engineRunning = true;
                     car.AddComponent<Rigidbody>();
-                    car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.6f, 4.6f);
+                    BoxCollider box = car.AddComponent<BoxCollider>();
+                    box.center = new Vector3(0f, 0.8f, 0f);
+                    box.size = new Vector3(2f, 1.6f, 4.6f);
                     car.AddComponent<RCC_AICarController>();
                     car.AddComponent<TrafficVehicle>();
                     return car;
                 });
             }
             return s_Traffic;
+        }
+    }
+
+    // The exhaust flame of a boost: its glow shows while the NOS burns.
+    static GameObject s_NosFlame;
+
+    static GameObject NosFlame
+    {
+        get
+        {
+            if (s_NosFlame == null)
+            {
+                s_NosFlame = EngineHost.BuildAsset(() =>
+                {
+                    OneNosMainCarEffect flame = new GameObject("NosFlame").AddComponent<OneNosMainCarEffect>();
+                    flame.NosPivotGlowObj = new GameObject("Glow");
+                    flame.NosPivotGlowObj.transform.SetParent(flame.transform, false);
+                    flame.NosPivotGlowObj.AddComponent<UnityEngine.UI.Text>().text = "NOS flame";
+                    flame.NosParticleBlue = flame.gameObject.AddComponent<ParticleSystem>();
+                    return flame.gameObject;
+                });
+            }
+            return s_NosFlame;
         }
     }
 
@@ -160,7 +203,9 @@ public static class VehicleData
         controller.ESPThreshold = spec.Threshold;
         controller._wheelTypeChoise = spec.Drive;
         car.AddComponent<Rigidbody>().mass = 1200f;
-        car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.4f, 4.4f);
+        BoxCollider box = car.AddComponent<BoxCollider>();
+        box.center = new Vector3(0f, 0.7f, 0f);
+        box.size = new Vector3(2f, 1.2f, 4.4f);
         car.AddComponent<RCCheckPointCounter>();
         car.AddComponent<RCVehicleManager>();
         car.AddComponent<RCVehicleMapHandler>().m_MapReprentPrefab = MapMarker;
@@ -171,6 +216,8 @@ public static class VehicleData
         controller.FrontRightWheelTransform = Wheel(car, "FrontRight", 0.8f, 1.3f);
         controller.RearLeftWheelTransform = Wheel(car, "RearLeft", -0.8f, -1.3f);
         controller.RearRightWheelTransform = Wheel(car, "RearRight", 0.8f, -1.3f);
+        new GameObject("NosLeft").transform.SetParent(car.transform, false);
+        new GameObject("NosRight").transform.SetParent(car.transform, false);
         return car;
     }
 
@@ -178,7 +225,7 @@ public static class VehicleData
     {
         GameObject wheel = new GameObject(name);
         wheel.transform.SetParent(car.transform, false);
-        wheel.transform.localPosition = new Vector3(x, 0.4f, z);
+        wheel.transform.localPosition = new Vector3(x, -0.1f, z);
         wheel.AddComponent<WheelCollider>().radius = 0.35f;
         return wheel.transform;
     }

@@ -8,12 +8,12 @@ using UnityEngine.UI;
 /// waypoints with their checkpoints, the start grid, the race managers, the cameras and the race
 /// windows. The level and car come from the level and car select.
 /// </summary>
-public static class RaceScene
+public static partial class RaceScene
 {
     const float Radius = 40f;
     const int Waypoints = 48;
     // The start line: the grid lies behind it, the first waypoint a little past it.
-    static readonly Vector3 Start = new Vector3(100f, 0f, 100f);
+    static readonly Vector3 Start = new Vector3(100f, 0.5f, 100f);
 
     public static void Build()
     {
@@ -32,6 +32,9 @@ public static class RaceScene
         managers.AddComponent<RCRankCalculation>();
         managers.AddComponent<RaceDetailsData>();
         managers.AddComponent<GameSettings>();
+        managers.AddComponent<ScoresCtrl>();
+        managers.AddComponent<GoogleAdmobAdsHandler>();
+        managers.AddComponent<AudioManager>().m_MusicSource = SceneKit.Add<AudioSource>("Music", managers.transform);
         NOS_PresetsManager presets = managers.AddComponent<NOS_PresetsManager>();
         presets.NosPresets = new System.Collections.Generic.List<NOS_OnePreset> { new NOS_OnePreset() };
         VoiceOver voice = managers.AddComponent<VoiceOver>();
@@ -53,6 +56,7 @@ public static class RaceScene
         RCC_DashboardInputs dashboard = controls.AddComponent<RCC_DashboardInputs>();
         dashboard.KMHLabel = SceneKit.Label("Speed", controls.transform);
 
+        Ground();
         Cameras();
         Ui();
     }
@@ -81,6 +85,16 @@ public static class RaceScene
             Transform waypoint = SceneKit.Node("Waypoint" + i, container.transform).transform;
             waypoint.position = OnLoop(side, 8f + i * step);
             waypoint.rotation = Heading(side, 8f + i * step);
+        }
+        NosPickup(track.transform, OnLoop(side, 110f));
+        foreach (float s in new[] { 60f, 180f })
+        {
+            NosAI_WhenNeedUseTrigger nosTrigger = SceneKit.Add<NosAI_WhenNeedUseTrigger>("AINosTrigger", track.transform);
+            nosTrigger.transform.position = OnLoop(side, s);
+            nosTrigger.transform.rotation = Heading(side, s);
+            BoxCollider box = nosTrigger.gameObject.AddComponent<BoxCollider>();
+            box.size = new Vector3(24f, 6f, 1f);
+            box.isTrigger = true;
         }
         RCCheckPointsInitializer checkPoints = track.AddComponent<RCCheckPointsInitializer>();
         checkPoints.m_Path = new[] { container };
@@ -132,6 +146,8 @@ public static class RaceScene
         Camera racer = MainCamera("RCCCamera", manager.MainRacerCameraPivot.transform);
         racer.gameObject.AddComponent<RCC_Camera>();
         racer.gameObject.AddComponent<GamePlayCameraFpsEffects>().MovingPivot = racer.transform;
+        manager.ReplayCameraPivot = CameraPivot("ReplayCamera", manager.transform);
+        ReplayCamera(manager.ReplayCameraPivot.transform);
         manager.m_MinimapCamera = EngineHost.BuildAsset(() =>
         {
             GameObject minimap = new GameObject("MinimapCamera");
@@ -148,6 +164,14 @@ public static class RaceScene
             label.TextRank = SceneKit.Label("Rank", label.transform);
             return label.gameObject;
         });
+    }
+
+    // The VR copy of a window's parts, hidden in the 2D mode.
+    static Transform Hidden3d(Transform window)
+    {
+        GameObject vr = SceneKit.Node("Ui3d", window);
+        vr.SetActive(false);
+        return vr.transform;
     }
 
     static GameObject Window<T>(string name, Transform parent, out T window) where T : Component
@@ -177,25 +201,13 @@ public static class RaceScene
         GamePlayWndCountDown countDown;
         root.GamePlayCountDownObj = Window("WndCountDown", canvas.transform, out countDown);
         countDown.TextCountDown_2d = SceneKit.Label("TextCountDown", countDown.transform);
+        countDown.TextCountDown_3d = SceneKit.Label("TextCountDown3d", Hidden3d(countDown.transform));
 
         WndGamePlay2 hud;
         root.GamePlayGamePlayObj = Window("WndGamePlay", canvas.transform, out hud);
         Hud(hud);
 
-        root.GamePlayPauseObj = SceneKit.Node("WndPause", canvas.transform);
-        root.GamePlaySettingsObj = SceneKit.Node("WndSettings", canvas.transform);
-        root.GamePlayReplayObj = SceneKit.Node("WndReplay", canvas.transform);
-        root.GamePlayRacePassedObj = SceneKit.Node("WndRacePassed", canvas.transform);
-        root.GamePlayRaceDetailsObj = SceneKit.Node("WndRaceDetails", canvas.transform);
-        WndUnlocked unlocked;
-        root.GamePlayUnlockedObj = Window("WndUnlocked", canvas.transform, out unlocked);
-        root.GamePlayWaitingPlayerObj = SceneKit.Node("WndWaitingPlayer", canvas.transform);
-        root.m_GameplayMultiplayerMessages = SceneKit.Node("WndMultiplayerMessages", canvas.transform);
-        foreach (GameObject window in new[] { root.GamePlayPauseObj, root.GamePlaySettingsObj, root.GamePlayReplayObj,
-            root.GamePlayRacePassedObj, root.GamePlayRaceDetailsObj, root.GamePlayWaitingPlayerObj, root.m_GameplayMultiplayerMessages })
-        {
-            window.SetActive(false);
-        }
+        Windows(root, canvas.transform);
 
         RC3DDashboardDisplay display = SceneKit.Add<RC3DDashboardDisplay>("Dashboard3D", canvas.transform);
         display.m_DisplayText = SceneKit.Label("DisplayText", display.transform);
@@ -229,5 +241,15 @@ public static class RaceScene
         SceneKit.Button("ButtonResetCar", hud.ResetCarButtonPivot_2D.transform, hud.OnClickedCarReset);
         hud.TextNosCount_2d = SceneKit.Label("TextNos", ui);
         hud.NosUsePivot_2d = SceneKit.Node("NosUse", ui);
+        Transform ui3d = mode.PivotUi3d.transform;
+        hud.MirrorPivot_3d = SceneKit.Node("Mirror3d", ui3d);
+        hud.ResetCarButtonPivot_3D = SceneKit.Node("ResetCar3d", ui3d);
+        hud.TextNosCount_3d = SceneKit.Label("TextNos3d", ui3d);
+        hud.NosUsePivot_3d = SceneKit.Node("NosUse3d", ui3d);
+        SceneKit.Label("TextNosUse", hud.NosUsePivot_2d.transform, "NOS!");
+        SimpleSwipes.SimpleSwipes swipes = SceneKit.Add<SimpleSwipes.SimpleSwipes>("Swipes", ui);
+        swipes.DummyButtonUp = SceneKit.Button("DummySwipeUp", swipes.transform, hud.OnSwipeUp);
+        swipes.DummyButtonDown = SceneKit.Button("DummySwipeDown", swipes.transform, hud.OnSwipedown);
+        Popups(ui, ui3d);
     }
 }

@@ -1,0 +1,247 @@
+using System.Collections.Generic;
+using GamePlay;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The race scene's ground, NOS pickups, replay camera, popups and the windows of pause, settings,
+/// replay, race end and race details.
+/// </summary>
+public static partial class RaceScene
+{
+    static void GroundBox(string name, string tag, float x0, float x1, float z0, float z1, float top)
+    {
+        BoxCollider box = SceneKit.Add<BoxCollider>(name, null);
+        box.gameObject.tag = tag;
+        box.gameObject.layer = LayerMask.NameToLayer("Road");
+        box.transform.position = new Vector3(Start.x + (x0 + x1) / 2f, top - 0.5f, Start.z + (z0 + z1) / 2f);
+        box.size = new Vector3(x1 - x0, 1f, z1 - z0);
+    }
+
+    // Road round both layouts with a pit across the far side of the normal one (a jump) and an
+    // off-road patch straight ahead of the start, off the racing line.
+    static void Ground()
+    {
+        GroundBox("Road", "Road", -90f, 66f, -50f, 50f, 0f);
+        GroundBox("Road", "Road", 94f, 100f, -50f, 50f, 0f);
+        GroundBox("Road", "Road", 66f, 94f, 20f, 50f, 0f);
+        GroundBox("Road", "Road", 66f, 94f, -50f, -20f, 0f);
+        GroundBox("Pit", "Road", 66f, 94f, -20f, 20f, -4f);
+        GroundBox("OffRoad", "Untagged", -20f, 2f, 20f, 60f, 0.05f);
+    }
+
+    static void NosPickup(Transform parent, Vector3 position)
+    {
+        NosForCollect pickup = SceneKit.Add<NosForCollect>("NosPickup", parent);
+        pickup.transform.position = position;
+        SphereCollider trigger = pickup.gameObject.AddComponent<SphereCollider>();
+        trigger.radius = 6f;
+        trigger.isTrigger = true;
+        pickup.HideNosPivot = SceneKit.Node("NosBottle", pickup.transform);
+        SceneKit.Label("TextNosBottle", pickup.HideNosPivot.transform, "NOS");
+        pickup.NosCollectSound = pickup.gameObject.AddComponent<AudioSource>();
+    }
+
+    // The replay camera follows the player and cycles its shots: each moves the camera from one
+    // point near the car to another.
+    static void ReplayCamera(Transform pivot)
+    {
+        RCReplayCamera2 replay = SceneKit.Add<RCReplayCamera2>("ReplayCameraRig", pivot);
+        replay.CameraPivot = SceneKit.Node("ReplayCameraPivot", replay.transform).transform;
+        replay.ObjectWithCamera = MainCamera("ReplayCam", replay.CameraPivot);
+        replay.CameraAnimations = new List<RCReplayOneTransition>();
+        Vector3[,] shots = { { new Vector3(-8f, 3f, 10f), new Vector3(8f, 3f, 10f) }, { new Vector3(0f, 8f, -20f), new Vector3(0f, 2f, -6f) } };
+        for (int i = 0; i < shots.GetLength(0); i++)
+        {
+            RCReplayOneTransition shot = SceneKit.Add<RCReplayOneTransition>("Shot" + i, replay.transform);
+            shot.MovedObject = SceneKit.Node("Moved", shot.transform).transform;
+            shot.from = SceneKit.Node("From", shot.transform).transform;
+            shot.from.localPosition = shots[i, 0];
+            shot.to = SceneKit.Node("To", shot.transform).transform;
+            shot.to.localPosition = shots[i, 1];
+            shot.DefaultRotation = shot.from;
+            shot.isLookAtCarOnly = true;
+            shot.Speed = 1f;
+            replay.CameraAnimations.Add(shot);
+        }
+    }
+
+    static void Popups(Transform ui, Transform ui3d)
+    {
+        PopupGamePlayMngr popups = SceneKit.Add<PopupGamePlayMngr>("Popups", ui);
+        popups.PopupsRootList = popups.gameObject;
+        popups.PopupsRootList_3d = SceneKit.Node("Popups3d", ui3d);
+        popups.PopupsCurrentList = new List<OnePopupItem>();
+        popups.OneItemPrefab = EngineHost.BuildAsset(() =>
+        {
+            OnePopupItem item = new GameObject("Popup").AddComponent<OnePopupItem>();
+            item.gameObject.AddComponent<LayoutElement>();
+            item.LeftRightController = item.gameObject.AddComponent<Animator>();
+            item.TypePivotOnAir = Labelled("OnAir", item.transform, "On air");
+            item.AirValue = SceneKit.Label("AirValue", item.TypePivotOnAir.transform);
+            item.TypePivotOffRoad = Labelled("OffRoad", item.transform, "Off road");
+            item.OffroadValue = SceneKit.Label("OffroadValue", item.TypePivotOffRoad.transform);
+            item.TypePivotDrift = Labelled("Drift", item.transform, "Drift");
+            item.DriftValue = SceneKit.Label("DriftValue", item.TypePivotDrift.transform);
+            item.TypePivotOponentContact = Labelled("Contact", item.transform, "Opponent contact");
+            item.TypePivotPerfectDrive = Labelled("Perfect", item.transform, "Perfect drive");
+            item.TypePivotKnockOut = Labelled("KnockOut", item.transform, "Knock out");
+            return item.gameObject;
+        });
+        popups.OneItemPrefab_3d = popups.OneItemPrefab;
+    }
+
+    // A node with a caption.
+    static GameObject Labelled(string name, Transform parent, string caption)
+    {
+        GameObject node = SceneKit.Node(name, parent);
+        SceneKit.Label("Text" + name, node.transform, caption);
+        return node;
+    }
+
+    static void Windows(GamePlayRootUiCtrl root, Transform canvas)
+    {
+        GamePlayWndPause pause;
+        root.GamePlayPauseObj = Window("WndPause", canvas, out pause);
+        SceneKit.Button("ButtonResume", pause.transform, pause.OnClickedResume);
+        SceneKit.Button("ButtonSettings", pause.transform, pause.OnClickedSettings);
+        SceneKit.Button("ButtonMainMenu", pause.transform, pause.OnClickedMainMenu);
+        pause.m_ButonRestart_2D = SceneKit.Button("ButtonRestart", pause.transform, pause.OnClickedRestart).gameObject;
+        pause.m_ButtonLeave_2D = SceneKit.Button("ButtonLeave", pause.transform, pause.OnClickedMainMenu).gameObject;
+
+        WndGamePlaySettings settings;
+        root.GamePlaySettingsObj = Window("WndSettings", canvas, out settings);
+        Settings(settings);
+
+        GamePlayWndReplay replay;
+        root.GamePlayReplayObj = Window("WndReplay", canvas, out replay);
+        SceneKit.Button("ButtonSkip", replay.transform, replay.OnClickSkip);
+
+        WndRacePassed passed;
+        root.GamePlayRacePassedObj = Window("WndRacePassed", canvas, out passed);
+        passed.TextRankValue_2d = SceneKit.Label("TextRank", passed.transform);
+        passed.TextRankSuffix_2d = SceneKit.Label("TextRankSuffix", passed.transform);
+        passed.TextRaceTime_2d = SceneKit.Label("TextRaceTime", passed.transform);
+        Transform passed3d = Hidden3d(passed.transform);
+        passed.TextRankValue_3d = SceneKit.Label("TextRank3d", passed3d);
+        passed.TextRankSuffix_3d = SceneKit.Label("TextRankSuffix3d", passed3d);
+        passed.TextRaceTime_3d = SceneKit.Label("TextRaceTime3d", passed3d);
+        passed.PivotCupGold_2d = Labelled("CupGold", passed.transform, "Gold cup");
+        passed.PivotCupSilver_2d = Labelled("CupSilver", passed.transform, "Silver cup");
+        passed.PivotCupBronze_2d = Labelled("CupBronze", passed.transform, "Bronze cup");
+        SceneKit.Button("ButtonContinue", passed.transform, passed.OnClick_Continue);
+
+        WndRaceDetails details;
+        root.GamePlayRaceDetailsObj = Window("WndRaceDetails", canvas, out details);
+        RaceDetails(details);
+
+        WndUnlocked unlocked;
+        root.GamePlayUnlockedObj = Window("WndUnlocked", canvas, out unlocked);
+        unlocked.m_TextUnlock_2d = SceneKit.Label("TextUnlock", unlocked.transform);
+        unlocked.m_TextUnlock_3d = SceneKit.Label("TextUnlock3d", Hidden3d(unlocked.transform));
+        SceneKit.Button("ButtonOk", unlocked.transform, unlocked.OnClickedOk);
+
+        root.GamePlayWaitingPlayerObj = SceneKit.Node("WndWaitingPlayer", canvas);
+        root.m_GameplayMultiplayerMessages = SceneKit.Node("WndMultiplayerMessages", canvas);
+        root.GamePlayWaitingPlayerObj.SetActive(false);
+        root.m_GameplayMultiplayerMessages.SetActive(false);
+    }
+
+    static void Settings(WndGamePlaySettings settings)
+    {
+        Transform t = settings.transform;
+        settings.MusicVolumeRadialSlider_2d = SceneKit.Add<RadialSlider>("MusicVolume", t);
+        settings.MusicFxRadialSlider_2d = SceneKit.Add<RadialSlider>("FxVolume", t);
+        Transform vr = Hidden3d(t);
+        settings.MusicVolumeRadialSlider_3d = SceneKit.Add<StartScreenVrRadialSlider>("MusicVolume3d", vr);
+        settings.MusicFxRadialSlider_3d = SceneKit.Add<StartScreenVrRadialSlider>("FxVolume3d", vr);
+        SceneKit.Button("ButtonSensitivity", t, settings.OnClickSensivity);
+        settings.PivotSensivityLow_2d = Labelled("SensitivityLow", t, "Sensitivity: low");
+        settings.PivotSensivityMedium_2d = Labelled("SensitivityMedium", t, "Sensitivity: medium");
+        settings.PivotSensivityHigh_2d = Labelled("SensitivityHigh", t, "Sensitivity: high");
+        SceneKit.Button("ButtonMusicStyle", t, settings.OnClickMusicStyle);
+        settings.PivotMusicStyle_0_2d = Labelled("MusicStyle0", t, "Music: 1");
+        settings.PivotMusicStyle_1_2d = Labelled("MusicStyle1", t, "Music: 2");
+        settings.PivotMusicStyle_2_2d = Labelled("MusicStyle2", t, "Music: 3");
+        SceneKit.Button("ButtonVehicleControl", t, settings.OnClickVehicleControl);
+        settings.PivotVehicle_0_2d = Labelled("VehicleControl0", t, "Control: automatic");
+        settings.PivotVehicle_1_2d = Labelled("VehicleControl1", t, "Control: manual");
+        SceneKit.Button("ButtonCameraType", t, settings.OnClickCameraType);
+        settings.PivotCamType_0_2d = Labelled("CameraType0", t, "Camera: behind");
+        settings.PivotCamType_1_2d = Labelled("CameraType1", t, "Camera: driver");
+        SceneKit.Button("ButtonBack", t, settings.OnClickBack);
+    }
+
+    // The race details: score, skill, coins, stars, cup, rank and time, the bonuses and the table of
+    // racers; the VR copy of the parts the window reads unchecked sits in a hidden pivot.
+    static void RaceDetails(WndRaceDetails details)
+    {
+        Transform t = details.transform;
+        details.TextScoresValue = SceneKit.Label("TextScore", t);
+        details.TextSkillValue = SceneKit.Label("TextSkill", t);
+        details.TextMudraValue = SceneKit.Label("TextCoins", t);
+        details.TextRankValue = SceneKit.Label("TextRank", t);
+        details.TextRankSuffix = SceneKit.Label("TextRankSuffix", t);
+        details.TextRaceTime = SceneKit.Label("TextRaceTime", t);
+        details.PivotCupGold = Labelled("CupGold", t, "Gold cup");
+        details.PivotCupSilver = Labelled("CupSilver", t, "Silver cup");
+        details.PivotCupBronze = Labelled("CupBronze", t, "Bronze cup");
+        details.Star_1_ON = Labelled("Star1", t, "*");
+        details.Star_2_ON = Labelled("Star2", t, "*");
+        details.Star_3_ON = Labelled("Star3", t, "*");
+        details.Star_4_ON = Labelled("Star4", t, "*");
+        details.Star_5_ON = Labelled("Star5", t, "*");
+        details.Item_OnAirObj = Labelled("OnAir", t, "On air");
+        details.TextValueOnAir = SceneKit.Label("OnAirValue", details.Item_OnAirObj.transform);
+        details.Item_OffroadObj = Labelled("OffRoad", t, "Off road");
+        details.TextValueOffroad = SceneKit.Label("OffroadValue", details.Item_OffroadObj.transform);
+        details.Item_DriftObj = Labelled("Drift", t, "Drift");
+        details.TextValueDrift = SceneKit.Label("DriftValue", details.Item_DriftObj.transform);
+        details.Item_PerfectDriveObj = Labelled("Perfect", t, "Perfect drive");
+        details.TextValuePerfectDrive = SceneKit.Label("PerfectValue", details.Item_PerfectDriveObj.transform);
+        details.Item_OpponentContactObj = Labelled("Contact", t, "Opponent contact");
+        details.TextValueContact = SceneKit.Label("ContactValue", details.Item_OpponentContactObj.transform);
+        details.Item_KnockOutObj = Labelled("KnockOut", t, "Knock out");
+        details.TextValueKnockOut = SceneKit.Label("KnockOutValue", details.Item_KnockOutObj.transform);
+        details.IconScalePivot_OnAirObj = details.Item_OnAirObj;
+        details.IconScalePivot_OffroadObj = details.Item_OffroadObj;
+        details.IconScalePivot_DriftObj = details.Item_DriftObj;
+        details.IconScalePivot_PerfectDriveObj = details.Item_PerfectDriveObj;
+        details.IconScalePivot_OpponentContactObj = details.Item_OpponentContactObj;
+        details.IconScalePivot_KnockOutObj = details.Item_KnockOutObj;
+        details.ScrollRectContentPlayers = SceneKit.Add<RectTransform>("Table", t);
+        details.ParentForOneItem = details.ScrollRectContentPlayers;
+        details.TableItemClone = TableRow();
+        details.SubMenu = SceneKit.Node("SubMenu", t);
+        WndRaceDetailsSubMenu subMenu = details.SubMenu.AddComponent<WndRaceDetailsSubMenu>();
+        SceneKit.Button("ButtonMenu", subMenu.transform, subMenu.OnClick_Menu);
+        SceneKit.Button("ButtonRestart", subMenu.transform, subMenu.OnClick_Restart);
+        SceneKit.Button("ButtonLeaders", subMenu.transform, subMenu.OnClick_Leaders);
+        SceneKit.Button("ButtonNext", t, details.OnClickedNext);
+
+        Transform vr3d = Hidden3d(t);
+        details.Item_OnAirObj_3d = details.IconScalePivot_OnAirObj_3d = SceneKit.Node("OnAir3d", vr3d);
+        details.Item_OffroadObj_3d = details.IconScalePivot_OffroadObj_3d = SceneKit.Node("OffRoad3d", vr3d);
+        details.Item_DriftObj_3d = details.IconScalePivot_DriftObj_3d = SceneKit.Node("Drift3d", vr3d);
+        details.Item_PerfectDriveObj_3d = details.IconScalePivot_PerfectDriveObj_3d = SceneKit.Node("Perfect3d", vr3d);
+        details.Item_OpponentContactObj_3d = details.IconScalePivot_OpponentContactObj_3d = SceneKit.Node("Contact3d", vr3d);
+        details.Item_KnockOutObj_3D = details.IconScalePivot_KnockOutObj_3D = SceneKit.Node("KnockOut3d", vr3d);
+        details.ScrollRectContentPlayers_3d = SceneKit.Add<RectTransform>("Table3d", vr3d);
+        details.ParentForOneItem_3d = details.ScrollRectContentPlayers_3d;
+        details.TableItemClone_3d = details.TableItemClone;
+    }
+
+    static GameObject TableRow()
+    {
+        return EngineHost.BuildAsset(() =>
+        {
+            TablePlayerOneItem row = new GameObject("Row").AddComponent<TablePlayerOneItem>();
+            row.gameObject.AddComponent<LayoutElement>();
+            row.TextRankVal = SceneKit.Label("Rank", row.transform);
+            row.TextNameVal = SceneKit.Label("Name", row.transform);
+            row.TextTimeVal = SceneKit.Label("Time", row.transform);
+            row.MarkedSprite = SceneKit.Node("You", row.transform);
+            return row.gameObject;
+        });
+    }
+}
