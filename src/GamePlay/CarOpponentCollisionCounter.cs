@@ -34,6 +34,10 @@ namespace GamePlay
             Debug.Log("CarOpponentCollisionCounter : AddCollision " + (count+1));
             count++;
             SendToPerfectDriveComponent();
+            if (WndGamePlay2.Instance)
+            {
+                WndGamePlay2.Instance.ShowCollidedOponent();
+            }
 
             if (VoiceOver.Instance)
             {

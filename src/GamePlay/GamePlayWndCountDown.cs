@@ -94,11 +94,18 @@ namespace GamePlay
             }
             else
             {
-                vp_Timer.In(0.8f, StartCounter);
-                // The decrement comes after scheduling but before the timer fires, so the next
+                // Counted on the real clock: after a pause the game clock stands still until 0.
+                StartCoroutine(StartCounterAfter(0.8f));
+                // The decrement comes after scheduling but before the wait ends, so the next
                 // call sees the lower value.
                 this.currentCounter--;
             }
+        }
+
+        private System.Collections.IEnumerator StartCounterAfter(float seconds)
+        {
+            yield return new WaitForSecondsRealtime(seconds);
+            this.StartCounter();
         }
 
         private void UnPauseGame()
