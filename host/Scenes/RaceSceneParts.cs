@@ -19,7 +19,7 @@ public static partial class RaceScene
     }
 
     // Road round both layouts with a pit across the far side of the normal one (a jump) and an
-    // off-road patch straight ahead of the start, off the racing line.
+    // off-road patch on its last quarter.
     static void Ground()
     {
         GroundBox("Road", "Road", -90f, 66f, -50f, 50f, 0f);
@@ -27,7 +27,7 @@ public static partial class RaceScene
         GroundBox("Road", "Road", 66f, 94f, 20f, 50f, 0f);
         GroundBox("Road", "Road", 66f, 94f, -50f, -20f, 0f);
         GroundBox("Pit", "Road", 66f, 94f, -20f, 20f, -4f);
-        GroundBox("OffRoad", "Untagged", -20f, 2f, 20f, 60f, 0.05f);
+        GroundBox("OffRoad", "Untagged", 5f, 45f, -50f, -28f, 0.05f);
     }
 
     static void NosPickup(Transform parent, Vector3 position)

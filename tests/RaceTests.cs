@@ -1,0 +1,226 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Jobs 15-24: the race, entered from the car select of the first level with the default car.
+public class RaceTests
+{
+    static readonly string[] ToCarSelect = { "wait 3", "click SplashScreenImage.OnClickedNonVr", "wait 1",
+        "click WndStartScreenMainMenu.OnClickPlay", "click WndStartScreenRaceSelect.OnClicked_DEBUG_SetTutorialPassed",
+        "click WndStartScreenRaceSelect.OnClickPlay", "wait 1" };
+
+    // Loaded, Ready pressed, the intro and countdown over: the race runs.
+    static readonly string[] ToRace = ToCarSelect.Concat(new[] { "click WndStartScreenCarSelect.OnClickPlay", "wait 2",
+        "click WndStartScreenLoading.OnClickedReady", "wait 3.5" }).ToArray();
+
+    // Gas held, then the steer that keeps the car on the round track (a lap takes about 7 s).
+    static readonly string[] Drive = { "press Vertical", "wait 1.5", "press Horizontal 0.25" };
+
+    static string Race(HostRun run, params string[] commands)
+    {
+        return run.Type(ToRace.Concat(commands).ToArray());
+    }
+
+    // The part of the output after the n-th (1-based) occurrence of a command.
+    static string After(string output, string command, int n = 1)
+    {
+        int at = -1;
+        for (int i = 0; i < n; i++)
+        {
+            at = output.IndexOf("> " + command, at + 1, StringComparison.Ordinal);
+        }
+        return output.Substring(at);
+    }
+
+    // The first number a label shows in a part of the output ("Speed: \"105 km/h\"" gives 105).
+    static int Number(string part, string label)
+    {
+        return int.Parse(Regex.Match(part, label + ": \"(\\d+)").Groups[1].Value);
+    }
+
+    static string Before(string output, string command)
+    {
+        return output.Substring(0, output.IndexOf("> " + command, StringComparison.Ordinal));
+    }
+
+    [Fact]
+    public void Job15_PlayLoadsTheTutorialUntilPassedThenTheLevelBehindTheLoadingWindow()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string first = run.Type("wait 3", "click SplashScreenImage.OnClickedNonVr", "wait 1", "click WndStartScreenMainMenu.OnClickPlay",
+                "click WndStartScreenRaceSelect.OnClickPlay", "wait 1", "click WndStartScreenCarSelect.OnClickPlay", "wait 2");
+            Assert.Contains("Tutorial_Level", After(first, "click WndStartScreenCarSelect.OnClickPlay"));
+
+            string output = run.Type(ToCarSelect.Concat(new[] { "click WndStartScreenCarSelect.OnClickPlay", "show", "wait 2", "show",
+                "click WndStartScreenLoading.OnClickedReady", "wait 1", "show" }).ToArray());
+            string loading = After(output, "show", 2);
+            Assert.Contains("Downtown Sprint", loading);
+            Assert.Contains("\"2\"", loading);
+            Assert.Contains("\"3\"", loading);
+            Assert.Contains("[GamePlayCanvas/WndCountDown] GamePlayWndCountDown", After(output, "show", 3));
+        }
+    }
+
+    [Fact]
+    public void Job16_TheRaceHoldsTheChosenCarTheLevelsAICarsDirectionAndTraffic()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string race = After(Race(run, "show"), "show");
+            Assert.Contains("PaintShopOneCar : SetColorRaw", race + Before(race, "show"));
+            Assert.Contains("[Falcon] RCC_CarControllerV3", race);
+            Assert.Equal(3, race.Split('\n').Count(l => l.StartsWith("[") && l.Contains("RCC_AICarController, RCRelativeToPlayer")));
+            Assert.Contains("[TrackNormal]", race);
+            Assert.DoesNotContain("[TrackReversed]", race);
+            Assert.Equal(5, race.Split('\n').Count(l => l.Contains("TrafficVehicle")));
+        }
+    }
+
+    [Fact]
+    public void Job17_IntroAndCountdownThenTheRaceAndItsTimerRun()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = run.Type(ToCarSelect.Concat(new[] { "click WndStartScreenCarSelect.OnClickPlay", "wait 2",
+                "click WndStartScreenLoading.OnClickedReady", "wait 1", "show", "wait 3", "show", "wait 2", "show" }).ToArray());
+            string countdown = After(output, "show");
+            Assert.Contains("RCShowAllRacersCamera", countdown);
+            Assert.Contains("DisplayText: \"2\"", countdown);
+            Assert.Contains("DisplayText: \"Lap: 1/2\"", After(output, "show", 2));
+            Assert.Contains("TextTime: \"00:01:", After(output, "show", 2));
+            Assert.Contains("TextTime: \"00:03:", After(output, "show", 3));
+        }
+    }
+
+    [Fact]
+    public void Job18_GasBrakeHandbrakeCameraMirrorAndReset()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = Race(run, "click WndGamePlay2.OnPressedGas", "wait 3", "show", "click WndGamePlay2.OnPressedBrakes", "wait 1", "show",
+                "click WndGamePlay2.OnReleasedBrakes", "click WndGamePlay2.OnReleasedGas", "click WndGamePlay2.OnSwipedown", "wait 1", "show",
+                "click WndGamePlay2.OnClickedMirrorShow", "click WndGamePlay2.OnClickedCameraSwitch", "click WndGamePlay2.OnClickedCarReset", "show");
+            int gas = Number(After(output, "show"), "Speed");
+            int brake = Number(After(output, "show", 2), "Speed");
+            Assert.True(gas > 90 && brake < gas - 30 && Number(After(output, "show", 3), "Speed") < brake - 30);
+            Assert.DoesNotContain("TextMirror", Before(output, "click WndGamePlay2.OnClickedMirrorShow"));
+            Assert.Contains("TextMirror: \"Mirror\"", After(output, "show", 4));
+            Assert.Contains("WndGamePlay2 : SwitchMirror : FPS", output);
+            Assert.Contains("CarReseter : ResetCar", After(output, "click WndGamePlay2.OnClickedCarReset"));
+        }
+    }
+
+    [Fact]
+    public void Job19_LapsRanksAndTheWrongWaySign()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = Race(run, Drive.Concat(new[] { "show", "wait 7", "show", "press Horizontal -1", "wait 1.2",
+                "release Horizontal", "wait 5", "show" }).ToArray());
+            Assert.Contains("TextLap: \"Lap 1\\2\"", After(output, "show"));
+            Assert.Contains("TextLap: \"Lap 2\\2\"", After(output, "show", 2));
+            Assert.NotEqual(Number(After(output, "show"), "TextRank"), Number(After(output, "show", 2), "TextRank"));
+            Assert.DoesNotContain("Wrong way!", Before(output, "press Horizontal -1"));
+            Assert.Contains("TextWrongDirection: \"Wrong way!\"", After(output, "show", 3));
+        }
+    }
+
+    [Fact]
+    public void Job20_PickupFillsTheTankSwipeUpBoostsAndAICarsUseTheirNos()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = Race(run, Drive.Concat(new[] { "show", "click WndGamePlay2.OnSwipeUp", "wait 1", "show", "wait 2.5", "show" }).ToArray());
+            Assert.Contains("TextNos: \"100\"", After(output, "show"));
+            string boosted = After(output, "show", 2);
+            Assert.True(Number(boosted, "Speed") > 200);
+            Assert.Contains("TextNosUse: \"NOS!\"", boosted);
+            Assert.True(Number(boosted, "TextNos") < 90);
+            Assert.Contains("NosCtrl : AddNos", After(output, "wait 2.5"));
+            // 3 s of boost burn 45 of the full tank; the pickup gives 10 back.
+            Assert.Equal(65, Number(After(output, "show", 3), "TextNos"));
+            Assert.Matches("\\[(Aurv|Veethavya|Nagashi)/NosLeft/NosFlame\\(Clone\\)\\] OneNosMainCarEffect\\s+Glow", output);
+        }
+    }
+
+    [Fact]
+    public void Job21_JumpOffRoadAndContactShowTheirPopupsAndTheRaceDetails()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = Race(run, Drive.Concat(new[] { "wait 5", "show", "wait 10", "click GamePlayWndReplay.OnClickSkip",
+                "click WndRacePassed.OnClick_Continue", "wait 1", "show" }).ToArray());
+            string popups = After(output, "show");
+            Assert.Contains("TextOnAir: \"On air\"", popups);
+            Assert.Contains("TextOffRoad: \"Off road\"", popups);
+            Assert.Contains("TextContact: \"Opponent contact\"", popups);
+            string details = After(output, "show", 2);
+            Assert.DoesNotContain("OnAirValue: \"0\"", details);
+            Assert.DoesNotContain("OffroadValue: \"0\"", details);
+        }
+    }
+
+    [Fact]
+    public void Job22_PauseResumeSettingsRestartAndMainMenu()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = Race(run, "press Vertical", "wait 1", "click WndGamePlay2.OnClickedPause", "show", "wait 2", "show",
+                "click GamePlayWndPause.OnClickedSettings", "click WndGamePlaySettings.OnClickCameraType", "prefs",
+                "click WndGamePlaySettings.OnClickBack", "click GamePlayWndPause.OnClickedResume", "wait 3", "show",
+                "click WndGamePlay2.OnClickedPause", "click GamePlayWndPause.OnClickedRestart", "wait 1", "show",
+                "wait 6", "click WndGamePlay2.OnClickedPause", "click GamePlayWndPause.OnClickedMainMenu", "wait 1", "show");
+            string paused = After(output, "show");
+            string time = paused.Substring(paused.IndexOf("TextTime"), 20);
+            Assert.Contains(time, After(output, "show", 2));
+            Assert.Contains("RCGameCameraTypeIndex = 1", After(output, "prefs"));
+            Assert.Contains("[GamePlayCanvas/WndGamePlay] WndGamePlay2", After(output, "show", 3));
+            Assert.DoesNotContain(time, After(output, "show", 3));
+            Assert.Contains("TextTime: \"00:00:00\"", After(output, "show", 4));
+            Assert.DoesNotContain("GamePlayCanvas", After(output, "show", 5));
+            Assert.Contains("WndStartScreenMainMenu", After(output, "show", 5));
+        }
+    }
+
+    [Fact]
+    public void Job23_FinishShowsRankTimeCupsThenDetailsAndSavesTheRewards()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = Race(run, Drive.Concat(new[] { "wait 15", "click GamePlayWndReplay.OnClickSkip", "show",
+                "click WndRacePassed.OnClick_Continue", "wait 3", "show", "click WndRaceDetails.OnClickedNext", "show", "prefs" }).ToArray());
+            string passed = After(output, "show");
+            Assert.Contains("[GamePlayCanvas/WndRacePassed] WndRacePassed", passed);
+            Assert.Contains("TextRaceTime: \"00:1", passed);
+            Assert.Contains("TextCupBronze", passed);
+            string details = After(output, "show", 2);
+            Assert.Contains("TextCoins: \"10\"", details);
+            Assert.Contains("Name: \"Aurv\"", details);
+            Assert.Contains("Name: \"Falcon\"", details);
+            Assert.Contains("[GamePlayCanvas/WndRaceDetails/SubMenu] WndRaceDetailsSubMenu", After(output, "show", 3));
+            Assert.Contains("RCGameCoinsCollected = 10", After(output, "prefs"));
+            Assert.Contains("isUserAuthenticated == FALSE", output);
+            Assert.Contains("GoogleAdmobAds : RequestInterstitial", output);
+            Assert.True(File.Exists(Path.Combine(run.DataDir, "seasonprefsdata.sd")));
+        }
+    }
+
+    [Fact]
+    public void Job24_AfterTheFinishTheCarDrivesOnWhileTheReplayShotsRunAndSkipEndsIt()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = Race(run, Drive.Concat(new[] { "wait 13", "release Vertical", "release Horizontal", "wait 4", "show",
+                "click GamePlayWndReplay.OnClickSkip", "show" }).ToArray());
+            string replay = After(output, "show");
+            Assert.Contains("RCReplayOneTransition : Play : name = Shot1", output);
+            Assert.Contains("RCC_AICarController", replay.Substring(replay.IndexOf("[Falcon]"), 400));
+            Assert.Contains("Speed: \"1", replay);
+            Assert.Contains("[GamePlayCanvas/WndReplay] GamePlayWndReplay", replay);
+            Assert.Contains("[GamePlayCanvas/WndRacePassed] WndRacePassed", After(output, "show", 2));
+        }
+    }
+}
