@@ -185,6 +185,7 @@ public class LevelSelectionMenuManger : MonoBehaviour
     /// </summary>
     void ShowFirstLevel()
     {
+        CurLevelNum = 0;
         CurLevel = CurCompLevels[0];
         ShowLevel();
         int i = CurLevel.LevelID;
