@@ -11,6 +11,7 @@ public static class GameSetup
     {
         Resources.Register("solneNiaSeasonList", SeasonData.Build());
         Resources.Register("RCVehicle List", VehicleData.Build());
+        Resources.Register("ColorPalette", GarageCarParts.Palette());
 
         SceneManager.Register(0, "SplashScreen", SplashScene.Build);
         SceneManager.Register(1, "StartScreen", StartScreenScene.Build);

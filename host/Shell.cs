@@ -151,21 +151,30 @@ public class Shell
 
     /// <summary>
     /// Calls a public method on the active instance of a game component, as the scene's button
-    /// (its onClick target) would.
+    /// (its onClick target) would; "Type@Object.Method" picks the instance on the object of that
+    /// name where the scene holds several (one button per pack, say).
     /// </summary>
     void Click(string target, string arg)
     {
         int dot = target == null ? -1 : target.LastIndexOf('.');
-        Type type = dot < 0 ? null : GameAssembly.GetTypes().FirstOrDefault(t => t.Name == target.Substring(0, dot) || t.FullName == target.Substring(0, dot));
+        string typeName = dot < 0 ? null : target.Substring(0, dot);
+        string objectName = null;
+        int at = typeName == null ? -1 : typeName.IndexOf('@');
+        if (at >= 0)
+        {
+            objectName = typeName.Substring(at + 1);
+            typeName = typeName.Substring(0, at);
+        }
+        Type type = typeName == null ? null : GameAssembly.GetTypes().FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
         if (type == null)
         {
             m_Out.WriteLine("no such game component: " + target);
             return;
         }
-        Component instance = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().FirstOrDefault(c => c.gameObject.activeInHierarchy);
+        Component instance = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (objectName == null || c.name == objectName));
         if (instance == null)
         {
-            m_Out.WriteLine("no active " + type.Name);
+            m_Out.WriteLine("no active " + type.Name + (objectName == null ? "" : " on " + objectName));
             return;
         }
         string methodName = target.Substring(dot + 1);

@@ -93,12 +93,14 @@ public class RCVechicleType : ScriptableObject
         get
         {
             float _TopSpeed = 0;
-            // Both types read the car controller, so a hovercraft reports its top speed only when
-            // its prefab also carries RCC_CarControllerV3; otherwise 0.
+            // Every type reads the car controller (the categories Cars, Trucks... as the old Car and
+            // HoverCraft), so a hovercraft reports its top speed only when its prefab also carries
+            // RCC_CarControllerV3; otherwise 0.
             switch (Type)
             {
                 case VechicleType.Car:
                 case VechicleType.HoverCraft:
+                default:
                     {
                         if (CarController != null)                  
                         {

@@ -91,6 +91,7 @@ public static class VehicleData
         car.AddComponent<OneCarAudioDisabler>();
         car.AddComponent<RCRankDistanceLabel>();
         // Garage parts (start screen: paint shop, workshop, stickers) are added here.
+        GarageCarParts.Add(car, vehicle);
         return car;
     }
 

@@ -76,8 +76,7 @@ namespace Garage
 
             if (WorkShopData.Instance && WorkShopData.Instance.m_SelectedCar)
             {
-                // Calls the car's engine refresh even for wheel changes.
-                WorkShopData.Instance.m_SelectedCar.Refresh_EngineUpgradeOnStart();
+                WorkShopData.Instance.m_SelectedCar.Refresh_WheelUpgradeOnStart();
             }
             else
             {

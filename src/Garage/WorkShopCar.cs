@@ -201,7 +201,7 @@ namespace Garage
                 _newWheel.transform.localEulerAngles = new Vector3(0, 180, 0);
             }
         }
-        void Refresh_WheelUpgradeOnStart()
+        public void Refresh_WheelUpgradeOnStart()
         {
             if (WorkShopData.Instance == null)
             {
