@@ -106,6 +106,7 @@ public static class VehicleData
         car.AddComponent<CarOpponentCollisionCounter>();
         car.AddComponent<RCReplayHandler>();
         // Garage parts (start screen: paint shop, workshop, stickers) are added here.
+        GarageCarParts.Add(car, vehicle);
         return car;
     }
 
