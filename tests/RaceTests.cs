@@ -54,13 +54,15 @@ public class RaceTests
                 "click WndStartScreenRaceSelect.OnClickPlay", "wait 1", "click WndStartScreenCarSelect.OnClickPlay", "wait 2");
             Assert.Contains("Tutorial_Level", After(first, "click WndStartScreenCarSelect.OnClickPlay"));
 
-            string output = run.Type(ToCarSelect.Concat(new[] { "click WndStartScreenCarSelect.OnClickPlay", "show", "wait 2", "show",
+            string output = run.Type(ToCarSelect.Concat(new[] { "click WndStartScreenCarSelect.OnClickPlay", "wait 1", "show",
                 "click WndStartScreenLoading.OnClickedReady", "wait 1", "show" }).ToArray());
-            string loading = After(output, "show", 2);
-            Assert.Contains("Downtown Sprint", loading);
-            Assert.Contains("\"2\"", loading);
-            Assert.Contains("\"3\"", loading);
-            Assert.Contains("[GamePlayCanvas/WndCountDown] GamePlayWndCountDown", After(output, "show", 3));
+            string loading = After(output, "show");
+            Assert.Contains("TextRaceName: \"Downtown Sprint\"", loading);
+            Assert.Contains("TextLaps: \"2\"", loading);
+            Assert.Contains("TextRacers: \"3\"", loading);
+            Assert.Contains("ButtonReady: button", loading);
+            Assert.DoesNotContain("GamePlayWndCountDown", loading);
+            Assert.Contains("[GamePlayCanvas/WndCountDown] GamePlayWndCountDown", After(output, "show", 2));
         }
     }
 

@@ -54,6 +54,7 @@ public static class StartScreenScene
         root.WndNetworkInfo = SceneKit.Add<WndStartScreenNetworkInfo>("NetworkInfo", canvas.transform);
         root.WndNetworkInfo.m_TextMessage_2d = SceneKit.Label("TextMessage", root.WndNetworkInfo.transform);
         root.StartScreenNetworkInfo = root.WndNetworkInfo.gameObject;
+        root.StartScreenLoadingObj = RaceLoadingWindow.Build(null);
         StartScreenGarage.Build(root);
     }
 
