@@ -23,7 +23,7 @@ public class RaceTests
         return run.Type(ToRace.Concat(commands).ToArray());
     }
 
-    // The part of the output after the n-th (1-based) occurrence of a command.
+    // What the n-th (1-based) occurrence of a command printed, up to the next command.
     static string After(string output, string command, int n = 1)
     {
         int at = -1;
@@ -31,7 +31,8 @@ public class RaceTests
         {
             at = output.IndexOf("> " + command, at + 1, StringComparison.Ordinal);
         }
-        return output.Substring(at);
+        int end = output.IndexOf("\n> ", at, StringComparison.Ordinal);
+        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
     }
 
     // The first number a label shows in a part of the output ("Speed: \"105 km/h\"" gives 105).
@@ -71,13 +72,14 @@ public class RaceTests
     {
         using (HostRun run = new HostRun())
         {
-            string race = After(Race(run, "show"), "show");
-            Assert.Contains("PaintShopOneCar : SetColorRaw", race + Before(race, "show"));
+            string output = Race(run, "show");
+            string race = After(output, "show");
+            Assert.Contains("PaintShopOneCar : SetColorRaw", output.Substring(output.IndexOf("> click WndStartScreenCarSelect.OnClickPlay")));
             Assert.Contains("[Falcon] RCC_CarControllerV3", race);
             Assert.Equal(3, race.Split('\n').Count(l => l.StartsWith("[") && l.Contains("RCC_AICarController, RCRelativeToPlayer")));
             Assert.Contains("[TrackNormal]", race);
             Assert.DoesNotContain("[TrackReversed]", race);
-            Assert.Equal(5, race.Split('\n').Count(l => l.Contains("TrafficVehicle")));
+            Assert.Equal(5, race.Split('\n').Count(l => l.StartsWith("[TrafficCar(Clone)]")));
         }
     }
 
@@ -90,7 +92,7 @@ public class RaceTests
                 "click WndStartScreenLoading.OnClickedReady", "wait 1", "show", "wait 3", "show", "wait 2", "show" }).ToArray());
             string countdown = After(output, "show");
             Assert.Contains("RCShowAllRacersCamera", countdown);
-            Assert.Contains("DisplayText: \"2\"", countdown);
+            Assert.Contains("DisplayText: \"3\"", countdown);
             Assert.Contains("DisplayText: \"Lap: 1/2\"", After(output, "show", 2));
             Assert.Contains("TextTime: \"00:01:", After(output, "show", 2));
             Assert.Contains("TextTime: \"00:03:", After(output, "show", 3));
@@ -183,7 +185,7 @@ public class RaceTests
             Assert.DoesNotContain(time, After(output, "show", 3));
             Assert.Contains("TextTime: \"00:00:00\"", After(output, "show", 4));
             Assert.DoesNotContain("GamePlayCanvas", After(output, "show", 5));
-            Assert.Contains("WndStartScreenMainMenu", After(output, "show", 5));
+            Assert.Contains("[StartScreenCanvas] StartScreenRootUiCtrl", After(output, "show", 5));
         }
     }
 
@@ -215,12 +217,13 @@ public class RaceTests
     {
         using (HostRun run = new HostRun())
         {
-            string output = Race(run, Drive.Concat(new[] { "wait 13", "release Vertical", "release Horizontal", "wait 4", "show",
+            string output = Race(run, Drive.Concat(new[] { "wait 13", "release Vertical", "release Horizontal", "wait 1", "show",
                 "click GamePlayWndReplay.OnClickSkip", "show" }).ToArray());
             string replay = After(output, "show");
-            Assert.Contains("RCReplayOneTransition : Play : name = Shot1", output);
-            Assert.Contains("RCC_AICarController", replay.Substring(replay.IndexOf("[Falcon]"), 400));
-            Assert.Contains("Speed: \"1", replay);
+            Assert.Contains("RCReplayOneTransition : Play : name = Shot0", output);
+            Assert.Contains("[CameraManager/ReplayCamera/ReplayCameraRig/Shot0] RCReplayOneTransition", replay);
+            Assert.Contains("RCC_AICarController", replay.Split('\n').First(l => l.StartsWith("[Falcon]")));
+            Assert.True(Number(replay, "Speed") > 50);
             Assert.Contains("[GamePlayCanvas/WndReplay] GamePlayWndReplay", replay);
             Assert.Contains("[GamePlayCanvas/WndRacePassed] WndRacePassed", After(output, "show", 2));
         }
