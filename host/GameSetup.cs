@@ -17,7 +17,6 @@ public static class GameSetup
         SceneManager.Register(1, "StartScreen", StartScreenScene.Build);
         SceneManager.Register(2, "RaceTrack_City", RaceScene.Build);
         SceneManager.Register(3, "RaceTrack_Desert", RaceScene.Build);
-        // Until the tutorial level is built, the tutorial runs on the race track.
-        SceneManager.Register(4, "Tutorial_Level", RaceScene.Build);
+        SceneManager.Register(4, "Tutorial_Level", RaceScene.BuildTutorial);
     }
 }

@@ -15,19 +15,21 @@ public static partial class RaceScene
     // The start line: the grid lies behind it, the first waypoint a little past it.
     static readonly Vector3 Start = new Vector3(100f, 0.5f, 100f);
 
-    public static void Build()
+    // Both layouts under the switcher.
+    static void Tracks()
     {
-        // Awake order is build order: the switcher hides both layouts, the level manager hands the
-        // level's values on, then the initializer picks the layout and spawns the cars.
         NormalReverseSwitcher switcher = SceneKit.Add<NormalReverseSwitcher>("TrackDirection", null);
         GameObject checkPointShape = SceneKit.Node("CheckPointShape");
         checkPointShape.AddComponent<BoxCollider>().size = new Vector3(24f, 6f, 1f);
         checkPointShape.SetActive(false);
         switcher.m_Normal = Track("TrackNormal", 1f, checkPointShape);
         switcher.m_Reversed = Track("TrackReversed", -1f, checkPointShape);
+    }
 
+    static RCGameManager Managers()
+    {
         GameObject managers = SceneKit.Node("RaceManagers");
-        managers.AddComponent<RCGameManager>();
+        RCGameManager game = managers.AddComponent<RCGameManager>();
         managers.AddComponent<RCTimeHandler>();
         managers.AddComponent<RCRankCalculation>();
         managers.AddComponent<RaceDetailsData>();
@@ -43,11 +45,12 @@ public static partial class RaceScene
         voice.m_SndOvertakingOpponent = SceneKit.Add<AudioSource>("SndOvertakingOpponent", managers.transform);
         voice.m_SndRaceEndReachedFirst = SceneKit.Add<AudioSource>("SndRaceEndReachedFirst", managers.transform);
         voice.m_SndLastStretch = SceneKit.Add<AudioSource>("SndLastStretch", managers.transform);
+        return game;
+    }
 
-        GameObject level = SceneKit.Node("LevelDefinition");
-        level.AddComponent<TrafficVehicleManager>();
-        level.AddComponent<LevelDefinitionManager>().m_ListOfAiCars = new System.Collections.Generic.List<AiCarDependValues>();
-
+    // The initializer on the grid and the controls the player's car reads.
+    static RCGameIntializer Racers()
+    {
         RCGameIntializer initializer = SceneKit.Add<RCGameIntializer>("GameIntializer", null);
         initializer.m_SpawnPointsCurrent = Grid();
 
@@ -55,6 +58,21 @@ public static partial class RaceScene
         controls.AddComponent<RCC_MobileButtons>();
         RCC_DashboardInputs dashboard = controls.AddComponent<RCC_DashboardInputs>();
         dashboard.KMHLabel = SceneKit.Label("Speed", controls.transform);
+        return initializer;
+    }
+
+    public static void Build()
+    {
+        // Awake order is build order: the switcher hides both layouts, the level manager hands the
+        // level's values on, then the initializer picks the layout and spawns the cars.
+        Tracks();
+        Managers();
+
+        GameObject level = SceneKit.Node("LevelDefinition");
+        level.AddComponent<TrafficVehicleManager>();
+        level.AddComponent<LevelDefinitionManager>().m_ListOfAiCars = new System.Collections.Generic.List<AiCarDependValues>();
+
+        Racers();
 
         Ground();
         Cameras();
@@ -181,7 +199,7 @@ public static partial class RaceScene
         return window.gameObject;
     }
 
-    static void Ui()
+    static GamePlayRootUiCtrl Ui()
     {
         GameObject canvas = SceneKit.Node("GamePlayCanvas");
         canvas.AddComponent<Canvas>();
@@ -219,6 +237,7 @@ public static partial class RaceScene
         dashboard.m_Suffixfix = SceneKit.Label("TextRankSuffix", dashboard.transform);
         dashboard.WrongDirectionIcon = SceneKit.Node("WrongDirectionIcon", dashboard.transform);
         SceneKit.Label("TextWrongDirection", dashboard.WrongDirectionIcon.transform, "Wrong way!");
+        return root;
     }
 
     // The race HUD: the 2D controls (gas, brake, camera, mirror, reset, pause), the mirror and NOS.

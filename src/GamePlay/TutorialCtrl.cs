@@ -78,7 +78,7 @@ namespace GamePlay
 
 			case TutorialTriggerType.HAND_BRAKE:
 				Debug.Log ("TutorialCtrl : OnTutorialTrigger : trigger type HAND_BRAKE");
-				ShowBrake (isEntered);
+				ShowHandBrake (isEntered);
 				break;
 
 			// FINISH does not look at isEntered, so it runs on enter and on exit alike.
