@@ -8,8 +8,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Reads the typed commands (one a line) and prints what Unity would show: show, click, press,
-/// release, wait, prefs, quit. Every command but wait and quit is followed by one frame.
+/// Reads the typed commands (one a line) and prints what Unity would show: show, click, type,
+/// press, release, wait, prefs, quit; network and room set the world outside the game (the Photon
+/// server). Every command but wait and quit is followed by one frame.
 /// </summary>
 public class Shell
 {
@@ -70,8 +71,17 @@ public class Shell
             case "click":
                 Click(arg, words.Length > 2 ? string.Join(" ", words.Skip(2)) : null);
                 break;
+            case "type":
+                TypeInto(arg, string.Join(" ", words.Skip(2)));
+                break;
+            case "network":
+                PhotonNetwork.SimulateConnectionFailure = arg == "down";
+                break;
+            case "room":
+                OpenRoomOfAnotherPlayer(arg, string.Join(" ", words.Skip(2)));
+                break;
             default:
-                m_Out.WriteLine("unknown command: " + words[0] + " (show, click Type.Method [arg], press/release NAME [value], wait SECONDS, prefs, quit)");
+                m_Out.WriteLine("unknown command: " + words[0] + " (show, click Type.Method [arg], type FIELD TEXT, press/release NAME [value], wait SECONDS, prefs, network down/up, room NAME LEVEL, quit)");
                 return true;
         }
         EngineHost.Frame();
@@ -193,6 +203,44 @@ public class Shell
         {
             m_Out.WriteLine("ERROR " + e.InnerException);
         }
+    }
+
+    /// <summary>
+    /// Types the text into the active input field of that name and ends the edit, as the user
+    /// does: the field's onEndEdit listeners get the text.
+    /// </summary>
+    void TypeInto(string fieldName, string text)
+    {
+        InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == fieldName && f.gameObject.activeInHierarchy);
+        if (field == null)
+        {
+            m_Out.WriteLine("no active input field " + fieldName);
+            return;
+        }
+        field.text = text;
+        field.onEndEdit.Invoke(text);
+    }
+
+    /// <summary>
+    /// Another player (absent: the Photon stand-in has one local player) opens a room for the level
+    /// of that name on the server, with the properties the game gives its rooms
+    /// (CustomPhotonConnections.createPhotonRoom, MenuLobby's "DM" mode and room size).
+    /// </summary>
+    void OpenRoomOfAnotherPlayer(string roomName, string levelName)
+    {
+        solneNiaSeasonList seasons = (solneNiaSeasonList)Resources.Load("solneNiaSeasonList");
+        solneNiaLevel level = seasons.solneNiaSeasons.SelectMany(s => s.SeasonLevels).FirstOrDefault(l => l.levelNAME == levelName);
+        if (roomName == null || level == null)
+        {
+            m_Out.WriteLine("room NAME LEVEL: no level named " + levelName);
+            return;
+        }
+        RoomOptions options = new RoomOptions { MaxPlayers = 10, CustomRoomProperties = new ExitGames.Client.Photon.Hashtable() };
+        options.CustomRoomProperties.Add("LevelName", level.levelNAME);
+        options.CustomRoomProperties.Add("MapName", level.levelSpecDefinition.sceneName);
+        options.CustomRoomProperties.Add("GameMode", "DM");
+        options.CustomRoomPropertiesForLobby = new[] { "LevelName", "MapName", "GameMode" };
+        PhotonNetwork.SimulateRoomOfAnotherPlayer(roomName, "Rival", options);
     }
 
     static object Convert(string arg, Type type)

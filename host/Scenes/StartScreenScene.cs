@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// Build index 1: the start screen. The scene init with the VR viewer pivot and the main camera
 /// (gaze module, reticle), the managers (camera motion, ads, audio, daily bonus, lobby, level
 /// selection, level zone) and the root UI with its windows: main menu, settings, daily bonus,
-/// race select and network info; the garage windows come from StartScreenGarage.
+/// race select and network info; the garage windows come from StartScreenGarage, the lobby and
+/// room list from StartScreenLobby.
 /// </summary>
 public static class StartScreenScene
 {
@@ -35,7 +36,7 @@ public static class StartScreenScene
             audio.m_MusicTracks.Add(new AudioClip { name = "MusicStyle" + i });
         }
         SceneKit.Add<DaylyBonus>("DaylyBonus", null);
-        SceneKit.Add<MenuLobby>("MenuLobby", null).gameObject.tag = "Network";
+        MenuLobby lobby = StartScreenLobby.Lobby();
         SceneKit.Add<LevelSelectionMenuManger>("LevelSelection", null);
         LevelsZone();
 
@@ -55,6 +56,7 @@ public static class StartScreenScene
         root.WndNetworkInfo.m_TextMessage_2d = SceneKit.Label("TextMessage", root.WndNetworkInfo.transform);
         root.StartScreenNetworkInfo = root.WndNetworkInfo.gameObject;
         StartScreenGarage.Build(root);
+        StartScreenLobby.Windows(root, lobby);
     }
 
     /// <summary>

@@ -60,6 +60,25 @@ public static class PhotonNetwork
         s_Instantiated.Clear();
     }
 
+    /// <summary>
+    /// Stand-in only (host/test-facing, not PUN): another player, absent from this machine, creates a
+    /// room on the server as its own CreateRoom would. The room is listed in the lobby and can be
+    /// joined; that player stays in it as its master client.
+    /// </summary>
+    public static void SimulateRoomOfAnotherPlayer(string roomName, string playerName, RoomOptions roomOptions)
+    {
+        if (s_Rooms.ContainsKey(roomName))
+        {
+            Debug.LogWarning("PhotonNetwork.SimulateRoomOfAnotherPlayer : a room " + roomName + " already exists.");
+            return;
+        }
+        Room r = new Room(roomName, roomOptions);
+        PhotonPlayer other = new PhotonPlayer();
+        other.name = playerName;
+        r.Add(other);
+        s_Rooms[roomName] = r;
+    }
+
     public static PhotonPlayer player
     {
         get { return s_Player; }

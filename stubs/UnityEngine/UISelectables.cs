@@ -71,6 +71,14 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
         public string text { get; set; } = string.Empty;
+
+        /// <summary>Raised with the text when the user ends editing (the host's typed text).</summary>
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
     }
 }
