@@ -796,8 +796,9 @@ namespace UnityEngine
             {
                 return;
             }
-            r.Op.m_Progress = 0.9f;
-            if (r.Op.allowSceneActivation)
+            // Loading takes nine frames: progress rises by 0.1 a frame and holds at 0.9 until activation.
+            r.Op.m_Progress = Math.Min(0.9f, 0.1f * (Time.s_FrameCount - r.Op.m_RequestFrame));
+            if (r.Op.m_Progress >= 0.9f && r.Op.allowSceneActivation)
             {
                 s_Loads.Remove(r);
                 DoLoad(r);
