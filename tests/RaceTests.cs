@@ -62,6 +62,7 @@ public class RaceTests
             Assert.Contains("TextLaps: \"2\"", loading);
             Assert.Contains("TextRacers: \"3\"", loading);
             Assert.Contains("ButtonReady: button", loading);
+            Assert.DoesNotContain("TextPercents: \"0 %\"", loading);
             Assert.DoesNotContain("GamePlayWndCountDown", loading);
             Assert.Contains("[GamePlayCanvas/WndCountDown] GamePlayWndCountDown", After(output, "show", 2));
         }
