@@ -27,11 +27,6 @@ namespace UnityEngine
         {
             m_Alpha = alpha;
         }
-
-        public float GetAlpha()
-        {
-            return m_Alpha;
-        }
     }
 }
 
