@@ -11,10 +11,12 @@ public static class GameSetup
     {
         Resources.Register("solneNiaSeasonList", SeasonData.Build());
         Resources.Register("RCVehicle List", VehicleData.Build());
+        NetworkCars.Register((RCVehiclesList)Resources.Load("RCVehicle List"));
         Resources.Register("ColorPalette", GarageCarParts.Palette());
 
         SceneManager.Register(0, "SplashScreen", SplashScene.Build);
-        SceneManager.Register(1, "StartScreen", StartScreenScene.Build);
+        // src knows the start screen as "StartScreen_2": the garage's cars keep their network parts off there.
+        SceneManager.Register(1, "StartScreen_2", StartScreenScene.Build);
         SceneManager.Register(2, "RaceTrack_City", RaceScene.Build);
         SceneManager.Register(3, "RaceTrack_Desert", RaceScene.Build);
         // Until the tutorial level is built, the tutorial runs on the race track.

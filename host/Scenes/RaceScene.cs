@@ -59,6 +59,7 @@ public static partial class RaceScene
         Ground();
         Cameras();
         Ui();
+        Multiplayer();
     }
 
     // A point of the loop at arc length s past the start line, and the heading there.

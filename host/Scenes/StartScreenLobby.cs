@@ -6,8 +6,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The multiplayer part of the start screen: the lobby (MenuLobby on the object tagged Network, its
-/// maps the levels of the season list), the quick-play button under the main menu's multiplayer
-/// pivot, and the room list window with its row prefabs, player and room name fields.
+/// maps the levels of the season list) and the room list window with its row prefabs, player and
+/// room name fields, create-room and quick-play buttons.
 /// </summary>
 public static class StartScreenLobby
 {
@@ -26,9 +26,6 @@ public static class StartScreenLobby
 
     public static void Windows(StartScreenRootUiCtrl root, MenuLobby lobby)
     {
-        WndStartScreenMainMenu menu = root.StartScreenMainMenuObj.GetComponent<WndStartScreenMainMenu>();
-        SceneKit.Button("ButtonQuickPlay", menu.PivotNowMultiplayer_2d.transform, lobby.OnQuickPlay);
-
         Transform ui, ui3d;
         WndStartScreenRoomDetails rooms = StartScreenScene.Window<WndStartScreenRoomDetails>("RoomDetails", root.transform, out ui, out ui3d);
         rooms.m_InpPlayerName_2d = Field("InputPlayerName", ui, rooms.OnInputChange_PlayerName);
@@ -42,6 +39,7 @@ public static class StartScreenLobby
         rooms.m_UiPingGrid_2D = SceneKit.Node("Ping", rooms.m_UiActiveRoomDetails_2D.transform);
         rooms.m_NoRoomDisplay_2D = StartScreenScene.Pivot("NoRooms", ui, "No rooms for this level yet");
         SceneKit.Button("ButtonCreateRoom", ui, rooms.OnClick_CreateNewRoom);
+        SceneKit.Button("ButtonQuickPlay", ui, lobby.OnQuickPlay);
         SceneKit.Button("ButtonBack", ui, rooms.OnClick_Back);
 
         rooms.m_InpPlayerName_3d = Field("InputPlayerName3d", ui3d, rooms.OnInputChange_PlayerName);

@@ -307,6 +307,7 @@ public static class PhotonNetwork
             }
         }
         s_Instantiated.Add(go);
+        Debug.Log("PhotonNetwork.Instantiate : " + prefabName + " at " + position + " for player " + s_Player.ID);
         object[] info = new object[] { new PhotonMessageInfo() };
         foreach (UnityEngine.MonoBehaviour behaviour in go.GetComponents<UnityEngine.MonoBehaviour>())
         {

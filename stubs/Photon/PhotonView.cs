@@ -82,6 +82,8 @@ public class PhotonView : Photon.MonoBehaviour
 {
     public int ownerId;
     public int viewID;
+    /// <summary>The components whose OnPhotonSerializeView it sends (set in the scene or prefab); one player: nobody to send to.</summary>
+    public List<Component> ObservedComponents = new List<Component>();
 
     public PhotonPlayer owner
     {
@@ -109,6 +111,7 @@ public class PhotonView : Photon.MonoBehaviour
             Debug.LogWarning("PhotonView.RPC : \"" + methodName + "\" not sent, the client is not in a room.");
             return;
         }
+        Debug.Log("PhotonView.RPC : " + methodName + " to " + target + " from view " + viewID + " (" + gameObject.name + ")");
         if (target == PhotonTargets.Others || (target == PhotonTargets.MasterClient && !PhotonNetwork.isMasterClient))
         {
             return;
