@@ -44,22 +44,6 @@ public static class PhotonNetwork
     private static readonly Queue<KeyValuePair<string, object[]>> s_Incoming = new Queue<KeyValuePair<string, object[]>>();
     private static readonly List<GameObject> s_Instantiated = new List<GameObject>();
 
-    /// <summary>Stand-in only (host/test-facing, not PUN): forgets the connection, rooms, queue and local player.</summary>
-    public static void Reset()
-    {
-        SimulateConnectionFailure = false;
-        isMessageQueueRunning = true;
-        sendRate = 20;
-        sendRateOnSerialize = 10;
-        s_Connected = s_InsideLobby = s_OfflineMode = s_LoadingLevelAndPausedNetwork = false;
-        s_Room = null;
-        s_Player = new PhotonPlayer();
-        s_LastViewId = 0;
-        s_Rooms.Clear();
-        s_Incoming.Clear();
-        s_Instantiated.Clear();
-    }
-
     /// <summary>
     /// Stand-in only (host/test-facing, not PUN): another player, absent from this machine, creates a
     /// room on the server as its own CreateRoom would. The room is listed in the lobby and can be

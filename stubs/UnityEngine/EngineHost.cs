@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop (engine stand-in; see README). Not a Unity API: the host
-// drives the game through it (Reset, Frame, Run, BuildAsset, QuitRequested); the engine stand-in
+// drives the game through it (Frame, Run, BuildAsset, QuitRequested); the engine stand-in
 // uses the same code for the whole lifecycle.
 using System;
 using System.Collections;
@@ -52,39 +52,6 @@ namespace UnityEngine
         public static bool QuitRequested { get; set; }
 
         // ---- host-facing ----
-
-        // Forgets every object, scene, resource, input and the clock; reloads PlayerPrefs.
-        public static void Reset()
-        {
-            foreach (GameObject go in s_Objects)
-            {
-                go.m_Destroyed = true;
-                foreach (Component c in go.m_Components)
-                {
-                    c.m_Destroyed = true;
-                }
-            }
-            s_Objects.Clear();
-            s_Behaviours.Clear();
-            s_StartQueue.Clear();
-            s_Coroutines.Clear();
-            s_Invokes.Clear();
-            s_Destroys.Clear();
-            s_Loads.Clear();
-            s_Deferred.Clear();
-            s_Deferring = false;
-            s_BuildingAsset = 0;
-            s_InFrame = false;
-            s_FixedAccumulator = 0;
-            s_QuitSent = false;
-            QuitRequested = false;
-            Time.Reset();
-            Input.Reset();
-            Resources.Reset();
-            SceneManager.Reset();
-            Random.InitState(0);
-            PlayerPrefs.Reload();
-        }
 
         // Objects created inside build are prefab assets: no lifecycle, not in the scene, kept across loads.
         public static T BuildAsset<T>(Func<T> build)

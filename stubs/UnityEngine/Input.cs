@@ -51,15 +51,6 @@ namespace UnityEngine
             s_Axes[name] = value;
         }
 
-        internal static void Reset()
-        {
-            s_Held.Clear();
-            s_HeldLastFrame.Clear();
-            s_Down.Clear();
-            s_Up.Clear();
-            s_Axes.Clear();
-        }
-
         // Called at the start of each frame: a change made since the last frame is "down"/"up" for this frame only.
         internal static void NewFrame()
         {

@@ -220,12 +220,7 @@ namespace UnityEngine
 
     public sealed class Random
     {
-        private static System.Random s_Random = new System.Random(0);
-
-        public static void InitState(int seed)
-        {
-            s_Random = new System.Random(seed);
-        }
+        private static readonly System.Random s_Random = new System.Random(0);
 
         // Inclusive of both ends.
         public static float Range(float min, float max)

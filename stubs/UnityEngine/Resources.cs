@@ -12,11 +12,6 @@ namespace UnityEngine
             s_Assets[path] = asset;
         }
 
-        internal static void Reset()
-        {
-            s_Assets.Clear();
-        }
-
         public static Object Load(string path)
         {
             Object asset;

@@ -60,13 +60,6 @@ namespace UnityEngine.SceneManagement
             s_Scenes.Add(new Entry { BuildIndex = buildIndex, Name = name, Build = build });
         }
 
-        internal static void Reset()
-        {
-            s_Scenes.Clear();
-            s_Active = new Scene("", -1);
-            sceneLoaded = null;
-        }
-
         // ---- Unity API ----
 
         public static Scene GetActiveScene()

@@ -12,16 +12,6 @@ namespace UnityEngine
         internal static bool s_InFixedStep;
         private static float s_TimeScale = 1f;
 
-        internal static void Reset()
-        {
-            s_Time = 0f;
-            s_DeltaTime = 0f;
-            s_UnscaledTime = 0f;
-            s_FrameCount = 0;
-            s_InFixedStep = false;
-            s_TimeScale = 1f;
-        }
-
         internal static void Advance()
         {
             s_FrameCount++;
