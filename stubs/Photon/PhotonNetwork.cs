@@ -44,20 +44,23 @@ public static class PhotonNetwork
     private static readonly Queue<KeyValuePair<string, object[]>> s_Incoming = new Queue<KeyValuePair<string, object[]>>();
     private static readonly List<GameObject> s_Instantiated = new List<GameObject>();
 
-    /// <summary>Stand-in only (host/test-facing, not PUN): forgets the connection, rooms, queue and local player.</summary>
-    public static void Reset()
+    /// <summary>
+    /// Stand-in only (host/test-facing, not PUN): another player, absent from this machine, creates a
+    /// room on the server as its own CreateRoom would. The room is listed in the lobby and can be
+    /// joined; that player stays in it as its master client.
+    /// </summary>
+    public static void SimulateRoomOfAnotherPlayer(string roomName, string playerName, RoomOptions roomOptions)
     {
-        SimulateConnectionFailure = false;
-        isMessageQueueRunning = true;
-        sendRate = 20;
-        sendRateOnSerialize = 10;
-        s_Connected = s_InsideLobby = s_OfflineMode = s_LoadingLevelAndPausedNetwork = false;
-        s_Room = null;
-        s_Player = new PhotonPlayer();
-        s_LastViewId = 0;
-        s_Rooms.Clear();
-        s_Incoming.Clear();
-        s_Instantiated.Clear();
+        if (s_Rooms.ContainsKey(roomName))
+        {
+            Debug.LogWarning("PhotonNetwork.SimulateRoomOfAnotherPlayer : a room " + roomName + " already exists.");
+            return;
+        }
+        Room r = new Room(roomName, roomOptions);
+        PhotonPlayer other = new PhotonPlayer();
+        other.name = playerName;
+        r.Add(other);
+        s_Rooms[roomName] = r;
     }
 
     public static PhotonPlayer player
@@ -288,6 +291,7 @@ public static class PhotonNetwork
             }
         }
         s_Instantiated.Add(go);
+        Debug.Log("PhotonNetwork.Instantiate : " + prefabName + " at " + position + " for player " + s_Player.ID);
         object[] info = new object[] { new PhotonMessageInfo() };
         foreach (UnityEngine.MonoBehaviour behaviour in go.GetComponents<UnityEngine.MonoBehaviour>())
         {
