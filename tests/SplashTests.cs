@@ -16,6 +16,7 @@ public class SplashTests
             Assert.DoesNotContain("[StartScreen", beforeClick);
             string afterClick = output.Substring(output.IndexOf("> click"));
             Assert.DoesNotContain("SplashCanvas", afterClick);
+            Assert.Contains("[StartScreenCanvas/MainMenu] WndStartScreenMainMenu", afterClick);
             Assert.True(File.Exists(Path.Combine(run.DataDir, "seasonprefsdata.sd")));
         }
     }
