@@ -338,8 +338,8 @@ public class MenuLobby : CustomPhotonConnections
     }
     
     /// <summary>
-    /// setOfflineMode receives false in both branches: Photon refuses offline mode while connected,
-    /// so switching multiplayer off leaves the connection (and the lobby) as it is.
+    /// setOfflineMode receives the inverse of multiplayer in both branches: true when off, false
+    /// when on.
     /// </summary>
     public void OnMultiplayerMode(bool isMultiplayerOn)
     {
