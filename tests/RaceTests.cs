@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -209,7 +208,8 @@ public class RaceTests
             Assert.Contains("RCGameCoinsCollected = 10", After(output, "prefs"));
             Assert.Contains("isUserAuthenticated == FALSE", output);
             Assert.Contains("GoogleAdmobAds : RequestInterstitial", output);
-            Assert.True(File.Exists(Path.Combine(run.DataDir, "seasonprefsdata.sd")));
+            string menu = run.Type("wait 3", "click SplashScreenImage.OnClickedNonVr", "wait 1", "click WndStartScreenMainMenu.OnClickPlay", "show");
+            Assert.Contains("LevelScore: \"" + Number(details, "TextScore") + "\"", After(menu, "show"));
         }
     }
 
