@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class GoogleAdmobAds
 {
-    public enum AdState
+    private enum AdState
     {
         None,
         Created,
@@ -16,8 +16,8 @@ public class GoogleAdmobAds
 
     private static GoogleAdmobAds s_Instance;
 
-    public AdState BannerState { get; private set; }
-    public AdState InterstitialState { get; private set; }
+    private AdState BannerState { get; set; }
+    private AdState InterstitialState { get; set; }
 
     public static GoogleAdmobAds getInstance()
     {

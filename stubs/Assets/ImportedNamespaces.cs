@@ -1,5 +1,6 @@
 // Stand-in for namespaces of assets that src imports without using any type of them (see README).
-// C# has no empty namespace, so each holds one small internal placeholder type.
+// A namespace with no type does not reach the compiled library, so each holds one small internal
+// placeholder type.
 
 // namespace imported by src/MenuManager.cs; no type of it is used.
 namespace I2.Loc

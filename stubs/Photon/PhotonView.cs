@@ -38,18 +38,9 @@ public struct PhotonMessageInfo
 /// <summary>The data of one OnPhotonSerializeView call: written with SendNext, read back in the same order.</summary>
 public class PhotonStream
 {
-    private readonly bool m_Write;
     private readonly Queue<object> m_Data = new Queue<object>();
 
-    public PhotonStream(bool write)
-    {
-        m_Write = write;
-    }
-
-    public bool isWriting
-    {
-        get { return m_Write; }
-    }
+    public bool isWriting { get; }
 
     public void SendNext(object obj)
     {

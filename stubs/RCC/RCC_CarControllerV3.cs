@@ -8,7 +8,7 @@ using UnityEngine;
 public class RCC_CarControllerV3 : MonoBehaviour
 {
     public enum WheelType { RWD, AWD }
-    public enum IndicatorsOn { Off }
+    public enum IndicatorsOn { }
 
     public WheelType _wheelTypeChoise = WheelType.RWD;
     public bool AIController;

@@ -1,6 +1,6 @@
 // Stand-in for the Realistic Car Controller asset's dashboard inputs (plain kinematic car; with the
 // game's own addition Instance; see README). It keeps the player's car, which RCC_Camera follows,
-// and, as the asset's dashboard does, shows the car's speed (KMH) on its speed label.
+// and, as the asset's dashboard does, shows the car's speed on its speed label (KMHLabel).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,7 +9,6 @@ public class RCC_DashboardInputs : MonoBehaviour
     public static RCC_DashboardInputs Instance;
 
     public Text KMHLabel;
-    public float KMH;
 
     internal RCC_CarControllerV3 vehicle;
 
@@ -29,10 +28,9 @@ public class RCC_DashboardInputs : MonoBehaviour
         {
             return;
         }
-        KMH = Mathf.Abs(vehicle.speed);
         if (KMHLabel != null)
         {
-            KMHLabel.text = Mathf.RoundToInt(KMH) + " km/h";
+            KMHLabel.text = Mathf.RoundToInt(Mathf.Abs(vehicle.speed)) + " km/h";
         }
     }
 }

@@ -1,18 +1,13 @@
-// Stand-in for UnityEngine's coroutine types: YieldInstruction, Coroutine, WaitForSeconds(Realtime), WaitForEndOfFrame, AsyncOperation (engine stand-in; see README).
+// Stand-in for UnityEngine's coroutine types: Coroutine, WaitForSeconds(Realtime), WaitForEndOfFrame, AsyncOperation (engine stand-in; see README).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_WaitFrame;
@@ -24,7 +19,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
 
@@ -49,7 +44,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
@@ -73,7 +68,7 @@ namespace UnityEngine
     }
 
     // A scene load in progress (SceneManager.LoadSceneAsync) or an already finished operation.
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal bool m_IsDone;
         internal float m_Progress;

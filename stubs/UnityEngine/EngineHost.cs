@@ -605,7 +605,6 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.m_Owner = mb;
-            co.m_Root = routine;
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Step(co);

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Input (engine stand-in; see README). The host sets buttons and axes;
-// keys and mouse buttons are buttons named after their KeyCode ("Escape", "Tab", "Mouse0").
+// keys are buttons named after their KeyCode ("Escape", "Tab"), mouse buttons "Mouse0", "Mouse1"...
 using System;
 using System.Collections.Generic;
 
@@ -7,21 +7,14 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Tab = 9,
-        Escape = 27,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325
+        Escape = 27
     }
 
     public enum TouchPhase
     {
         Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
+        Ended = 3
     }
 
     public struct Touch

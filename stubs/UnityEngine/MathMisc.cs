@@ -88,21 +88,12 @@ namespace UnityEngine
         }
     }
 
+    // Nothing is drawn, so nothing reads a rectangle's values.
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
-
     }
 
     public struct Ray
@@ -197,12 +188,10 @@ namespace UnityEngine
         }
     }
 
+    // Only the diagonal is kept: the game only asks for the identity.
     public struct Matrix4x4
     {
-        private float m00, m01, m02, m03;
-        private float m10, m11, m12, m13;
-        private float m20, m21, m22, m23;
-        private float m30, m31, m32, m33;
+        private float m00, m11, m22, m33;
 
         public static Matrix4x4 identity
         {

@@ -11,16 +11,14 @@ namespace UnityEngine
     {
         private Collider m_Collider;
 
-        internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
+        internal RaycastHit(Collider collider, Vector3 point, float distance)
         {
             m_Collider = collider;
             this.point = point;
-            this.normal = normal;
             this.distance = distance;
         }
 
         public Vector3 point { get; private set; }
-        public Vector3 normal { get; private set; }
         public float distance { get; private set; }
         public Collider collider { get { return m_Collider; } }
         public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
@@ -38,30 +36,26 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        internal ContactPoint(Vector3 point, Vector3 normal, Collider otherCollider)
+        internal ContactPoint(Vector3 point, Collider otherCollider)
         {
             this.point = point;
-            this.normal = normal;
             this.otherCollider = otherCollider;
         }
 
         public Vector3 point { get; private set; }
-        public Vector3 normal { get; private set; }
         public Collider otherCollider { get; private set; }
     }
 
     // What one side of a collision is told about the other side.
     public class Collision
     {
-        internal Collision(Collider other, Vector3 relativeVelocity, ContactPoint[] contacts)
+        internal Collision(Collider other, ContactPoint[] contacts)
         {
             collider = other;
-            this.relativeVelocity = relativeVelocity;
             this.contacts = contacts;
         }
 
         public Collider collider { get; private set; }
-        public Vector3 relativeVelocity { get; private set; }
         public ContactPoint[] contacts { get; private set; }
 
         public Transform transform
@@ -214,33 +208,12 @@ namespace UnityEngine
                 if (s.Bounds.IntersectRay(ray, out d) && d <= best)
                 {
                     Vector3 p = ray.GetPoint(d);
-                    hitInfo = new RaycastHit(s.Collider, p, FaceNormal(s.Bounds, p), d);
+                    hitInfo = new RaycastHit(s.Collider, p, d);
                     best = d;
                     found = true;
                 }
             }
             return found;
-        }
-
-        // Normal of the box face that a point on its surface lies on.
-        private static Vector3 FaceNormal(Bounds b, Vector3 p)
-        {
-            Vector3 lo = b.min;
-            Vector3 hi = b.max;
-            Vector3 n = Vector3.zero;
-            float best = float.MaxValue;
-            for (int i = 0; i < 3; i++)
-            {
-                float dl = Mathf.Abs(p[i] - lo[i]);
-                float dh = Mathf.Abs(p[i] - hi[i]);
-                if (Mathf.Min(dl, dh) < best)
-                {
-                    best = Mathf.Min(dl, dh);
-                    n = Vector3.zero;
-                    n[i] = dl < dh ? -1f : 1f;
-                }
-            }
-            return n;
         }
 
         // One physics step, run by the frame loop after each FixedUpdate round.
@@ -333,9 +306,9 @@ namespace UnityEngine
                 {
                     Vector3 lo = Vector3.Max(a.min, b.min);
                     Vector3 hi = Vector3.Min(a.max, b.max);
-                    contacts = new[] { new ContactPoint((lo + hi) * 0.5f, ContactNormal(a, b), other) };
+                    contacts = new[] { new ContactPoint((lo + hi) * 0.5f, other) };
                 }
-                arg = new Collision(other, Velocity(self) - Velocity(other), contacts);
+                arg = new Collision(other, contacts);
             }
             GameObject go = self.gameObject;
             Rigidbody body = self.attachedRigidbody;
@@ -344,30 +317,6 @@ namespace UnityEngine
             {
                 body.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
             }
-        }
-
-        private static Vector3 Velocity(Collider c)
-        {
-            Rigidbody body = c.attachedRigidbody;
-            return body != null ? body.velocity : Vector3.zero;
-        }
-
-        // Along the axis of least overlap, pointing from the other box toward this one.
-        private static Vector3 ContactNormal(Bounds self, Bounds other)
-        {
-            Vector3 n = Vector3.up;
-            float least = float.MaxValue;
-            for (int i = 0; i < 3; i++)
-            {
-                float overlap = Mathf.Min(self.max[i], other.max[i]) - Mathf.Max(self.min[i], other.min[i]);
-                if (overlap < least)
-                {
-                    least = overlap;
-                    n = Vector3.zero;
-                    n[i] = self.center[i] >= other.center[i] ? 1f : -1f;
-                }
-            }
-            return n;
         }
     }
 }

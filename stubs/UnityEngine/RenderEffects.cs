@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Light, LensFlare and ParticleSystem (engine stand-in; see README).
-// Nothing is lit or emitted; they hold their values and playing state.
+// Nothing is lit or emitted; they hold their values.
 namespace UnityEngine
 {
     public class Light : Behaviour
@@ -15,8 +15,6 @@ namespace UnityEngine
     {
         private MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
 
-        public bool isPlaying { get; private set; }
-
         public MainModule main
         {
             get { return new MainModule(this); }
@@ -24,12 +22,10 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         // A view on the system's main settings: setting through a copy changes the system.

@@ -23,14 +23,7 @@ namespace UnityEngine
     // A sprite is a part of a texture; only the texture is kept.
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            Sprite sprite = new Sprite();
-            sprite.texture = texture;
-            return sprite;
-        }
+        public Texture2D texture { get; }
     }
 
     public sealed class Texture2D : Texture

@@ -1,7 +1,5 @@
 // Stand-in for Unity's Canvas, CanvasRenderer (UnityEngine) and CanvasScaler, GraphicRaycaster
 // (UnityEngine.UI) (engine stand-in; see README). Nothing is drawn; they hold their values.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine
 {
     [RequireComponent(typeof(RectTransform))]
@@ -32,11 +30,10 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public class CanvasScaler : UIBehaviour
+    public class CanvasScaler : MonoBehaviour
     {
         public enum ScaleMode
         {
-            ConstantPixelSize,
             ScaleWithScreenSize
         }
 
@@ -44,13 +41,13 @@ namespace UnityEngine.UI
         public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
     }
 
-    public class GraphicRaycaster : BaseRaycaster
+    public class GraphicRaycaster : MonoBehaviour
     {
         /// <summary>
         /// Null for a screen-space-overlay canvas (or a camera canvas without a camera), else the
         /// canvas camera, falling back to the main camera.
         /// </summary>
-        public override Camera eventCamera
+        public Camera eventCamera
         {
             get
             {

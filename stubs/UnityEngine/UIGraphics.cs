@@ -1,21 +1,14 @@
-// Stand-in for Unity's UnityEngine.UI graphics: Graphic, MaskableGraphic, Text, Image, RawImage
+// Stand-in for Unity's UnityEngine.UI graphics: Graphic, Text, Image, RawImage
 // (engine stand-in; see README). Nothing is drawn; they hold their values.
 using System;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
     [RequireComponent(typeof(CanvasRenderer))]
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
-
-        /// <summary>The texture the graphic draws with (none for a plain graphic).</summary>
-        public virtual Texture mainTexture
-        {
-            get { return null; }
-        }
 
         public CanvasRenderer canvasRenderer
         {
@@ -37,17 +30,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text { get; set; } = string.Empty;
         public int fontSize { get; set; } = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         float m_FillAmount = 1f;
 
@@ -60,19 +49,15 @@ namespace UnityEngine.UI
             set { m_FillAmount = Math.Clamp(value, 0f, 1f); }
         }
 
-        public override Texture mainTexture
+        /// <summary>The texture the image draws with: its sprite's.</summary>
+        public Texture mainTexture
         {
             get { return sprite == null ? null : sprite.texture; }
         }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture { get; set; }
-
-        public override Texture mainTexture
-        {
-            get { return texture; }
-        }
     }
 }

@@ -1,33 +1,22 @@
-// Stand-in for Unity's UnityEngine.UI layout components: LayoutElement, LayoutGroup,
-// HorizontalLayoutGroup, AspectRatioFitter (engine stand-in; see README). No layout is computed;
-// they hold their values.
-using UnityEngine.EventSystems;
+// Stand-in for Unity's UnityEngine.UI layout components: LayoutElement, HorizontalLayoutGroup,
+// AspectRatioFitter (engine stand-in; see README). No layout is computed; they hold their values.
 
 namespace UnityEngine.UI
 {
-    public class LayoutElement : UIBehaviour
+    public class LayoutElement : MonoBehaviour
     {
         public float minHeight { get; set; } = -1f;
         public float preferredHeight { get; set; } = -1f;
     }
 
-    public abstract class LayoutGroup : UIBehaviour
+    public class HorizontalLayoutGroup : MonoBehaviour
     {
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-    }
-
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-    }
-
-    public class AspectRatioFitter : UIBehaviour
+    public class AspectRatioFitter : MonoBehaviour
     {
         public enum AspectMode
         {
-            None,
             HeightControlsWidth
         }
 

@@ -2,7 +2,6 @@
 // InputField (engine stand-in; see README). They hold their values and raise their events.
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -11,7 +10,7 @@ namespace UnityEngine.UI
         public Sprite highlightedSprite { get; set; }
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
         public SpriteState spriteState { get; set; }
