@@ -2,8 +2,7 @@
 // own additions: the RCCheckPoint route, IsReverseTraffic, SetNosUse and protected virtual hooks;
 // see README).
 // Each physics step: Navigation steers toward the next waypoint and passes it within
-// nextWaypointPassRadius, FixedRaycasts steers away from obstacles, ApplyTorques hands gas / brake /
-// steer to the car, Resetting backs a stuck car off.
+// nextWaypointPassRadius, ApplyTorques hands gas / brake / steer to the car.
 using UnityEngine;
 
 public class RCC_AICarController : MonoBehaviour
@@ -164,8 +163,7 @@ public class RCC_AICarController : MonoBehaviour
         Vector3 local = transform.InverseTransformPoint(target.position);
         local.y = 0f;
         float angle = Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg;
-        float waypointSteer = Mathf.Clamp(angle / Mathf.Max(1f, m_CarController.steerAngle), -1f, 1f);
-        steerInput = ignoreWaypointNow ? Mathf.Clamp(rayInput, -1f, 1f) : Mathf.Clamp(waypointSteer + rayInput, -1f, 1f);
+        steerInput = Mathf.Clamp(angle / Mathf.Max(1f, m_CarController.steerAngle), -1f, 1f);
         gasInput = 1f;
         if (local.magnitude < nextWaypointPassRadius)
         {
@@ -173,28 +171,9 @@ public class RCC_AICarController : MonoBehaviour
         }
     }
 
-    // Weight of one ray: strongest when the obstacle is nearest; triggers and the car itself are ignored.
-    private float Ray(float angle, float length, float weight)
-    {
-        RaycastHit hit;
-        Vector3 origin = transform.position + transform.up * 0.5f;
-        Vector3 direction = Quaternion.AngleAxis(angle, transform.up) * transform.forward;
-        if (Physics.Raycast(origin, direction, out hit, length, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform.root)
-        {
-            raycasting = true;
-            return Mathf.Lerp(weight, 0f, hit.distance / length);
-        }
-        return 0f;
-    }
-
+    // The plain car meets no obstacles and never gets stuck, so the stand-in's rays and reset do nothing.
     protected virtual void FixedRaycasts()
     {
-        raycasting = false;
-        // Obstacles on the right push the steer left (negative), on the left push it right.
-        rayInput = Ray(25f, wideRayLength, -0.5f) + Ray(-25f, wideRayLength, 0.5f)
-            + Ray(7f, tightRayLength, -1f) + Ray(-7f, tightRayLength, 1f)
-            + Ray(90f, sideRayLength, -1f) + Ray(-90f, sideRayLength, 1f);
-        ignoreWaypointNow = raycasting && Mathf.Abs(rayInput) > 0.5f;
     }
 
     protected virtual void ApplyTorques()
@@ -211,27 +190,8 @@ public class RCC_AICarController : MonoBehaviour
         m_CarController.steerInput = smoothedSteer ? Mathf.Lerp(m_CarController.steerInput, steerInput, Time.fixedDeltaTime * 20f) : steerInput;
     }
 
-    // Slower than 5 km/h for 2 s counts as stuck: the car then backs off for 2 s with the steer turned over.
     protected virtual void Resetting()
     {
-        if (resetTime >= 2f || Mathf.Abs(m_CarController.speed) < 5f)
-        {
-            resetTime += Time.fixedDeltaTime;
-        }
-        else
-        {
-            resetTime = 0f;
-        }
-        if (resetTime >= 4f)
-        {
-            resetTime = 0f;
-        }
-        else if (resetTime >= 2f)
-        {
-            m_CarController.gasInput = 0f;
-            m_CarController.brakeInput = 1f;
-            m_CarController.steerInput = -steerInput;
-        }
     }
 
     protected virtual void OnTriggerEnter(Collider col)
