@@ -167,6 +167,23 @@ public class RaceTests
         }
     }
 
+    // Perfect drive takes about 20 s clean above 60% of top speed: the Desert Cup's time trial on the
+    // reversed loop (5 laps, no rivals, no traffic) gives that room.
+    [Fact]
+    public void Job21_CleanFastDrivingShowsThePerfectDrivePopup()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string[] toTimeTrial = { "wait 3", "click SplashScreenImage.OnClickedNonVr", "wait 1", "click WndStartScreenMainMenu.OnClickPlay",
+                "click WndStartScreenRaceSelect.OnClicked_DEBUG_SetTutorialPassed", "click WndStartScreenRaceSelect.OnClicked_DEBUG_UnlockAllLevels",
+                "click WndStartScreenRaceSelect.OnClickCompetitionNext", "click WndStartScreenRaceSelect.OnClickRaceNext",
+                "click WndStartScreenRaceSelect.OnClickPlay", "wait 1", "click WndStartScreenCarSelect.OnClickPlay", "wait 2",
+                "click WndStartScreenLoading.OnClickedReady", "wait 3.5", "press Vertical", "wait 1.5", "press Horizontal -0.25", "wait 19" };
+            string output = run.Type(toTimeTrial.Concat(new[] { "show", "wait 1", "show", "wait 1", "show", "wait 1", "show" }).ToArray());
+            Assert.Contains("TextPerfect: \"Perfect drive\"", output.Substring(output.IndexOf("> wait 19", StringComparison.Ordinal)));
+        }
+    }
+
     [Fact]
     public void Job22_PauseResumeSettingsRestartAndMainMenu()
     {

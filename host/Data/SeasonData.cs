@@ -18,7 +18,7 @@ public static class SeasonData
                 Level(3, "Night Circuit", "RaceTrack_City", 2, 3, 4, Level_Direction.FORWARD, Level_TrafficDensity.HIGH, 1500, 3)),
             Season(1, "Desert Cup", 3000, 6,
                 Level(1, "Dune Run", "RaceTrack_Desert", 3, 2, 3, Level_Direction.FORWARD, Level_TrafficDensity.NILL, 0, 0),
-                Level(2, "Canyon Rush", "RaceTrack_Desert", 3, 3, 4, Level_Direction.REVERSED, Level_TrafficDensity.LOW, 2500, 6))
+                Level(2, "Canyon Rush", "RaceTrack_Desert", 3, 5, 0, Level_Direction.REVERSED, Level_TrafficDensity.NILL, 2500, 6))
         };
         return list;
     }
