@@ -161,8 +161,8 @@ public class Shell
 
     /// <summary>
     /// Calls a public method on the active instance of a game component, as the scene's button
-    /// (its onClick target) would; "Type@Object.Method" picks the instance on the object of that
-    /// name where the scene holds several (one button per pack, say).
+    /// (its onClick target) would; "Type@Object.Method" picks the instance on the object whose name
+    /// starts so, where the scene holds several (one button per pack, say).
     /// </summary>
     void Click(string target, string arg)
     {
@@ -181,7 +181,7 @@ public class Shell
             m_Out.WriteLine("no such game component: " + target);
             return;
         }
-        Component instance = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (objectName == null || c.name == objectName));
+        Component instance = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (objectName == null || c.name.StartsWith(objectName, StringComparison.Ordinal)));
         if (instance == null)
         {
             m_Out.WriteLine("no active " + type.Name + (objectName == null ? "" : " on " + objectName));

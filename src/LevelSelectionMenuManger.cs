@@ -142,7 +142,7 @@ public class LevelSelectionMenuManger : MonoBehaviour
             if (item.LevelID == _num)
             {
                 CurLevel = item;
-                CurLevelNum = _num;
+                CurLevelNum = CurCompLevels.IndexOf(item);
                 ShowLevel();
                 StartScreenLevelsZoneCtrl2.Instance.ShowLevel(item.LevelID);
                 RefreshCurrentCarType();

@@ -90,7 +90,8 @@ public class StartScreenTests
                 "click WndStartScreenRaceSelect.OnClickCompetitionNext", "click WndStartScreenRaceSelect.OnClickRaceNext", "show",
                 "click WndStartScreenRaceSelect.OnClickCompetitionPrev", "click WndStartScreenRaceSelect.OnClicked_DEBUG_AddMudra",
                 "click WndStartScreenRaceSelect.OnClicked_DEBUG_AddRacePoints", "click WndStartScreenRaceSelect.OnClicked_DEBUG_UnlockAllLevels",
-                "click WndStartScreenRaceSelect.OnClicked_DEBUG_SetTutorialPassed", "show", "prefs"));
+                "click WndStartScreenRaceSelect.OnClicked_DEBUG_SetTutorialPassed", "show", "prefs",
+                "click StartScreenLevelOneButton@OneLevelSelectButton_Harbour.OnClick", "click WndStartScreenRaceSelect.OnClickRacePrev", "show"));
             string[] shows = output.Split("> show");
             Assert.Contains("CompetitionName: \"City Cup\"", shows[1]);
             Assert.Contains("LevelName: \"Downtown Sprint\"", shows[1]);
@@ -108,6 +109,8 @@ public class StartScreenTests
             Assert.Contains("RCGameCoinsCollected = 250", shows[4]);
             Assert.Contains("RCGameTotalRacePoints = 100", shows[4]);
             Assert.Contains("RCGameTutorialPassed = 1", shows[4]);
+            // From a level picked by its button, previous goes to the level before it.
+            Assert.Contains("LevelName: \"Downtown Sprint\"", shows[5]);
         }
     }
 
