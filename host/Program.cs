@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The start: plays Unity's part. It registers the scenes and assets, loads scene 0, runs frames
-/// and reads typed commands from standard input (see README).
+/// and reads typed commands from standard input (see README); the end of input quits as `quit` does.
 /// </summary>
 public static class Program
 {
@@ -14,6 +14,11 @@ public static class Program
         SceneManager.LoadScene(0);
         EngineHost.Frame();
         new Shell(Console.Out).Run(Console.In);
+        if (!EngineHost.QuitRequested)
+        {
+            Application.Quit();
+            EngineHost.Frame();
+        }
         return 0;
     }
 }

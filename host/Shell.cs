@@ -81,7 +81,7 @@ public class Shell
                 OpenRoomOfAnotherPlayer(arg, string.Join(" ", words.Skip(2)));
                 break;
             default:
-                m_Out.WriteLine("unknown command: " + words[0] + " (show, click Type.Method [arg], type FIELD TEXT, press/release NAME [value], wait SECONDS, prefs, network down/up, room NAME LEVEL, quit)");
+                m_Out.WriteLine("unknown command: " + words[0] + " (show, click Type[@Object][#N].Method [arg], type FIELD TEXT, press/release NAME [value], wait SECONDS, prefs, network down/up, room NAME LEVEL, quit)");
                 return true;
         }
         EngineHost.Frame();
@@ -160,14 +160,23 @@ public class Shell
     }
 
     /// <summary>
-    /// Calls a public method on the active instance of a game component, as the scene's button
-    /// (its onClick target) would; "Type@Object.Method" picks the instance on the object whose name
-    /// starts so, where the scene holds several (one button per pack, say).
+    /// Taps the scene's button: calls a public method on the active instance of a game component,
+    /// refused where buttons target that method of that instance and none of them is active and
+    /// interactable (methods no button targets are called as they are). "Type@Object.Method" picks
+    /// the instance on the object whose name starts so, where the scene holds several (one button
+    /// per pack, say); "#N" after it picks the N-th of them (rows that share a name).
     /// </summary>
     void Click(string target, string arg)
     {
         int dot = target == null ? -1 : target.LastIndexOf('.');
         string typeName = dot < 0 ? null : target.Substring(0, dot);
+        int number = 1;
+        int hash = typeName == null ? -1 : typeName.IndexOf('#');
+        if (hash >= 0)
+        {
+            number = int.Parse(typeName.Substring(hash + 1));
+            typeName = typeName.Substring(0, hash);
+        }
         string objectName = null;
         int at = typeName == null ? -1 : typeName.IndexOf('@');
         if (at >= 0)
@@ -181,10 +190,10 @@ public class Shell
             m_Out.WriteLine("no such game component: " + target);
             return;
         }
-        Component instance = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (objectName == null || c.name.StartsWith(objectName, StringComparison.Ordinal)));
+        Component instance = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().Where(c => c.gameObject.activeInHierarchy && (objectName == null || c.name.StartsWith(objectName, StringComparison.Ordinal))).Skip(number - 1).FirstOrDefault();
         if (instance == null)
         {
-            m_Out.WriteLine("no active " + type.Name + (objectName == null ? "" : " on " + objectName));
+            m_Out.WriteLine("no active " + type.Name + (objectName == null ? "" : " on " + objectName) + (hash < 0 ? "" : " #" + number));
             return;
         }
         string methodName = target.Substring(dot + 1);
@@ -192,6 +201,12 @@ public class Shell
         if (method == null)
         {
             m_Out.WriteLine("no public method " + methodName + " on " + type.Name + (arg == null ? " without arguments" : " with one argument"));
+            return;
+        }
+        Button[] buttons = Resources.FindObjectsOfTypeAll<Button>().Where(b => Enumerable.Range(0, b.onClick.GetPersistentEventCount()).Any(i => b.onClick.GetPersistentTarget(i) == instance && b.onClick.GetPersistentMethodName(i) == methodName)).ToArray();
+        if (buttons.Length > 0 && !buttons.Any(b => b.gameObject.activeInHierarchy && b.interactable))
+        {
+            m_Out.WriteLine("refused: the button " + string.Join(", ", buttons.Select(b => PathOf(b.transform))) + " is hidden or not interactable");
             return;
         }
         object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };

@@ -106,14 +106,17 @@ public class RaceTests
         {
             string output = Race(run, "click WndGamePlay2.OnPressedGas", "wait 3", "show", "click WndGamePlay2.OnPressedBrakes", "wait 1", "show",
                 "click WndGamePlay2.OnReleasedBrakes", "click WndGamePlay2.OnReleasedGas", "click WndGamePlay2.OnSwipedown", "wait 1", "show",
-                "click WndGamePlay2.OnClickedMirrorShow", "click WndGamePlay2.OnClickedCameraSwitch", "click WndGamePlay2.OnClickedCarReset", "show");
+                "click WndGamePlay2.OnClickedMirrorShow", "click WndGamePlay2.OnClickedCameraSwitch", "click WndGamePlay2.OnClickedCarReset", "show",
+                "wait 10", "click WndGamePlay2.OnClickedCarReset");
             int gas = Number(After(output, "show"), "Speed");
             int brake = Number(After(output, "show", 2), "Speed");
             Assert.True(gas > 90 && brake < gas - 30 && Number(After(output, "show", 3), "Speed") < brake - 30);
             Assert.DoesNotContain("TextMirror", Before(output, "click WndGamePlay2.OnClickedMirrorShow"));
             Assert.Contains("TextMirror: \"Mirror\"", After(output, "show", 4));
             Assert.Contains("WndGamePlay2 : SwitchMirror : FPS", output);
-            Assert.Contains("CarReseter : ResetCar", After(output, "click WndGamePlay2.OnClickedCarReset"));
+            // The reset button shows once the car has stood still for a while.
+            Assert.Contains("OnClickedCarReset\nrefused: the button", output);
+            Assert.Contains("CarReseter : ResetCar", After(output, "click WndGamePlay2.OnClickedCarReset", 2));
         }
     }
 

@@ -115,6 +115,19 @@ public class StartScreenTests
     }
 
     [Fact]
+    public void LockedLevelCannotBeRaced()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string output = run.Type(Typed("click WndStartScreenMainMenu.OnClickPlay", "click WndStartScreenRaceSelect.OnClicked_DEBUG_SetTutorialPassed",
+                "click WndStartScreenRaceSelect.OnClickRaceNext", "click WndStartScreenRaceSelect.OnClickPlay", "wait 1", "show"));
+            Assert.Contains("refused: the button StartScreenCanvas/RaceSelect/Ui2d/LevelUnlocked/ButtonPlay is hidden", output);
+            Assert.Contains("LevelName: \"Harbour Loop\"", After(output, "show"));
+            Assert.DoesNotContain("[StartScreenCanvas/CarSelect]", output);
+        }
+    }
+
+    [Fact]
     public void LevelUnlockTakesItsCostOnlyWhenTheCoinsCoverIt()
     {
         using (HostRun run = new HostRun())

@@ -124,7 +124,7 @@ public static class StartScreenGarage
         SceneKit.Button("ButtonPrevCar", ui, select.OnClickPrevCar);
         SceneKit.Button("ButtonNextCar", ui, select.OnClickNextCar);
         select.m_ButtonPlay_2d = SceneKit.Button("ButtonPlay", ui, select.OnClickPlay).gameObject;
-        select.m_ButtonUnlockCar_2d = SceneKit.Button("ButtonUnlockCar", ui, select.OnClick_UnlockCar).gameObject;
+        select.m_ButtonUnlockCar_2d = SceneKit.Button("ButtonUnlockCar", select.m_PivotCarLocked_2d.transform, select.OnClick_UnlockCar).gameObject;
         SceneKit.Button("ButtonGarage", ui, select.OnClick_Garage);
         SceneKit.Button("ButtonPaintShop", ui, select.OnClickPaintShop);
         SceneKit.Button("ButtonStickers", ui, select.OnClickStickers);

@@ -190,7 +190,7 @@ public static class StartScreenScene
         race.m_LockedMessagePivot_2D = Pivot("LockedMessage", ui, "Level locked, it needs:");
         race.m_LockedMessageMudra_2D = SceneKit.Label("NeedCoins", race.m_LockedMessagePivot_2D.transform);
         race.m_LockedMessageStarsValue_2D = SceneKit.Label("NeedStars", race.m_LockedMessagePivot_2D.transform);
-        SceneKit.Button("ButtonPlay", ui, race.OnClickPlay);
+        SceneKit.Button("ButtonPlay", race.PivotLevelUnLocked_2d.transform, race.OnClickPlay);
         SceneKit.Button("ButtonBack", ui, race.OnBackClicked);
         SceneKit.Button("ButtonBuyCoins", ui, race.OnClick_ShowIAP);
         SceneKit.Button("DebugAddCoins", ui, race.OnClicked_DEBUG_AddMudra);

@@ -15,6 +15,22 @@ namespace UnityEngine.Events
     {
         protected List<Delegate> m_Listeners = new List<Delegate>();
 
+        // The listeners stand for the ones wired in the scene.
+        public int GetPersistentEventCount()
+        {
+            return m_Listeners.Count;
+        }
+
+        public Object GetPersistentTarget(int index)
+        {
+            return m_Listeners[index].Target as Object;
+        }
+
+        public string GetPersistentMethodName(int index)
+        {
+            return m_Listeners[index].Method.Name;
+        }
+
         protected Delegate[] Snapshot()
         {
             return m_Listeners.ToArray();

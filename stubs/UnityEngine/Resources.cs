@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Resources (engine stand-in; see README): the host registers the assets by path.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -16,6 +17,12 @@ namespace UnityEngine
         {
             Object asset;
             return s_Assets.TryGetValue(path, out asset) && asset != null ? asset : null;
+        }
+
+        // The scene's components of that type, inactive ones too (the registered assets are not searched).
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return EngineHost.LiveObjects().SelectMany(go => go.m_Components).Where(c => !c.m_Destroyed).OfType<T>().ToArray();
         }
 
         public static AsyncOperation UnloadUnusedAssets()
