@@ -131,6 +131,22 @@ public static class StartScreenGarage
         SceneKit.Button("ButtonBack", ui, select.OnClickback);
         SceneKit.Button("DebugAddCoins", ui, select.OnClick_AddFakeCredits);
         SceneKit.Button("DebugAddRacePoints", ui, select.OnClick_AddFakeRcPoints);
+        select.SpecsUi3d_Cars = Specs(ui3d);
+        select.m_TextCredits_3d = SceneKit.Label("Coins3d", ui3d);
+        select.m_TextRacePoints_3d = SceneKit.Label("RacePoints3d", ui3d);
+        select.m_PivotCarLocked_3d = StartScreenScene.Pivot("CarLocked3d", ui3d, "Locked, it needs:");
+        select.m_TextCreditsNeed_3d = SceneKit.Label("NeedCoins3d", select.m_PivotCarLocked_3d.transform);
+        select.m_TextRacePointsNeed_3d = SceneKit.Label("NeedRacePoints3d", select.m_PivotCarLocked_3d.transform);
+        select.m_ButtonUnlockCar_3d = SceneKit.Button("ButtonUnlockCar3d", select.m_PivotCarLocked_3d.transform, select.OnClick_UnlockCar).gameObject;
+        SceneKit.Button("ButtonPrevCar3d", ui3d, select.OnClickPrevCar);
+        SceneKit.Button("ButtonNextCar3d", ui3d, select.OnClickNextCar);
+        select.m_ButtonPlay_3d = SceneKit.Button("ButtonPlay3d", ui3d, select.OnClickPlay).gameObject;
+        SceneKit.Button("ButtonGarage3d", ui3d, select.OnClick_Garage);
+        SceneKit.Button("ButtonPaintShop3d", ui3d, select.OnClickPaintShop);
+        SceneKit.Button("ButtonStickers3d", ui3d, select.OnClickStickers);
+        SceneKit.Button("ButtonBack3d", ui3d, select.OnClickback);
+        SceneKit.Button("DebugAddCoins3d", ui3d, select.OnClick_AddFakeCredits);
+        SceneKit.Button("DebugAddRacePoints3d", ui3d, select.OnClick_AddFakeRcPoints);
         return select.gameObject;
     }
 
@@ -143,6 +159,11 @@ public static class StartScreenGarage
         SceneKit.Button("ButtonEngine", ui, garage.OnClick_Engine);
         SceneKit.Button("ButtonStickers", ui, garage.OnClick_Stickers);
         SceneKit.Button("ButtonBack", ui, garage.OnClick_Back);
+        SceneKit.Button("ButtonPaint3d", ui3d, garage.OnClick_Paint);
+        SceneKit.Button("ButtonWheels3d", ui3d, garage.OnClick_Wheels);
+        SceneKit.Button("ButtonEngine3d", ui3d, garage.OnClick_Engine);
+        SceneKit.Button("ButtonStickers3d", ui3d, garage.OnClick_Stickers);
+        SceneKit.Button("ButtonBack3d", ui3d, garage.OnClick_Back);
         return garage.gameObject;
     }
 
@@ -152,21 +173,32 @@ public static class StartScreenGarage
         WndStartScreenPaintShop shop = StartScreenScene.Window<WndStartScreenPaintShop>("PaintShop", parent, out ui, out ui3d);
         SceneKit.Button("ButtonColors", ui, shop.OnClick_ShowColorButton);
         SceneKit.Button("ButtonBack", ui, shop.OnClick_Back);
-        shop.ColorPalette2d = SceneKit.Node("ColorPalette", ui);
         shop.ColorButtons2d = new List<StartScreenColorSelectButton>();
-        foreach (string name in GarageCarParts.ColorNames)
+        shop.ColorPalette2d = Palette("ColorPalette", ui, shop.ColorButtons2d);
+        SceneKit.Button("ButtonColors3d", ui3d, shop.OnClick_ShowColorButton);
+        SceneKit.Button("ButtonBack3d", ui3d, shop.OnClick_Back);
+        shop.ColorButtons3d = new List<StartScreenColorSelectButton>();
+        shop.ColorPalette3d = Palette("ColorPalette3d", ui3d, shop.ColorButtons3d);
+        return shop.gameObject;
+    }
+
+    /// <summary>
+    /// The hidden colour palette: one button per paint colour, each added to the window's list.
+    /// </summary>
+    static GameObject Palette(string name, Transform parent, List<StartScreenColorSelectButton> buttons)
+    {
+        GameObject palette = SceneKit.Node(name, parent);
+        foreach (string colorName in GarageCarParts.ColorNames)
         {
-            StartScreenColorSelectButton color = SceneKit.Add<StartScreenColorSelectButton>("Color" + name, shop.ColorPalette2d.transform);
-            color.CurrentColorName = name;
+            StartScreenColorSelectButton color = SceneKit.Add<StartScreenColorSelectButton>("Color" + colorName, palette.transform);
+            color.CurrentColorName = colorName;
             color.gameObject.AddComponent<Image>();
             color.gameObject.AddComponent<Button>().onClick.AddListener(color.OnClick);
-            SceneKit.Label("ColorName", color.transform, name);
-            shop.ColorButtons2d.Add(color);
+            SceneKit.Label("ColorName", color.transform, colorName);
+            buttons.Add(color);
         }
-        shop.ColorPalette2d.SetActive(false);
-        shop.ColorPalette3d = SceneKit.Node("ColorPalette3d", ui3d);
-        shop.ColorButtons3d = new List<StartScreenColorSelectButton>();
-        return shop.gameObject;
+        palette.SetActive(false);
+        return palette;
     }
 
     /// <summary>
@@ -201,33 +233,41 @@ public static class StartScreenGarage
         engine.m_CurrentMudraText_2d = SceneKit.Label("Coins", ui);
         engine.m_LockedMessagePivot_2D = StartScreenScene.Pivot("CantBuyMessage", ui, "Not enough coins, it needs:");
         engine.m_LockedMessageMudra_2D = SceneKit.Label("NeedCoins", engine.m_LockedMessagePivot_2D.transform);
-        OneEngineUpgradeButton[] packs = new OneEngineUpgradeButton[4];
-        for (int i = 0; i < 4; i++)
-        {
-            OneEngineUpgradeButton pack = SceneKit.Add<OneEngineUpgradeButton>("EngUpgrade_" + (i + 1), ui);
-            PackParts parts = new PackParts(pack.gameObject);
-            pack.m_TextName = parts.Name;
-            pack.m_PackNum = parts.Num;
-            pack.m_PivotPrice = parts.PricePivot;
-            pack.m_TextPriceVal = parts.Price;
-            pack.m_PivotSelected = parts.Selected;
-            pack.m_PivotApplyed = parts.Applied;
-            pack.m_PivotPurchased = parts.Purchased;
-            pack.m_PivotCantBuy = parts.CantBuy;
-            pack.GetComponent<Button>().onClick.AddListener(pack.OnClick_Item);
-            pack.m_PivotButtonBuy = SceneKit.Button("ButtonBuy", pack.transform, pack.OnClickBuy).gameObject;
-            packs[i] = pack;
-        }
-        engine.m_EngUpgrade_1 = packs[0];
-        engine.m_EngUpgrade_2 = packs[1];
-        engine.m_EngUpgrade_3 = packs[2];
-        engine.m_EngUpgrade_4 = packs[3];
+        engine.m_EngUpgrade_1 = EnginePack("EngUpgrade_1", ui);
+        engine.m_EngUpgrade_2 = EnginePack("EngUpgrade_2", ui);
+        engine.m_EngUpgrade_3 = EnginePack("EngUpgrade_3", ui);
+        engine.m_EngUpgrade_4 = EnginePack("EngUpgrade_4", ui);
         engine.SpecsUi2d_Cars = Specs(ui);
         engine.SpecsUi2d_Trucks = new List<OneSpecUi>();
-        engine.SpecsUi3d_Cars = new List<OneSpecUi>();
-        engine.SpecsUi3d_Trucks = new List<OneSpecUi>();
         SceneKit.Button("ButtonBack", ui, engine.OnClick_Back);
+        engine.m_CurrentMudraText_3d = SceneKit.Label("Coins3d", ui3d);
+        engine.m_LockedMessagePivot_3D = StartScreenScene.Pivot("CantBuyMessage3d", ui3d, "Not enough coins, it needs:");
+        engine.m_LockedMessageMudra_3D = SceneKit.Label("NeedCoins3d", engine.m_LockedMessagePivot_3D.transform);
+        engine.m_EngUpgrade_1_3D = EnginePack("EngUpgrade_1_3d", ui3d);
+        engine.m_EngUpgrade_2_3D = EnginePack("EngUpgrade_2_3d", ui3d);
+        engine.m_EngUpgrade_3_3D = EnginePack("EngUpgrade_3_3d", ui3d);
+        engine.m_EngUpgrade_4_3D = EnginePack("EngUpgrade_4_3d", ui3d);
+        engine.SpecsUi3d_Cars = Specs(ui3d);
+        engine.SpecsUi3d_Trucks = new List<OneSpecUi>();
+        SceneKit.Button("ButtonBack3d", ui3d, engine.OnClick_Back);
         return engine.gameObject;
+    }
+
+    static OneEngineUpgradeButton EnginePack(string name, Transform parent)
+    {
+        OneEngineUpgradeButton pack = SceneKit.Add<OneEngineUpgradeButton>(name, parent);
+        PackParts parts = new PackParts(pack.gameObject);
+        pack.m_TextName = parts.Name;
+        pack.m_PackNum = parts.Num;
+        pack.m_PivotPrice = parts.PricePivot;
+        pack.m_TextPriceVal = parts.Price;
+        pack.m_PivotSelected = parts.Selected;
+        pack.m_PivotApplyed = parts.Applied;
+        pack.m_PivotPurchased = parts.Purchased;
+        pack.m_PivotCantBuy = parts.CantBuy;
+        pack.GetComponent<Button>().onClick.AddListener(pack.OnClick_Item);
+        pack.m_PivotButtonBuy = SceneKit.Button("ButtonBuy", pack.transform, pack.OnClickBuy).gameObject;
+        return pack;
     }
 
     static GameObject Wheels(Transform parent)
@@ -237,28 +277,34 @@ public static class StartScreenGarage
         wheels.m_CurrentMudraText_2d = SceneKit.Label("Coins", ui);
         wheels.m_LockedMessagePivot_2D = StartScreenScene.Pivot("CantBuyMessage", ui, "Not enough coins, it needs:");
         wheels.m_LockedMessageMudra_2D = SceneKit.Label("NeedCoins", wheels.m_LockedMessagePivot_2D.transform);
-        OneWheelUpgradeButton[] packs = new OneWheelUpgradeButton[2];
-        for (int i = 0; i < 2; i++)
-        {
-            OneWheelUpgradeButton pack = SceneKit.Add<OneWheelUpgradeButton>("WheelUpgrade_" + (i + 1), ui);
-            PackParts parts = new PackParts(pack.gameObject);
-            pack.m_TextName = parts.Name;
-            pack.m_PackNum = parts.Num;
-            pack.m_PivotPrice = parts.PricePivot;
-            pack.m_TextPriceVal = parts.Price;
-            pack.m_PivotSelected = parts.Selected;
-            pack.m_PivotApplyed = parts.Applied;
-            pack.m_PivotPurchased = parts.Purchased;
-            pack.m_PivotCantBuy = parts.CantBuy;
-            pack.GetComponent<Button>().onClick.AddListener(pack.OnClick_Item);
-            pack.m_PivotButtonBuy = SceneKit.Button("ButtonBuy", pack.transform, pack.OnClickBuy).gameObject;
-            pack.m_Image = SceneKit.Add<RawImage>("Preview", pack.transform);
-            packs[i] = pack;
-        }
-        wheels.m_WheelUpgrade_1 = packs[0];
-        wheels.m_WheelUpgrade_2 = packs[1];
+        wheels.m_WheelUpgrade_1 = WheelPack("WheelUpgrade_1", ui);
+        wheels.m_WheelUpgrade_2 = WheelPack("WheelUpgrade_2", ui);
         SceneKit.Button("ButtonBack", ui, wheels.OnClick_Back);
+        wheels.m_CurrentMudraText_3d = SceneKit.Label("Coins3d", ui3d);
+        wheels.m_LockedMessagePivot_3D = StartScreenScene.Pivot("CantBuyMessage3d", ui3d, "Not enough coins, it needs:");
+        wheels.m_LockedMessageMudra_3D = SceneKit.Label("NeedCoins3d", wheels.m_LockedMessagePivot_3D.transform);
+        wheels.m_WheelUpgrade_1_3D = WheelPack("WheelUpgrade_1_3d", ui3d);
+        wheels.m_WheelUpgrade_2_3D = WheelPack("WheelUpgrade_2_3d", ui3d);
+        SceneKit.Button("ButtonBack3d", ui3d, wheels.OnClick_Back);
         return wheels.gameObject;
+    }
+
+    static OneWheelUpgradeButton WheelPack(string name, Transform parent)
+    {
+        OneWheelUpgradeButton pack = SceneKit.Add<OneWheelUpgradeButton>(name, parent);
+        PackParts parts = new PackParts(pack.gameObject);
+        pack.m_TextName = parts.Name;
+        pack.m_PackNum = parts.Num;
+        pack.m_PivotPrice = parts.PricePivot;
+        pack.m_TextPriceVal = parts.Price;
+        pack.m_PivotSelected = parts.Selected;
+        pack.m_PivotApplyed = parts.Applied;
+        pack.m_PivotPurchased = parts.Purchased;
+        pack.m_PivotCantBuy = parts.CantBuy;
+        pack.GetComponent<Button>().onClick.AddListener(pack.OnClick_Item);
+        pack.m_PivotButtonBuy = SceneKit.Button("ButtonBuy", pack.transform, pack.OnClickBuy).gameObject;
+        pack.m_Image = SceneKit.Add<RawImage>("Preview", pack.transform);
+        return pack;
     }
 
     static GameObject Stickers(Transform parent)
@@ -272,6 +318,13 @@ public static class StartScreenGarage
         }
         SceneKit.Button("ButtonDelete", ui, stickers.OnClick_StickersDelete);
         SceneKit.Button("ButtonBack", ui, stickers.OnClickedBack);
+        for (int i = 0; i < 3; i++)
+        {
+            int number = i;
+            SceneKit.Button("ButtonSticker" + i + "3d", ui3d, () => stickers.OnClick_Sticker(number));
+        }
+        SceneKit.Button("ButtonDelete3d", ui3d, stickers.OnClick_StickersDelete);
+        SceneKit.Button("ButtonBack3d", ui3d, stickers.OnClickedBack);
         return stickers.gameObject;
     }
 
@@ -299,6 +352,10 @@ public static class StartScreenGarage
         store.m_TransactionResultPopup_2D = SceneKit.Node("TransactionResult", ui);
         store.m_TextTransactionResult2D = SceneKit.Label("ResultText", store.m_TransactionResultPopup_2D.transform);
         SceneKit.Button("ButtonClose", ui, store.OnClick_Close);
+        store.m_ButtonBuy_3D = SceneKit.Button("ButtonBuy3d", ui3d, store.OnClick_BuySelectedItem).gameObject;
+        store.m_TransactionResultPopup_3D = SceneKit.Node("TransactionResult3d", ui3d);
+        store.m_TextTransactionResult3D = SceneKit.Label("ResultText3d", store.m_TransactionResultPopup_3D.transform);
+        SceneKit.Button("ButtonClose3d", ui3d, store.OnClick_Close);
         return store.gameObject;
     }
 }

@@ -46,12 +46,16 @@ public static class StartScreenLobby
         rooms.m_InputFieldVr_PlayerName = rooms.m_InpPlayerName_3d;
         rooms.m_InputFieldVr_RoomName = Field("InputRoomName3d", ui3d, rooms.OnInputChange_RoomName);
         rooms.m_RoomDetailsDisplayPanel_3D = SceneKit.Node("RoomsPanel3d", ui3d);
+        SceneKit.Label("Header3d", rooms.m_RoomDetailsDisplayPanel_3D.transform, "Room / Players / Ping");
         rooms.m_UiActiveRoomDetails_3D = SceneKit.Node("Rooms3d", rooms.m_RoomDetailsDisplayPanel_3D.transform);
         rooms.m_UiRoomNameGrid_3D = SceneKit.Node("RoomNames3d", rooms.m_UiActiveRoomDetails_3D.transform);
         rooms.m_UiMaxPlayerGrid_3D = SceneKit.Node("Players3d", rooms.m_UiActiveRoomDetails_3D.transform);
         rooms.m_UiRemainingTimeGrid_3D = SceneKit.Node("RemainingTime3d", rooms.m_UiActiveRoomDetails_3D.transform);
         rooms.m_UiPingGrid_3D = SceneKit.Node("Ping3d", rooms.m_UiActiveRoomDetails_3D.transform);
         rooms.m_NoRoomDisplay_3D = StartScreenScene.Pivot("NoRooms3d", ui3d, "No rooms for this level yet (VR)");
+        SceneKit.Button("ButtonCreateRoom3d", ui3d, rooms.OnClick_CreateNewRoom);
+        SceneKit.Button("ButtonQuickPlay3d", ui3d, lobby.OnQuickPlay);
+        SceneKit.Button("ButtonBack3d", ui3d, rooms.OnClick_Back);
         rooms.m_PivotKeboardVr = SceneKit.Node("KeyboardVr", ui3d);
         rooms.m_KeyBoardComponent = rooms.m_PivotKeboardVr.AddComponent<CurvedVRKeyboard.KeyboardStatus>();
         rooms.m_KeyboardOnShowedTransform = SceneKit.Node("KeyboardShowed", ui3d).transform;

@@ -52,8 +52,10 @@ public static class StartScreenScene
         root.StartScreenSettings = Settings(canvas.transform);
         root.StartScreenDaylyBonusObj = DaylyBonusWindow(canvas.transform);
         root.StartScreenRaceSelectObj = RaceSelect(canvas.transform);
-        root.WndNetworkInfo = SceneKit.Add<WndStartScreenNetworkInfo>("NetworkInfo", canvas.transform);
-        root.WndNetworkInfo.m_TextMessage_2d = SceneKit.Label("TextMessage", root.WndNetworkInfo.transform);
+        Transform ui, ui3d;
+        root.WndNetworkInfo = Window<WndStartScreenNetworkInfo>("NetworkInfo", canvas.transform, out ui, out ui3d);
+        root.WndNetworkInfo.m_TextMessage_2d = SceneKit.Label("TextMessage", ui);
+        root.WndNetworkInfo.m_TextMessage_3d = SceneKit.Label("TextMessage3d", ui3d);
         root.StartScreenNetworkInfo = root.WndNetworkInfo.gameObject;
         root.StartScreenLoadingObj = RaceLoadingWindow.Build(null);
         StartScreenGarage.Build(root);
@@ -118,8 +120,16 @@ public static class StartScreenScene
         SceneKit.Button("ButtonSkill10", menu.d_PivotAddSkillButtons.transform, () => menu.Debug_OnClickSetSkill(10f));
         SceneKit.Button("ButtonSkill50", menu.d_PivotAddSkillButtons.transform, () => menu.Debug_OnClickSetSkill(50f));
         SceneKit.Button("ButtonPlay3d", ui3d, menu.OnClickPlay);
+        SceneKit.Button("ButtonSettings3d", ui3d, menu.OnClickSettings);
+        SceneKit.Button("ButtonMultiPlayer3d", ui3d, menu.OnClickMultiPlayer);
+        SceneKit.Button("ButtonStanding3d", ui3d, menu.OnClickStanding);
+        SceneKit.Button("ButtonShare3d", ui3d, menu.OnClickSosial_FB);
+        SceneKit.Button("ButtonExit3d", ui3d, menu.OnClick_Exit);
         menu.PivotNowSinglePlayer_3d = Pivot("NowSinglePlayer3d", ui3d, "Single player (VR)");
         menu.PivotNowMultiplayer_3d = Pivot("NowMultiplayer3d", ui3d, "Multiplayer (VR)");
+        menu.m_SkillEnergyBar_3d = SceneKit.Add<EnergyBarHelper>("SkillBar3d", ui3d);
+        menu.m_SkillEnergyBar_3d.m_EnergyBar = menu.m_SkillEnergyBar_3d.gameObject.AddComponent<EnergyBar>();
+        menu.m_SkillEnergyBar_3d.m_ValueText = SceneKit.Label("SkillValue3d", menu.m_SkillEnergyBar_3d.transform);
         return menu.gameObject;
     }
 
@@ -146,6 +156,21 @@ public static class StartScreenScene
         settings.PivotCamType_0_2d = Pivot("CamType0", ui, "Camera: 0");
         settings.PivotCamType_1_2d = Pivot("CamType1", ui, "Camera: 1");
         SceneKit.Button("ButtonBack", ui, settings.OnClickBack);
+        SceneKit.Button("ButtonSensivity3d", ui3d, settings.OnClickSensivity);
+        settings.PivotSensivityLow_3d = Pivot("SensivityLow3d", ui3d, "Sensitivity: low");
+        settings.PivotSensivityMedium_3d = Pivot("SensivityMedium3d", ui3d, "Sensitivity: medium");
+        settings.PivotSensivityHigh_3d = Pivot("SensivityHigh3d", ui3d, "Sensitivity: high");
+        SceneKit.Button("ButtonMusicStyle3d", ui3d, settings.OnClickMusicStyle);
+        settings.PivotMusicStyle_0_3d = Pivot("MusicStyle03d", ui3d, "Music: 0");
+        settings.PivotMusicStyle_1_3d = Pivot("MusicStyle13d", ui3d, "Music: 1");
+        settings.PivotMusicStyle_2_3d = Pivot("MusicStyle23d", ui3d, "Music: 2");
+        SceneKit.Button("ButtonVehicleControl3d", ui3d, settings.OnClickVehicleControl);
+        settings.PivotVehicle_0_3d = Pivot("Vehicle03d", ui3d, "Control: 1");
+        settings.PivotVehicle_1_3d = Pivot("Vehicle13d", ui3d, "Control: 0");
+        SceneKit.Button("ButtonCameraType3d", ui3d, settings.OnClickCameraType);
+        settings.PivotCamType_0_3d = Pivot("CamType03d", ui3d, "Camera: 0");
+        settings.PivotCamType_1_3d = Pivot("CamType13d", ui3d, "Camera: 1");
+        SceneKit.Button("ButtonBack3d", ui3d, settings.OnClickBack);
         return settings.gameObject;
     }
 
@@ -160,6 +185,13 @@ public static class StartScreenScene
         bonus.Pivot_Total2D = Pivot("TotalBonus", ui, "Total");
         bonus.m_TextTotalVal_2D = SceneKit.Label("TotalValue", bonus.Pivot_Total2D.transform);
         SceneKit.Button("ButtonOk", ui, bonus.OnClicedOk);
+        bonus.Pivot_Login3D = Pivot("LoginBonus3d", ui3d, "Login bonus");
+        bonus.m_TextLoginVal_3D = SceneKit.Label("LoginValue3d", bonus.Pivot_Login3D.transform);
+        bonus.Pivot_Time3D = Pivot("TimeBonus3d", ui3d, "Play-time bonus");
+        bonus.m_TextSessionVal_3D = SceneKit.Label("TimeValue3d", bonus.Pivot_Time3D.transform);
+        bonus.Pivot_Total3D = Pivot("TotalBonus3d", ui3d, "Total");
+        bonus.m_TextTotalVal_3D = SceneKit.Label("TotalValue3d", bonus.Pivot_Total3D.transform);
+        SceneKit.Button("ButtonOk3d", ui3d, bonus.OnClicedOk);
         return bonus.gameObject;
     }
 
@@ -197,6 +229,51 @@ public static class StartScreenScene
         SceneKit.Button("DebugAddRacePoints", ui, race.OnClicked_DEBUG_AddRacePoints);
         SceneKit.Button("DebugUnlockAllLevels", ui, race.OnClicked_DEBUG_UnlockAllLevels);
         SceneKit.Button("DebugTutorialPassed", ui, race.OnClicked_DEBUG_SetTutorialPassed);
+        race.m_CurrentMudraText_3d = SceneKit.Label("Coins3d", ui3d);
+        race.TextCompentitionName_3d = SceneKit.Label("CompetitionName3d", ui3d);
+        race.TextTotalGainedStars_3d = SceneKit.Label("StarsTotal3d", ui3d);
+        race.TextCurrentGainedStars_3d = SceneKit.Label("StarsCompetition3d", ui3d);
+        race.CompetitionUnLocked_3d = Pivot("CompetitionUnlocked3d", ui3d, "Competition open");
+        race.CompetitionLocked_3d = Pivot("CompetitionLocked3d", ui3d, "Competition locked, it needs:");
+        race.TextNumOfUnlockMudra_3d = SceneKit.Label("CompetitionUnlockCoins3d", race.CompetitionLocked_3d.transform);
+        race.TextNumOfUnlockStars_3d = SceneKit.Label("CompetitionUnlockStars3d", race.CompetitionLocked_3d.transform);
+        race.m_ButtonUnlockCompetition_3d = SceneKit.Button("ButtonUnlockCompetition3d", race.CompetitionLocked_3d.transform, race.OnClick_UnlockCompetition).gameObject;
+        SceneKit.Button("ButtonCompetitionPrev3d", ui3d, race.OnClickCompetitionPrev);
+        SceneKit.Button("ButtonCompetitionNext3d", ui3d, race.OnClickCompetitionNext);
+        race.m_LevelsList_3D = LevelList(ui3d);
+        SceneKit.Button("ButtonRacePrev3d", ui3d, race.OnClickRacePrev);
+        SceneKit.Button("ButtonRaceNext3d", ui3d, race.OnClickRaceNext);
+        race.TextLevelName_3d = SceneKit.Label("LevelName3d", ui3d);
+        race.TextCurrentLevelStars_3d = SceneKit.Label("LevelStars3d", ui3d);
+        race.Star_1_ON_3d = Pivot("Star1On3d", ui3d, "*");
+        race.Star_2_ON_3d = Pivot("Star2On3d", ui3d, "*");
+        race.Star_3_ON_3d = Pivot("Star3On3d", ui3d, "*");
+        race.Star_4_ON_3d = Pivot("Star4On3d", ui3d, "*");
+        race.Star_5_ON_3d = Pivot("Star5On3d", ui3d, "*");
+        race.Star_1_OFF_3d = Pivot("Star1Off3d", ui3d, "-");
+        race.Star_2_OFF_3d = Pivot("Star2Off3d", ui3d, "-");
+        race.Star_3_OFF_3d = Pivot("Star3Off3d", ui3d, "-");
+        race.Star_4_OFF_3d = Pivot("Star4Off3d", ui3d, "-");
+        race.Star_5_OFF_3d = Pivot("Star5Off3d", ui3d, "-");
+        race.TextLevelScores_3d = SceneKit.Label("LevelScore3d", ui3d);
+        race.TextLevelCarCategory_3d = SceneKit.Label("LevelCarCategory3d", ui3d);
+        race.TextLevelNumLaps_3d = SceneKit.Label("LevelLaps3d", ui3d);
+        race.TextLevelNumAis_3d = SceneKit.Label("LevelAis3d", ui3d);
+        race.PivotLevelUnLocked_3d = Pivot("LevelUnlocked3d", ui3d, "Unlocked");
+        SceneKit.Button("ButtonPlay3d", race.PivotLevelUnLocked_3d.transform, race.OnClickPlay);
+        race.PivotLevelLocked_3d = Pivot("LevelLocked3d", ui3d, "Locked");
+        race.TextNumToUnlockMudraLevel_3d = SceneKit.Label("UnlockCoins3d", race.PivotLevelLocked_3d.transform);
+        race.TextNumToUnlockStarsLevel_3d = SceneKit.Label("UnlockStars3d", race.PivotLevelLocked_3d.transform);
+        race.m_ButtonUnlockLevel_3d = SceneKit.Button("ButtonUnlockLevel3d", race.PivotLevelLocked_3d.transform, race.OnClick_UnlockLevel).gameObject;
+        race.m_LockedMessagePivot_3D = Pivot("LockedMessage3d", ui3d, "Level locked, it needs:");
+        race.m_LockedMessageMudra_3D = SceneKit.Label("NeedCoins3d", race.m_LockedMessagePivot_3D.transform);
+        race.m_LockedMessageStarsValue_3D = SceneKit.Label("NeedStars3d", race.m_LockedMessagePivot_3D.transform);
+        SceneKit.Button("ButtonBack3d", ui3d, race.OnBackClicked);
+        SceneKit.Button("ButtonBuyCoins3d", ui3d, race.OnClick_ShowIAP);
+        SceneKit.Button("DebugAddCoins3d", ui3d, race.OnClicked_DEBUG_AddMudra);
+        SceneKit.Button("DebugAddRacePoints3d", ui3d, race.OnClicked_DEBUG_AddRacePoints);
+        SceneKit.Button("DebugUnlockAllLevels3d", ui3d, race.OnClicked_DEBUG_UnlockAllLevels);
+        SceneKit.Button("DebugTutorialPassed3d", ui3d, race.OnClicked_DEBUG_SetTutorialPassed);
         return race.gameObject;
     }
 
