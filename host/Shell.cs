@@ -206,7 +206,7 @@ public class Shell
         Button[] buttons = Resources.FindObjectsOfTypeAll<Button>().Where(b => Enumerable.Range(0, b.onClick.GetPersistentEventCount()).Any(i => b.onClick.GetPersistentTarget(i) == instance && b.onClick.GetPersistentMethodName(i) == methodName)).ToArray();
         if (buttons.Length > 0 && !buttons.Any(b => b.gameObject.activeInHierarchy && b.interactable))
         {
-            m_Out.WriteLine("refused: the button " + string.Join(", ", buttons.Select(b => PathOf(b.transform))) + " is hidden or not interactable");
+            m_Out.WriteLine("refused: hidden or not interactable: " + string.Join(", ", buttons.Select(b => PathOf(b.transform))));
             return;
         }
         object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };

@@ -49,7 +49,7 @@ public class GarageTests
                 "click WndStartScreenCarSelect.OnClick_UnlockCar", "show", "prefs",
                 "click WndStartScreenCarSelect.OnClick_AddFakeRcPoints", "click WndStartScreenCarSelect.OnClick_UnlockCar", "prefs"));
             string refused = After(output, "show");
-            Assert.Contains("refused: the button StartScreenCanvas/CarSelect/Ui2d/CarLocked/ButtonUnlockCar is hidden", output);
+            Assert.Contains("refused: hidden or not interactable: StartScreenCanvas/CarSelect/Ui2d/CarLocked/ButtonUnlockCar", output);
             Assert.Contains("CarLockedText", refused.Substring(0, refused.IndexOf("> prefs")));
             Assert.Contains("RCGameCoinsCollected = 2000", refused.Substring(0, refused.IndexOf("> click")));
             Assert.Contains("RCGameCoinsCollected = 0", After(output, "prefs"));

@@ -115,7 +115,7 @@ public class RaceTests
             Assert.Contains("TextMirror: \"Mirror\"", After(output, "show", 4));
             Assert.Contains("WndGamePlay2 : SwitchMirror : FPS", output);
             // The reset button shows once the car has stood still for a while.
-            Assert.Contains("OnClickedCarReset\nrefused: the button", output);
+            Assert.Contains("OnClickedCarReset\nrefused: hidden or not interactable", output);
             Assert.Contains("CarReseter : ResetCar", After(output, "click WndGamePlay2.OnClickedCarReset", 2));
         }
     }

@@ -121,7 +121,7 @@ public class StartScreenTests
         {
             string output = run.Type(Typed("click WndStartScreenMainMenu.OnClickPlay", "click WndStartScreenRaceSelect.OnClicked_DEBUG_SetTutorialPassed",
                 "click WndStartScreenRaceSelect.OnClickRaceNext", "click WndStartScreenRaceSelect.OnClickPlay", "wait 1", "show"));
-            Assert.Contains("refused: the button StartScreenCanvas/RaceSelect/Ui2d/LevelUnlocked/ButtonPlay is hidden", output);
+            Assert.Contains("refused: hidden or not interactable: StartScreenCanvas/RaceSelect/Ui2d/LevelUnlocked/ButtonPlay", output);
             Assert.Contains("LevelName: \"Harbour Loop\"", After(output, "show"));
             Assert.DoesNotContain("[StartScreenCanvas/CarSelect]", output);
         }
