@@ -221,7 +221,7 @@ public class RaceTests
             Assert.Contains("TextCoins: \"10\"", details);
             Assert.Contains("Name: \"Aurv\"", details);
             Assert.Contains("Name: \"Falcon\"", details);
-            Assert.Contains("[GamePlayCanvas/WndRaceDetails/SubMenu] WndRaceDetailsSubMenu", After(output, "show", 3));
+            Assert.Contains("[GamePlayCanvas/WndRaceDetails/Ui2d/SubMenu] WndRaceDetailsSubMenu", After(output, "show", 3));
             Assert.Contains("RCGameCoinsCollected = 10", After(output, "prefs"));
             Assert.Contains("isUserAuthenticated == FALSE", output);
             Assert.Contains("GoogleAdmobAds : RequestInterstitial", output);
@@ -244,6 +244,31 @@ public class RaceTests
             Assert.True(Number(replay, "Speed") > 50);
             Assert.Contains("[GamePlayCanvas/WndReplay] GamePlayWndReplay", replay);
             Assert.Contains("[GamePlayCanvas/WndRacePassed] WndRacePassed", After(output, "show", 2));
+        }
+    }
+
+    // VR mode from the splash: each window shows its VR copy (the 2D copy hidden), the stunt popups
+    // go into the HUD's VR list.
+    [Fact]
+    public void VrRaceShowsItsValuesInTheVrCopiesOfTheWindows()
+    {
+        using (HostRun run = new HostRun())
+        {
+            string[] toCarSelect = ToCarSelect.Select(c => c.Replace("OnClickedNonVr", "OnClickedVr")).ToArray();
+            string output = run.Type(toCarSelect.Concat(new[] { "click WndStartScreenCarSelect.OnClickPlay", "wait 2",
+                "click WndStartScreenLoading.OnClickedReady", "wait 1", "show", "wait 2.5" }).Concat(Drive).Concat(new[] { "wait 5", "show",
+                "wait 10", "click GamePlayWndReplay.OnClickSkip", "show", "click WndRacePassed.OnClick_Continue", "wait 3", "show" }).ToArray());
+            Assert.Matches("TextCountDown3d: \"[123]\"", After(output, "show"));
+            string hud = After(output, "show", 2);
+            Assert.Contains("TextNos3d: \"100\"", hud);
+            Assert.Contains("[GamePlayCanvas/WndGamePlay/Ui3d/PopupsList3d/Popup(Clone)] OnePopupItem", hud);
+            Assert.Contains("TextOnAir: \"On air\"", hud);
+            string passed = After(output, "show", 3);
+            Assert.Contains("TextRaceTime3d: \"00:1", passed);
+            Assert.Contains("TextCupBronze3d", passed);
+            Assert.DoesNotContain("TextRaceTime: ", passed);
+            Assert.Contains("TextCoins3d: \"10\"", After(output, "show", 4));
+            Assert.DoesNotContain("Exception", output);
         }
     }
 }

@@ -185,19 +185,28 @@ public static partial class RaceScene
         });
     }
 
-    // The VR copy of a window's parts, hidden in the 2D mode.
-    static Transform Hidden3d(Transform window)
-    {
-        GameObject vr = SceneKit.Node("Ui3d", window);
-        vr.SetActive(false);
-        return vr.transform;
-    }
-
     static GameObject Window<T>(string name, Transform parent, out T window) where T : Component
     {
         window = SceneKit.Add<T>(name, parent);
         window.gameObject.SetActive(false);
         return window.gameObject;
+    }
+
+    // A window whose GamePlayWndModeRefresh shows its 2D or its 3D (VR) pivot by the VR mode.
+    static GameObject Window<T>(string name, Transform parent, out T window, out Transform ui2d, out Transform ui3d) where T : Component
+    {
+        GameObject node = Window(name, parent, out window);
+        ModePivots(node, out ui2d, out ui3d);
+        return node;
+    }
+
+    static void ModePivots(GameObject window, out Transform ui2d, out Transform ui3d)
+    {
+        GamePlayWndModeRefresh mode = window.AddComponent<GamePlayWndModeRefresh>();
+        mode.PivotUi2d = SceneKit.Node("Ui2d", window.transform);
+        mode.PivotUi3d = SceneKit.Node("Ui3d", window.transform);
+        ui2d = mode.PivotUi2d.transform;
+        ui3d = mode.PivotUi3d.transform;
     }
 
     static GamePlayRootUiCtrl Ui()
@@ -210,21 +219,27 @@ public static partial class RaceScene
         GamePlayRootUiCtrl root = canvas.AddComponent<GamePlayRootUiCtrl>();
         root.isShowDebugWnd = false;
         root.m_SndButtonClick = SceneKit.Add<AudioSource>("SndButtonClick", canvas.transform);
+        // The start screen's loading window takes these places; its VR canvas keeps its distance
+        // to the VR camera.
         root.m_SamplePivot_2D = SceneKit.Node("LoadingPivot2d", canvas.transform).transform;
         root.m_SampleCanvas_2D = canvas.GetComponent<Canvas>();
+        root.m_SamplePivot_3D = SceneKit.Node("LoadingPivot3d", canvas.transform).transform;
+        root.m_SampleCanvas_3D = SceneKit.Add<Canvas>("Canvas3d", canvas.transform);
+        root.m_VrCameraForCalcOffset = SceneKit.Add<Camera>("VrCamera", init.PivotVrViewerMain.transform);
 
         WndGamePlayLoading loading;
         root.GamePlayLoadingObj = Window("WndLoading", canvas.transform, out loading);
         SceneKit.Label("TextLoading", loading.transform, "Loading...");
 
         GamePlayWndCountDown countDown;
-        root.GamePlayCountDownObj = Window("WndCountDown", canvas.transform, out countDown);
-        countDown.TextCountDown_2d = SceneKit.Label("TextCountDown", countDown.transform);
-        countDown.TextCountDown_3d = SceneKit.Label("TextCountDown3d", Hidden3d(countDown.transform));
+        Transform ui, ui3d;
+        root.GamePlayCountDownObj = Window("WndCountDown", canvas.transform, out countDown, out ui, out ui3d);
+        countDown.TextCountDown_2d = SceneKit.Label("TextCountDown", ui);
+        countDown.TextCountDown_3d = SceneKit.Label("TextCountDown3d", ui3d);
 
         WndGamePlay2 hud;
-        root.GamePlayGamePlayObj = Window("WndGamePlay", canvas.transform, out hud);
-        Hud(hud);
+        root.GamePlayGamePlayObj = Window("WndGamePlay", canvas.transform, out hud, out ui, out ui3d);
+        Hud(hud, ui, ui3d);
 
         Windows(root, canvas.transform);
 
@@ -241,13 +256,10 @@ public static partial class RaceScene
         return root;
     }
 
-    // The race HUD: the 2D controls (gas, brake, camera, mirror, reset, pause), the mirror and NOS.
-    static void Hud(WndGamePlay2 hud)
+    // The race HUD: the controls (gas, brake, camera, mirror, reset, pause; the 2D swipes), the
+    // mirror, NOS and the popups, in its 2D and its VR copy.
+    static void Hud(WndGamePlay2 hud, Transform ui, Transform ui3d)
     {
-        GamePlayWndModeRefresh mode = hud.gameObject.AddComponent<GamePlayWndModeRefresh>();
-        mode.PivotUi2d = SceneKit.Node("Ui2d", hud.transform);
-        mode.PivotUi3d = SceneKit.Node("Ui3d", hud.transform);
-        Transform ui = mode.PivotUi2d.transform;
         hud.AutoPivot = SceneKit.Node("AutoPivot", ui);
         hud.ManualPivot = SceneKit.Node("ManualPivot", ui);
         SceneKit.Button("ButtonGas", hud.ManualPivot.transform, hud.OnPressedGas);
@@ -261,15 +273,25 @@ public static partial class RaceScene
         SceneKit.Button("ButtonResetCar", hud.ResetCarButtonPivot_2D.transform, hud.OnClickedCarReset);
         hud.TextNosCount_2d = SceneKit.Label("TextNos", ui);
         hud.NosUsePivot_2d = SceneKit.Node("NosUse", ui);
-        Transform ui3d = mode.PivotUi3d.transform;
-        hud.MirrorPivot_3d = SceneKit.Node("Mirror3d", ui3d);
-        hud.ResetCarButtonPivot_3D = SceneKit.Node("ResetCar3d", ui3d);
-        hud.TextNosCount_3d = SceneKit.Label("TextNos3d", ui3d);
-        hud.NosUsePivot_3d = SceneKit.Node("NosUse3d", ui3d);
         SceneKit.Label("TextNosUse", hud.NosUsePivot_2d.transform, "NOS!");
         SimpleSwipes.SimpleSwipes swipes = SceneKit.Add<SimpleSwipes.SimpleSwipes>("Swipes", ui);
         swipes.DummyButtonUp = SceneKit.Button("DummySwipeUp", swipes.transform, hud.OnSwipeUp);
         swipes.DummyButtonDown = SceneKit.Button("DummySwipeDown", swipes.transform, hud.OnSwipedown);
-        Popups(ui, ui3d);
+
+        SceneKit.Button("ButtonGas3d", ui3d, hud.OnPressedGas);
+        SceneKit.Button("ButtonBrake3d", ui3d, hud.OnPressedBrakes);
+        SceneKit.Button("ButtonCamera3d", ui3d, hud.OnClickedCameraSwitch);
+        SceneKit.Button("ButtonMirror3d", ui3d, hud.OnClickedMirrorShow);
+        SceneKit.Button("ButtonPause3d", ui3d, hud.OnClickedPause);
+        SceneKit.Button("ButtonSwipeUp3d", ui3d, hud.OnSwipeUp);
+        SceneKit.Button("ButtonSwipeDown3d", ui3d, hud.OnSwipedown);
+        hud.MirrorPivot_3d = SceneKit.Node("Mirror3d", ui3d);
+        SceneKit.Label("TextMirror3d", hud.MirrorPivot_3d.transform, "Mirror");
+        hud.ResetCarButtonPivot_3D = SceneKit.Node("ResetCar3d", ui3d);
+        SceneKit.Button("ButtonResetCar3d", hud.ResetCarButtonPivot_3D.transform, hud.OnClickedCarReset);
+        hud.TextNosCount_3d = SceneKit.Label("TextNos3d", ui3d);
+        hud.NosUsePivot_3d = SceneKit.Node("NosUse3d", ui3d);
+        SceneKit.Label("TextNosUse3d", hud.NosUsePivot_3d.transform, "NOS!");
+        Popups(hud.transform, ui, ui3d);
     }
 }

@@ -27,22 +27,27 @@ public static partial class RaceScene
 
         GamePlayRootUiCtrl root = Object.FindObjectOfType<GamePlayRootUiCtrl>();
         GamePlayWndWaitingPlayer waiting = root.GamePlayWaitingPlayerObj.AddComponent<GamePlayWndWaitingPlayer>();
-        Transform t = waiting.transform;
+        Transform t, t3d;
+        ModePivots(waiting.gameObject, out t, out t3d);
         waiting.TextWaitingRoom_2d = SceneKit.Label("TextWaiting", t);
         waiting.UIPlayerList_2d = SceneKit.Node("PlayerList", t);
         waiting.UIPlayerNames_2d = SceneKit.Node("PlayerNames", waiting.UIPlayerList_2d.transform);
         waiting.m_ScrollPivot_2d = SceneKit.Node("Scroll", waiting.UIPlayerList_2d.transform);
         waiting.m_JoinRaceButton = SceneKit.Button("ButtonStartRace", t, waiting.OnClicked_StartRace);
         SceneKit.Button("ButtonLeaveRoom", t, waiting.OnClicked_LeaveRoom);
-        Transform t3d = Hidden3d(t);
         waiting.TextWaitingRoom_3d = SceneKit.Label("TextWaiting3d", t3d);
         waiting.UIPlayerList_3d = SceneKit.Node("PlayerList3d", t3d);
         waiting.UIPlayerNames_3d = SceneKit.Node("PlayerNames3d", waiting.UIPlayerList_3d.transform);
         waiting.m_ScrollPivot_3d = SceneKit.Node("Scroll3d", waiting.UIPlayerList_3d.transform);
+        waiting.m_JoinRaceButton_3d = SceneKit.Button("ButtonStartRace3d", t3d, waiting.OnClicked_StartRace);
+        SceneKit.Button("ButtonLeaveRoom3d", t3d, waiting.OnClicked_LeaveRoom);
         waiting.m_TextPrefab = EngineHost.BuildAsset(() => new GameObject("PlayerRow").AddComponent<Text>().gameObject);
 
         GamePlayWndMultiplayerMessages messages = root.m_GameplayMultiplayerMessages.AddComponent<GamePlayWndMultiplayerMessages>();
-        messages.m_PivotMessage_2d = SceneKit.Node("Message", messages.transform);
+        ModePivots(messages.gameObject, out t, out t3d);
+        messages.m_PivotMessage_2d = SceneKit.Node("Message", t);
         messages.m_TextMessage_2d = SceneKit.Label("TextMessage", messages.m_PivotMessage_2d.transform);
+        messages.m_PivotMessage_3d = SceneKit.Node("Message3d", t3d);
+        messages.m_TextMessage_3d = SceneKit.Label("TextMessage3d", messages.m_PivotMessage_3d.transform);
     }
 }

@@ -66,11 +66,13 @@ public static partial class RaceScene
         }
     }
 
-    static void Popups(Transform ui, Transform ui3d)
+    // The popups manager sits on the HUD beside its two pivots, awake in both modes; its rows go
+    // into the list of the mode's pivot.
+    static void Popups(Transform hud, Transform ui, Transform ui3d)
     {
-        PopupGamePlayMngr popups = SceneKit.Add<PopupGamePlayMngr>("Popups", ui);
-        popups.PopupsRootList = popups.gameObject;
-        popups.PopupsRootList_3d = SceneKit.Node("Popups3d", ui3d);
+        PopupGamePlayMngr popups = SceneKit.Add<PopupGamePlayMngr>("Popups", hud);
+        popups.PopupsRootList = SceneKit.Node("PopupsList", ui);
+        popups.PopupsRootList_3d = SceneKit.Node("PopupsList3d", ui3d);
         popups.PopupsCurrentList = new List<OnePopupItem>();
         popups.OneItemPrefab = EngineHost.BuildAsset(() =>
         {
@@ -101,45 +103,55 @@ public static partial class RaceScene
 
     static void Windows(GamePlayRootUiCtrl root, Transform canvas)
     {
+        Transform ui, ui3d;
         GamePlayWndPause pause;
-        root.GamePlayPauseObj = Window("WndPause", canvas, out pause);
-        SceneKit.Button("ButtonResume", pause.transform, pause.OnClickedResume);
-        SceneKit.Button("ButtonSettings", pause.transform, pause.OnClickedSettings);
-        SceneKit.Button("ButtonMainMenu", pause.transform, pause.OnClickedMainMenu);
-        pause.m_ButonRestart_2D = SceneKit.Button("ButtonRestart", pause.transform, pause.OnClickedRestart).gameObject;
-        pause.m_ButtonLeave_2D = SceneKit.Button("ButtonLeave", pause.transform, pause.OnClickedMainMenu).gameObject;
+        root.GamePlayPauseObj = Window("WndPause", canvas, out pause, out ui, out ui3d);
+        SceneKit.Button("ButtonResume", ui, pause.OnClickedResume);
+        SceneKit.Button("ButtonSettings", ui, pause.OnClickedSettings);
+        SceneKit.Button("ButtonMainMenu", ui, pause.OnClickedMainMenu);
+        pause.m_ButonRestart_2D = SceneKit.Button("ButtonRestart", ui, pause.OnClickedRestart).gameObject;
+        pause.m_ButtonLeave_2D = SceneKit.Button("ButtonLeave", ui, pause.OnClickedMainMenu).gameObject;
+        SceneKit.Button("ButtonResume3d", ui3d, pause.OnClickedResume);
+        SceneKit.Button("ButtonSettings3d", ui3d, pause.OnClickedSettings);
+        SceneKit.Button("ButtonMainMenu3d", ui3d, pause.OnClickedMainMenu);
+        pause.m_ButonRestart_3D = SceneKit.Button("ButtonRestart3d", ui3d, pause.OnClickedRestart).gameObject;
+        pause.m_ButtonLeave_3D = SceneKit.Button("ButtonLeave3d", ui3d, pause.OnClickedMainMenu).gameObject;
 
         WndGamePlaySettings settings;
-        root.GamePlaySettingsObj = Window("WndSettings", canvas, out settings);
-        Settings(settings);
+        root.GamePlaySettingsObj = Window("WndSettings", canvas, out settings, out ui, out ui3d);
+        Settings(settings, ui, ui3d);
 
         GamePlayWndReplay replay;
         root.GamePlayReplayObj = Window("WndReplay", canvas, out replay);
         SceneKit.Button("ButtonSkip", replay.transform, replay.OnClickSkip);
 
         WndRacePassed passed;
-        root.GamePlayRacePassedObj = Window("WndRacePassed", canvas, out passed);
-        passed.TextRankValue_2d = SceneKit.Label("TextRank", passed.transform);
-        passed.TextRankSuffix_2d = SceneKit.Label("TextRankSuffix", passed.transform);
-        passed.TextRaceTime_2d = SceneKit.Label("TextRaceTime", passed.transform);
-        Transform passed3d = Hidden3d(passed.transform);
-        passed.TextRankValue_3d = SceneKit.Label("TextRank3d", passed3d);
-        passed.TextRankSuffix_3d = SceneKit.Label("TextRankSuffix3d", passed3d);
-        passed.TextRaceTime_3d = SceneKit.Label("TextRaceTime3d", passed3d);
-        passed.PivotCupGold_2d = Labelled("CupGold", passed.transform, "Gold cup");
-        passed.PivotCupSilver_2d = Labelled("CupSilver", passed.transform, "Silver cup");
-        passed.PivotCupBronze_2d = Labelled("CupBronze", passed.transform, "Bronze cup");
-        SceneKit.Button("ButtonContinue", passed.transform, passed.OnClick_Continue);
+        root.GamePlayRacePassedObj = Window("WndRacePassed", canvas, out passed, out ui, out ui3d);
+        passed.TextRankValue_2d = SceneKit.Label("TextRank", ui);
+        passed.TextRankSuffix_2d = SceneKit.Label("TextRankSuffix", ui);
+        passed.TextRaceTime_2d = SceneKit.Label("TextRaceTime", ui);
+        passed.PivotCupGold_2d = Labelled("CupGold", ui, "Gold cup");
+        passed.PivotCupSilver_2d = Labelled("CupSilver", ui, "Silver cup");
+        passed.PivotCupBronze_2d = Labelled("CupBronze", ui, "Bronze cup");
+        SceneKit.Button("ButtonContinue", ui, passed.OnClick_Continue);
+        passed.TextRankValue_3d = SceneKit.Label("TextRank3d", ui3d);
+        passed.TextRankSuffix_3d = SceneKit.Label("TextRankSuffix3d", ui3d);
+        passed.TextRaceTime_3d = SceneKit.Label("TextRaceTime3d", ui3d);
+        passed.PivotCupGold_3d = Labelled("CupGold3d", ui3d, "Gold cup");
+        passed.PivotCupSilver_3d = Labelled("CupSilver3d", ui3d, "Silver cup");
+        passed.PivotCupBronze_3d = Labelled("CupBronze3d", ui3d, "Bronze cup");
+        SceneKit.Button("ButtonContinue3d", ui3d, passed.OnClick_Continue);
 
         WndRaceDetails details;
-        root.GamePlayRaceDetailsObj = Window("WndRaceDetails", canvas, out details);
-        RaceDetails(details);
+        root.GamePlayRaceDetailsObj = Window("WndRaceDetails", canvas, out details, out ui, out ui3d);
+        RaceDetails(details, ui, ui3d);
 
         WndUnlocked unlocked;
-        root.GamePlayUnlockedObj = Window("WndUnlocked", canvas, out unlocked);
-        unlocked.m_TextUnlock_2d = SceneKit.Label("TextUnlock", unlocked.transform);
-        unlocked.m_TextUnlock_3d = SceneKit.Label("TextUnlock3d", Hidden3d(unlocked.transform));
-        SceneKit.Button("ButtonOk", unlocked.transform, unlocked.OnClickedOk);
+        root.GamePlayUnlockedObj = Window("WndUnlocked", canvas, out unlocked, out ui, out ui3d);
+        unlocked.m_TextUnlock_2d = SceneKit.Label("TextUnlock", ui);
+        SceneKit.Button("ButtonOk", ui, unlocked.OnClickedOk);
+        unlocked.m_TextUnlock_3d = SceneKit.Label("TextUnlock3d", ui3d);
+        SceneKit.Button("ButtonOk3d", ui3d, unlocked.OnClickedOk);
 
         root.GamePlayWaitingPlayerObj = SceneKit.Node("WndWaitingPlayer", canvas);
         root.m_GameplayMultiplayerMessages = SceneKit.Node("WndMultiplayerMessages", canvas);
@@ -147,14 +159,10 @@ public static partial class RaceScene
         root.m_GameplayMultiplayerMessages.SetActive(false);
     }
 
-    static void Settings(WndGamePlaySettings settings)
+    static void Settings(WndGamePlaySettings settings, Transform t, Transform vr)
     {
-        Transform t = settings.transform;
         settings.MusicVolumeRadialSlider_2d = SceneKit.Add<RadialSlider>("MusicVolume", t);
         settings.MusicFxRadialSlider_2d = SceneKit.Add<RadialSlider>("FxVolume", t);
-        Transform vr = Hidden3d(t);
-        settings.MusicVolumeRadialSlider_3d = SceneKit.Add<StartScreenVrRadialSlider>("MusicVolume3d", vr);
-        settings.MusicFxRadialSlider_3d = SceneKit.Add<StartScreenVrRadialSlider>("FxVolume3d", vr);
         SceneKit.Button("ButtonSensitivity", t, settings.OnClickSensivity);
         settings.PivotSensivityLow_2d = Labelled("SensitivityLow", t, "Sensitivity: low");
         settings.PivotSensivityMedium_2d = Labelled("SensitivityMedium", t, "Sensitivity: medium");
@@ -170,13 +178,30 @@ public static partial class RaceScene
         settings.PivotCamType_0_2d = Labelled("CameraType0", t, "Camera: behind");
         settings.PivotCamType_1_2d = Labelled("CameraType1", t, "Camera: driver");
         SceneKit.Button("ButtonBack", t, settings.OnClickBack);
+
+        settings.MusicVolumeRadialSlider_3d = SceneKit.Add<StartScreenVrRadialSlider>("MusicVolume3d", vr);
+        settings.MusicFxRadialSlider_3d = SceneKit.Add<StartScreenVrRadialSlider>("FxVolume3d", vr);
+        SceneKit.Button("ButtonSensitivity3d", vr, settings.OnClickSensivity);
+        settings.PivotSensivityLow_3d = Labelled("SensitivityLow3d", vr, "Sensitivity: low");
+        settings.PivotSensivityMedium_3d = Labelled("SensitivityMedium3d", vr, "Sensitivity: medium");
+        settings.PivotSensivityHigh_3d = Labelled("SensitivityHigh3d", vr, "Sensitivity: high");
+        SceneKit.Button("ButtonMusicStyle3d", vr, settings.OnClickMusicStyle);
+        settings.PivotMusicStyle_0_3d = Labelled("MusicStyle0_3d", vr, "Music: 1");
+        settings.PivotMusicStyle_1_3d = Labelled("MusicStyle1_3d", vr, "Music: 2");
+        settings.PivotMusicStyle_2_3d = Labelled("MusicStyle2_3d", vr, "Music: 3");
+        SceneKit.Button("ButtonVehicleControl3d", vr, settings.OnClickVehicleControl);
+        settings.PivotVehicle_0_3d = Labelled("VehicleControl0_3d", vr, "Control: automatic");
+        settings.PivotVehicle_1_3d = Labelled("VehicleControl1_3d", vr, "Control: manual");
+        SceneKit.Button("ButtonCameraType3d", vr, settings.OnClickCameraType);
+        settings.PivotCamType_0_3d = Labelled("CameraType0_3d", vr, "Camera: behind");
+        settings.PivotCamType_1_3d = Labelled("CameraType1_3d", vr, "Camera: driver");
+        SceneKit.Button("ButtonBack3d", vr, settings.OnClickBack);
     }
 
-    // The race details: score, skill, coins, stars, cup, rank and time, the bonuses and the table of
-    // racers; the VR copy of the parts the window reads unchecked sits in a hidden pivot.
-    static void RaceDetails(WndRaceDetails details)
+    // The race details: score, skill, coins, stars, cup, rank and time, the bonuses, the table of
+    // racers and the sub menu, in the 2D and the VR copy.
+    static void RaceDetails(WndRaceDetails details, Transform t, Transform vr)
     {
-        Transform t = details.transform;
         details.TextScoresValue = SceneKit.Label("TextScore", t);
         details.TextSkillValue = SceneKit.Label("TextSkill", t);
         details.TextMudraValue = SceneKit.Label("TextCoins", t);
@@ -212,23 +237,55 @@ public static partial class RaceScene
         details.ScrollRectContentPlayers = SceneKit.Add<RectTransform>("Table", t);
         details.ParentForOneItem = details.ScrollRectContentPlayers;
         details.TableItemClone = TableRow();
-        details.SubMenu = SceneKit.Node("SubMenu", t);
-        WndRaceDetailsSubMenu subMenu = details.SubMenu.AddComponent<WndRaceDetailsSubMenu>();
-        SceneKit.Button("ButtonMenu", subMenu.transform, subMenu.OnClick_Menu);
-        SceneKit.Button("ButtonRestart", subMenu.transform, subMenu.OnClick_Restart);
-        SceneKit.Button("ButtonLeaders", subMenu.transform, subMenu.OnClick_Leaders);
+        details.SubMenu = SubMenu(t, "");
         SceneKit.Button("ButtonNext", t, details.OnClickedNext);
 
-        Transform vr3d = Hidden3d(t);
-        details.Item_OnAirObj_3d = details.IconScalePivot_OnAirObj_3d = SceneKit.Node("OnAir3d", vr3d);
-        details.Item_OffroadObj_3d = details.IconScalePivot_OffroadObj_3d = SceneKit.Node("OffRoad3d", vr3d);
-        details.Item_DriftObj_3d = details.IconScalePivot_DriftObj_3d = SceneKit.Node("Drift3d", vr3d);
-        details.Item_PerfectDriveObj_3d = details.IconScalePivot_PerfectDriveObj_3d = SceneKit.Node("Perfect3d", vr3d);
-        details.Item_OpponentContactObj_3d = details.IconScalePivot_OpponentContactObj_3d = SceneKit.Node("Contact3d", vr3d);
-        details.Item_KnockOutObj_3D = details.IconScalePivot_KnockOutObj_3D = SceneKit.Node("KnockOut3d", vr3d);
-        details.ScrollRectContentPlayers_3d = SceneKit.Add<RectTransform>("Table3d", vr3d);
+        details.TextScoresValue_3d = SceneKit.Label("TextScore3d", vr);
+        details.TextSkillValue_3d = SceneKit.Label("TextSkill3d", vr);
+        details.TextMudraValue_3d = SceneKit.Label("TextCoins3d", vr);
+        details.TextRankValue_3d = SceneKit.Label("TextRank3d", vr);
+        details.TextRankSuffix_3d = SceneKit.Label("TextRankSuffix3d", vr);
+        details.TextRaceTime_3d = SceneKit.Label("TextRaceTime3d", vr);
+        details.PivotCupGold_3d = Labelled("CupGold3d", vr, "Gold cup");
+        details.PivotCupSilver_3d = Labelled("CupSilver3d", vr, "Silver cup");
+        details.PivotCupBronze_3d = Labelled("CupBronze3d", vr, "Bronze cup");
+        details.Star_1_ON_3d = Labelled("Star1_3d", vr, "*");
+        details.Star_2_ON_3d = Labelled("Star2_3d", vr, "*");
+        details.Star_3_ON_3d = Labelled("Star3_3d", vr, "*");
+        details.Star_4_ON_3d = Labelled("Star4_3d", vr, "*");
+        details.Star_5_ON_3d = Labelled("Star5_3d", vr, "*");
+        details.Item_OnAirObj_3d = Labelled("OnAir3d", vr, "On air");
+        details.TextValueOnAir_3d = SceneKit.Label("OnAirValue3d", details.Item_OnAirObj_3d.transform);
+        details.Item_OffroadObj_3d = Labelled("OffRoad3d", vr, "Off road");
+        details.TextValueOffroad_3d = SceneKit.Label("OffroadValue3d", details.Item_OffroadObj_3d.transform);
+        details.Item_DriftObj_3d = Labelled("Drift3d", vr, "Drift");
+        details.TextValueDrift_3d = SceneKit.Label("DriftValue3d", details.Item_DriftObj_3d.transform);
+        details.Item_PerfectDriveObj_3d = Labelled("Perfect3d", vr, "Perfect drive");
+        details.TextValuePerfectDrive_3d = SceneKit.Label("PerfectValue3d", details.Item_PerfectDriveObj_3d.transform);
+        details.Item_OpponentContactObj_3d = Labelled("Contact3d", vr, "Opponent contact");
+        details.TextValueContact_3d = SceneKit.Label("ContactValue3d", details.Item_OpponentContactObj_3d.transform);
+        details.Item_KnockOutObj_3D = Labelled("KnockOut3d", vr, "Knock out");
+        details.TextValueKnockOut_3d = SceneKit.Label("KnockOutValue3d", details.Item_KnockOutObj_3D.transform);
+        details.IconScalePivot_OnAirObj_3d = details.Item_OnAirObj_3d;
+        details.IconScalePivot_OffroadObj_3d = details.Item_OffroadObj_3d;
+        details.IconScalePivot_DriftObj_3d = details.Item_DriftObj_3d;
+        details.IconScalePivot_PerfectDriveObj_3d = details.Item_PerfectDriveObj_3d;
+        details.IconScalePivot_OpponentContactObj_3d = details.Item_OpponentContactObj_3d;
+        details.IconScalePivot_KnockOutObj_3D = details.Item_KnockOutObj_3D;
+        details.ScrollRectContentPlayers_3d = SceneKit.Add<RectTransform>("Table3d", vr);
         details.ParentForOneItem_3d = details.ScrollRectContentPlayers_3d;
         details.TableItemClone_3d = details.TableItemClone;
+        details.SubMenu_3d = SubMenu(vr, "3d");
+        SceneKit.Button("ButtonNext3d", vr, details.OnClickedNext);
+    }
+
+    static GameObject SubMenu(Transform parent, string suffix)
+    {
+        WndRaceDetailsSubMenu subMenu = SceneKit.Add<WndRaceDetailsSubMenu>("SubMenu" + suffix, parent);
+        SceneKit.Button("ButtonMenu" + suffix, subMenu.transform, subMenu.OnClick_Menu);
+        SceneKit.Button("ButtonRestart" + suffix, subMenu.transform, subMenu.OnClick_Restart);
+        SceneKit.Button("ButtonLeaders" + suffix, subMenu.transform, subMenu.OnClick_Leaders);
+        return subMenu.gameObject;
     }
 
     static GameObject TableRow()

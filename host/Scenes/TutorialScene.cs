@@ -64,9 +64,8 @@ public static partial class RaceScene
     static GameObject TutorialPopups(Transform canvas)
     {
         GamePlayWndTutorialPopups popups;
-        GameObject window = Window("WndTutorialPopups", canvas, out popups);
-        Transform t = popups.transform;
-        Transform vr = Hidden3d(t);
+        Transform t, vr;
+        GameObject window = Window("WndTutorialPopups", canvas, out popups, out t, out vr);
         popups.PivotTutor_Accelerate_Obj_2d = Hint("Accelerate", t, "Hold the gas to speed up");
         popups.PivotTutor_Accelerate_Obj_3d = Hint("Accelerate3d", vr, "Hold the gas to speed up");
         popups.PivotTutor_TurnRight_Obj_2d = Hint("TurnRight", t, "Steer right");
