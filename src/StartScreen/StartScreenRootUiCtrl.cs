@@ -197,6 +197,7 @@ namespace StartScreen
 		{
 			if ( GoogleAdmobAdsHandler.Instance )
 			{
+				GoogleAdmobAdsHandler.Instance.ShowBannerAds();
 			}
 			else
 			{
