@@ -17,7 +17,7 @@ public static partial class RaceScene
         tutorial.LevelAfterTutorial = ((solneNiaSeasonList)Resources.Load("solneNiaSeasonList")).solneNiaSeasons[0].SeasonLevels[0];
 
         Tracks();
-        Managers().NumberOfLaps = 1;
+        Managers().NumberOfLaps = 2;
         Racers().noOfAIPlayers = 0;
         Ground();
         Cameras();
@@ -26,8 +26,9 @@ public static partial class RaceScene
 
         // Timed hints on the first half of the loop: at full gas each one's 0.35 s is over before
         // the next trigger, and none shows when the start's accelerate hint ends 5 s after the
-        // countdown. The finish comes early enough for the next race to load before the lap ends;
-        // its time outlasts that load, so it fires once.
+        // countdown. The finish comes on the first of two laps: the next race loads 2 s after it,
+        // before even the fastest car (upgraded, with NOS) ends the race; its time outlasts that
+        // load, so it fires once.
         Transform triggers = SceneKit.Node("TutorialTriggers").transform;
         TutorialTrigger(triggers, TutorialTriggerType.TURN_RIGHT, 11f, 0.35f);
         TutorialTrigger(triggers, TutorialTriggerType.BRAKE, 19.5f, 0.35f);
