@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The "solneNiaSeasonList" asset of the Resources folder, in its plainest working form: two
-/// competitions; in each the first level is free and the others cost coins and stars.
+/// competitions; in each the first level is free and the others cost coins and stars. Night Circuit
+/// is raced in the Trucks category, the others in Cars.
 /// </summary>
 public static class SeasonData
 {
@@ -15,7 +16,7 @@ public static class SeasonData
             Season(0, "City Cup", 0, 0,
                 Level(1, "Downtown Sprint", "RaceTrack_City", 2, 2, 3, Level_Direction.FORWARD, Level_TrafficDensity.LOW, 0, 0),
                 Level(2, "Harbour Loop", "RaceTrack_City", 2, 3, 3, Level_Direction.REVERSED, Level_TrafficDensity.MEDIUM, 500, 0),
-                Level(3, "Night Circuit", "RaceTrack_City", 2, 3, 4, Level_Direction.FORWARD, Level_TrafficDensity.HIGH, 1500, 3)),
+                Level(3, "Night Circuit", "RaceTrack_City", 2, 3, 4, Level_Direction.FORWARD, Level_TrafficDensity.HIGH, 1500, 3, VechicleType.Trucks)),
             Season(1, "Desert Cup", 3000, 6,
                 Level(1, "Dune Run", "RaceTrack_Desert", 3, 2, 3, Level_Direction.FORWARD, Level_TrafficDensity.NILL, 0, 0),
                 Level(2, "Canyon Rush", "RaceTrack_Desert", 3, 5, 0, Level_Direction.REVERSED, Level_TrafficDensity.NILL, 2500, 6))
@@ -36,7 +37,7 @@ public static class SeasonData
     }
 
     static solneNiaLevel Level(int id, string name, string sceneName, int sceneIndex, int laps, int ais,
-        Level_Direction direction, Level_TrafficDensity traffic, int unlockCoins, int unlockStars)
+        Level_Direction direction, Level_TrafficDensity traffic, int unlockCoins, int unlockStars, VechicleType category = VechicleType.Cars)
     {
         solneNiaLevel level = ScriptableObject.CreateInstance<solneNiaLevel>();
         level.name = name;
@@ -49,7 +50,7 @@ public static class SeasonData
             sceneIndex = sceneIndex,
             sceneName = sceneName,
             levelSceneDefinition = new solneNiaLevelSceneSpecifications { sceneIndex = sceneIndex, sceneName = sceneName },
-            vehicleSpec = new solneNiaLevelVehicleSpecifications { VehicleCategory = VechicleType.Cars },
+            vehicleSpec = new solneNiaLevelVehicleSpecifications { VehicleCategory = category },
             levelDifficultyDefiniton = new solneNiaLevelChallengeSpecifications
             {
                 m_LevelDirection = direction,
