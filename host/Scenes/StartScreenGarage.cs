@@ -28,7 +28,7 @@ public static class StartScreenGarage
         WorkShopData workshop = SceneKit.Add<WorkShopData>("WorkShopData", null);
         if (s_CarSets == null)
         {
-            s_CarSets = GarageCarParts.CarSets(RaceCityVehicleManager.getinstance().getRCVehicleList());
+            s_CarSets = GarageCarParts.CarSets((RCVehiclesList)Resources.Load("RCVehicle List"));
         }
         workshop.m_AllCarsSets = s_CarSets;
         workshop.m_EnginePurchaseHandler = workshop.gameObject.AddComponent<HandlerApplyedEngineUpgrade>();
@@ -80,7 +80,7 @@ public static class StartScreenGarage
     static GameObject CarPivot(string name, Transform parent, VechicleType type)
     {
         GameObject pivot = SceneKit.Node(name, parent);
-        foreach (VehiclesList category in RaceCityVehicleManager.getinstance().getRCVehicleList().m_VehiclesList)
+        foreach (VehiclesList category in ((RCVehiclesList)Resources.Load("RCVehicle List")).m_VehiclesList)
         {
             if (category.type == type)
             {
