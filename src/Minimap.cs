@@ -1,11 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The race minimap. Each car's RCVehicleMapHandler registers its marker here; the marker of the
 /// main car is the one the minimap centres on: every LateUpdate the camera pivot (this object when
 /// none is set) moves over it on the ground plane, keeping its own height, and turns with its
-/// heading when m_IsRotateWithMainTarget is set. Markers that were destroyed are dropped.
+/// heading when m_IsRotateWithMainTarget is set.
 /// </summary>
 public class Minimap : MonoBehaviour
 {
@@ -17,11 +16,10 @@ public class Minimap : MonoBehaviour
 
     [Header("Debug values:")]
     public Transform m_MainTarget;
-    public List<Transform> m_Targets = new List<Transform>();
 
     /// <summary>
     /// Registers a car marker. A marker registered with _isMainCar becomes the one the minimap
-    /// follows; registering the same marker twice keeps one entry.
+    /// follows.
     /// </summary>
     public void RegTarget(Transform _marker, bool _isMainCar)
     {
@@ -29,11 +27,6 @@ public class Minimap : MonoBehaviour
         {
             Debug.LogError("Minimap : RegTarget : _marker == null");
             return;
-        }
-
-        if (!m_Targets.Contains(_marker))
-        {
-            m_Targets.Add(_marker);
         }
 
         if (_isMainCar)
@@ -82,7 +75,6 @@ public class Minimap : MonoBehaviour
 
     private void LateUpdate()
     {
-        m_Targets.RemoveAll(t => t == null);
         FollowMainTarget();
     }
 }

@@ -25,7 +25,6 @@ public class VoiceOver : MonoBehaviour
 
     [Header("Debug values:")]
     public int m_CurrentRank = 0;
-    public int m_RacersCount = 0;
     public float m_DistanceRemaining = 0.0f;
 
     private float _lastOvertakeLineTime = -1000.0f;
@@ -40,7 +39,6 @@ public class VoiceOver : MonoBehaviour
     {
         int _previousRank = m_CurrentRank;
         m_CurrentRank = _rank;
-        m_RacersCount = _racersCount;
 
         if (_previousRank <= 0 || _rank <= 0)
         {

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using GamePlay;
 using UnityEngine;
 
+namespace GamePlay
+{
 /// <summary>
 /// The rival labels over the racers. Each car's RCRankDistanceLabel registers here: the main
 /// player's car through SetMainPlayerObj, every other car through AddPlayer, which instantiates
@@ -162,4 +164,5 @@ public class PlayersLabelsGamePlayMngr : MonoBehaviour
     {
         RemoveLostPlayers();
     }
+}
 }

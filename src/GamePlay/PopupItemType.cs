@@ -1,3 +1,5 @@
+namespace GamePlay
+{
 /// <summary>
 /// Kind of bonus popup shown on the gameplay HUD (PopupGamePlayMngr, OnePopupItem). NOT_SELECTED
 /// comes first so a prefab whose type was never chosen reads as "not selected".
@@ -11,4 +13,5 @@ public enum PopupItemType
     OPONENT_CONTACT,
     PERFECT_DRIVE,
     KNOCKOUT
+}
 }

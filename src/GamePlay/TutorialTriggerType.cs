@@ -1,3 +1,5 @@
+namespace GamePlay
+{
 /// <summary>
 /// What a tutorial trigger on the track asks the player to do (OneTutorialTrigger, TutorialCtrl).
 /// NOT_SELECTED comes first so a trigger left unset in the inspector is reported and ignored.
@@ -14,4 +16,5 @@ public enum TutorialTriggerType
     CAMERA,
     NOS_START,
     NOS_STOP_OR_HANDBRAKE
+}
 }

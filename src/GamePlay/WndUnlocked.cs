@@ -2,6 +2,8 @@ using GamePlay;
 using UnityEngine;
 using UnityEngine.UI;
 
+namespace GamePlay
+{
 /// <summary>
 /// The window that tells, after a race, what the result has unlocked (the message comes from
 /// ScoresCtrl through GamePlayRootUiCtrl.ShowUnlockedWnd). The text is written to both the 2D and
@@ -52,4 +54,5 @@ public class WndUnlocked : MonoBehaviour
             Debug.LogError("WndUnlocked : SetText : _text == null");
         }
     }
+}
 }

@@ -79,8 +79,8 @@ namespace Storage
         }
 
         /// <summary>
-        /// Asks the store to buy the selected item. When there is nothing to buy (no selection,
-        /// store not ready, product unknown to the store) PurchaseFailed is raised with the reason.
+        /// Asks the store to buy the selected item. With no selection it only logs; when the store
+        /// is not ready or does not know the product, PurchaseFailed is raised with the reason.
         /// </summary>
         public void BuySelectedProduct()
         {

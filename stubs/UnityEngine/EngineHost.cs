@@ -754,7 +754,7 @@ namespace UnityEngine
             }
         }
 
-        // The first async load reaches 0.9 the frame after it was asked for, and activates once allowed.
+        // The first async load reaches 0.9 nine frames after it was asked for, and activates once allowed.
         private static void RunAsyncLoad()
         {
             LoadRequest r = s_Loads.Find(l => l.Op != null);
