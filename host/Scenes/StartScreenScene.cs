@@ -108,6 +108,7 @@ public static class StartScreenScene
         SceneKit.Button("ButtonMultiPlayer", ui, menu.OnClickMultiPlayer);
         SceneKit.Button("ButtonStanding", ui, menu.OnClickStanding);
         SceneKit.Button("ButtonShare", ui, menu.OnClickSosial_FB);
+        SceneKit.Button("ButtonShareTW", ui, menu.OnClickSosial_TW);
         menu.m_ButtonExit = SceneKit.Button("ButtonExit", ui, menu.OnClick_Exit).gameObject;
         menu.PivotNowSinglePlayer_2d = Pivot("NowSinglePlayer", ui, "Single player");
         menu.PivotNowMultiplayer_2d = Pivot("NowMultiplayer", ui, "Multiplayer");
