@@ -125,6 +125,7 @@ public static class StartScreenScene
         SceneKit.Button("ButtonMultiPlayer3d", ui3d, menu.OnClickMultiPlayer);
         SceneKit.Button("ButtonStanding3d", ui3d, menu.OnClickStanding);
         SceneKit.Button("ButtonShare3d", ui3d, menu.OnClickSosial_FB);
+        SceneKit.Button("ButtonShareTW3d", ui3d, menu.OnClickSosial_TW);
         SceneKit.Button("ButtonExit3d", ui3d, menu.OnClick_Exit);
         menu.PivotNowSinglePlayer_3d = Pivot("NowSinglePlayer3d", ui3d, "Single player (VR)");
         menu.PivotNowMultiplayer_3d = Pivot("NowMultiplayer3d", ui3d, "Multiplayer (VR)");
