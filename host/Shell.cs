@@ -90,7 +90,7 @@ public class Shell
 
     /// <summary>
     /// The active windows: active GameObjects that hold a game component, with the texts, sliders,
-    /// toggles and input fields that show under each.
+    /// toggles, input fields and sounds that show under each.
     /// </summary>
     void Show()
     {
@@ -150,6 +150,10 @@ public class Shell
         if (part is InputField field)
         {
             return "input \"" + field.text + "\"";
+        }
+        if (part is AudioSource sound)
+        {
+            return "sound " + sound.volume.ToString("0.##", CultureInfo.InvariantCulture) + (sound.isPlaying ? ", playing " + sound.clip.name : "");
         }
         return null;
     }

@@ -193,7 +193,8 @@ public class RaceTests
         using (HostRun run = new HostRun())
         {
             string output = Race(run, "press Vertical", "wait 1", "click WndGamePlay2.OnClickedPause", "show", "wait 2", "show",
-                "click GamePlayWndPause.OnClickedSettings", "click WndGamePlaySettings.OnClickCameraType", "prefs",
+                "click GamePlayWndPause.OnClickedSettings", "click WndGamePlaySettings.OnClickCameraType",
+                "click WndGamePlaySettings.OnClickMusicStyle", "click WndGamePlaySettings.OnFXVolumeChange 0.4", "prefs",
                 "click WndGamePlaySettings.OnClickBack", "click GamePlayWndPause.OnClickedResume", "wait 3", "show",
                 "click WndGamePlay2.OnClickedPause", "click GamePlayWndPause.OnClickedRestart", "wait 1", "show",
                 "wait 6", "click WndGamePlay2.OnClickedPause", "click GamePlayWndPause.OnClickedMainMenu", "wait 1", "show");
@@ -202,6 +203,8 @@ public class RaceTests
             Assert.Contains(time, After(output, "show", 2));
             Assert.Contains("RCGameCameraTypeIndex = 1", After(output, "prefs"));
             Assert.Contains("[GamePlayCanvas/WndGamePlay] WndGamePlay2", After(output, "show", 3));
+            Assert.Contains("Music: sound 0.5, playing MusicStyle2", After(output, "show", 3));
+            Assert.Contains("NosPickup: sound 0.4", After(output, "show", 3));
             Assert.DoesNotContain(time, After(output, "show", 3));
             Assert.Contains("TextTime: \"00:00:00\"", After(output, "show", 4));
             Assert.DoesNotContain("GamePlayCanvas", After(output, "show", 5));

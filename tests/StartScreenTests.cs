@@ -46,13 +46,15 @@ public class StartScreenTests
             string output = run.Type(Typed("click WndStartScreenMainMenu.OnClickSettings",
                 "click WndStartScreenSettings.OnClickSensivity", "click WndStartScreenSettings.OnClickMusicStyle",
                 "click WndStartScreenSettings.OnClickVehicleControl", "click WndStartScreenSettings.OnClickCameraType",
-                "click WndStartScreenSettings.OnMusicVolumeChange 0.8", "click WndStartScreenSettings.OnFXVolumeChange 0.2", "prefs"));
+                "click WndStartScreenSettings.OnMusicVolumeChange 0.8", "click WndStartScreenSettings.OnFXVolumeChange 0.2", "prefs", "show"));
             Assert.Contains("RCGameAccelerometerSensitivity = 2", output);
             Assert.Contains("RCGameMusicTrackIndex = 2", output);
             Assert.Contains("RCGamevehicleAccelerationMode = 0", output);
             Assert.Contains("RCGameCameraTypeIndex = 1", output);
             Assert.Contains("RCGameMusicVolume = 8", output);
             Assert.Contains("RCGameFxVolume = 2", output);
+            Assert.Contains("AudioManager: sound 0.8, playing MusicStyle2", After(output, "show"));
+            Assert.Contains("SndButtonClick: sound 0.2", After(output, "show"));
             string again = After(run.Type(Typed("click WndStartScreenMainMenu.OnClickSettings", "show", "prefs")), "show");
             Assert.Contains("\"Sensitivity: high\"", again);
             Assert.Contains("\"Music: 2\"", again);

@@ -24,6 +24,14 @@ public static class RaceLoadingWindow
         {
             SceneKit.Add<Image>(scene, loading.m_LoadingScreensParent);
         }
+        loading.m_MyPivot_2D = t;
+        loading.m_MyCanvas_2D = SceneKit.Add<Canvas>("Canvas2d", t);
+        loading.m_MyCanvas_2D.gameObject.AddComponent<CanvasScaler>();
+        loading.BackGroundNotLoadStatic = SceneKit.Node("BackgroundStatic", t);
+        loading.m_LevelRawImage_Static_2d = SceneKit.Add<RawImage>("LevelImageStatic", loading.BackGroundNotLoadStatic.transform);
+        loading.BackGroundLoadedAnimated = SceneKit.Node("BackgroundAnimated", t);
+        loading.m_LevelRawImage_Animated_2d = SceneKit.Add<RawImage>("LevelImageAnimated", loading.BackGroundLoadedAnimated.transform);
+        loading.PivotOnNotLoadedRoot = StartScreenScene.Pivot("NotLoaded", t, "Loading...");
         loading.PivotOnAllLoadedRoot = SceneKit.Node("Loaded", t);
         loading.m_ButtonContinue_2d = SceneKit.Button("ButtonReady", loading.PivotOnAllLoadedRoot.transform, loading.OnClickedReady).gameObject;
         loading.m_MyPivot_3D = ui3d;

@@ -36,7 +36,7 @@ public static partial class RaceScene
         managers.AddComponent<GameSettings>();
         managers.AddComponent<ScoresCtrl>();
         managers.AddComponent<GoogleAdmobAdsHandler>();
-        managers.AddComponent<AudioManager>().m_MusicSource = SceneKit.Add<AudioSource>("Music", managers.transform);
+        SceneKit.Music(managers, SceneKit.Add<AudioSource>("Music", managers.transform));
         NOS_PresetsManager presets = managers.AddComponent<NOS_PresetsManager>();
         presets.NosPresets = new System.Collections.Generic.List<NOS_OnePreset> { new NOS_OnePreset() };
         VoiceOver voice = managers.AddComponent<VoiceOver>();
@@ -78,6 +78,7 @@ public static partial class RaceScene
         Cameras();
         Ui();
         Multiplayer();
+        SceneKit.EffectSounds();
     }
 
     // A point of the loop at arc length s past the start line, and the heading there.
@@ -165,6 +166,8 @@ public static partial class RaceScene
         Camera racer = MainCamera("RCCCamera", manager.MainRacerCameraPivot.transform);
         racer.gameObject.AddComponent<RCC_Camera>();
         racer.gameObject.AddComponent<GamePlayCameraFpsEffects>().MovingPivot = racer.transform;
+        manager.StaticStartSceneFirstCamera = CameraPivot("StaticStartCamera", manager.transform);
+        MainCamera("StartCamera", manager.StaticStartSceneFirstCamera.transform);
         manager.ReplayCameraPivot = CameraPivot("ReplayCamera", manager.transform);
         ReplayCamera(manager.ReplayCameraPivot.transform);
         manager.m_MinimapCamera = EngineHost.BuildAsset(() =>

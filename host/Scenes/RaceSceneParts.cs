@@ -141,6 +141,7 @@ public static partial class RaceScene
         passed.PivotCupSilver_3d = Labelled("CupSilver3d", ui3d, "Silver cup");
         passed.PivotCupBronze_3d = Labelled("CupBronze3d", ui3d, "Bronze cup");
         SceneKit.Button("ButtonContinue3d", ui3d, passed.OnClick_Continue);
+        passed.TutorialEndPivotObj = Labelled("TutorialEnd", passed.transform, "Tutorial passed");
 
         WndRaceDetails details;
         root.GamePlayRaceDetailsObj = Window("WndRaceDetails", canvas, out details, out ui, out ui3d);
@@ -216,6 +217,11 @@ public static partial class RaceScene
         details.Star_3_ON = Labelled("Star3", t, "*");
         details.Star_4_ON = Labelled("Star4", t, "*");
         details.Star_5_ON = Labelled("Star5", t, "*");
+        details.Star_1_OFF = Labelled("Star1Off", t, "-");
+        details.Star_2_OFF = Labelled("Star2Off", t, "-");
+        details.Star_3_OFF = Labelled("Star3Off", t, "-");
+        details.Star_4_OFF = Labelled("Star4Off", t, "-");
+        details.Star_5_OFF = Labelled("Star5Off", t, "-");
         details.Item_OnAirObj = Labelled("OnAir", t, "On air");
         details.TextValueOnAir = SceneKit.Label("OnAirValue", details.Item_OnAirObj.transform);
         details.Item_OffroadObj = Labelled("OffRoad", t, "Off road");
@@ -234,6 +240,14 @@ public static partial class RaceScene
         details.IconScalePivot_PerfectDriveObj = details.Item_PerfectDriveObj;
         details.IconScalePivot_OpponentContactObj = details.Item_OpponentContactObj;
         details.IconScalePivot_KnockOutObj = details.Item_KnockOutObj;
+        details.GlowClone = SceneKit.Node("GlowClone", t);
+        details.GlowClone.SetActive(false);
+        details.GlowPosAir = SceneKit.Node("GlowPosAir", details.Item_OnAirObj.transform).transform;
+        details.GlowPosOffroad = SceneKit.Node("GlowPosOffroad", details.Item_OffroadObj.transform).transform;
+        details.GlowPosDrift = SceneKit.Node("GlowPosDrift", details.Item_DriftObj.transform).transform;
+        details.GlowPosPerfect = SceneKit.Node("GlowPosPerfect", details.Item_PerfectDriveObj.transform).transform;
+        details.GlowPosOpponent = SceneKit.Node("GlowPosOpponent", details.Item_OpponentContactObj.transform).transform;
+        details.GlowPosKnockOut = SceneKit.Node("GlowPosKnockOut", details.Item_KnockOutObj.transform).transform;
         details.ScrollRectContentPlayers = SceneKit.Add<RectTransform>("Table", t);
         details.ParentForOneItem = details.ScrollRectContentPlayers;
         details.TableItemClone = TableRow();
@@ -254,6 +268,11 @@ public static partial class RaceScene
         details.Star_3_ON_3d = Labelled("Star3_3d", vr, "*");
         details.Star_4_ON_3d = Labelled("Star4_3d", vr, "*");
         details.Star_5_ON_3d = Labelled("Star5_3d", vr, "*");
+        details.Star_1_OFF_3d = Labelled("Star1Off_3d", vr, "-");
+        details.Star_2_OFF_3d = Labelled("Star2Off_3d", vr, "-");
+        details.Star_3_OFF_3d = Labelled("Star3Off_3d", vr, "-");
+        details.Star_4_OFF_3d = Labelled("Star4Off_3d", vr, "-");
+        details.Star_5_OFF_3d = Labelled("Star5Off_3d", vr, "-");
         details.Item_OnAirObj_3d = Labelled("OnAir3d", vr, "On air");
         details.TextValueOnAir_3d = SceneKit.Label("OnAirValue3d", details.Item_OnAirObj_3d.transform);
         details.Item_OffroadObj_3d = Labelled("OffRoad3d", vr, "Off road");
@@ -272,6 +291,14 @@ public static partial class RaceScene
         details.IconScalePivot_PerfectDriveObj_3d = details.Item_PerfectDriveObj_3d;
         details.IconScalePivot_OpponentContactObj_3d = details.Item_OpponentContactObj_3d;
         details.IconScalePivot_KnockOutObj_3D = details.Item_KnockOutObj_3D;
+        details.GlowClone_3d = SceneKit.Node("GlowClone3d", vr);
+        details.GlowClone_3d.SetActive(false);
+        details.GlowPosAir_3d = SceneKit.Node("GlowPosAir3d", details.Item_OnAirObj_3d.transform).transform;
+        details.GlowPosOffroad_3d = SceneKit.Node("GlowPosOffroad3d", details.Item_OffroadObj_3d.transform).transform;
+        details.GlowPosDrift_3d = SceneKit.Node("GlowPosDrift3d", details.Item_DriftObj_3d.transform).transform;
+        details.GlowPosPerfect_3d = SceneKit.Node("GlowPosPerfect3d", details.Item_PerfectDriveObj_3d.transform).transform;
+        details.GlowPosOpponent_3d = SceneKit.Node("GlowPosOpponent3d", details.Item_OpponentContactObj_3d.transform).transform;
+        details.GlowPosKnockOut_3D = SceneKit.Node("GlowPosKnockOut3d", details.Item_KnockOutObj_3D.transform).transform;
         details.ScrollRectContentPlayers_3d = SceneKit.Add<RectTransform>("Table3d", vr);
         details.ParentForOneItem_3d = details.ScrollRectContentPlayers_3d;
         details.TableItemClone_3d = details.TableItemClone;

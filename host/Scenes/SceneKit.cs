@@ -36,4 +36,33 @@ public static class SceneKit
         button.onClick.AddListener(onClick);
         return button;
     }
+
+    /// <summary>
+    /// The scene's music player: its source and one track per music style of the settings windows.
+    /// </summary>
+    public static AudioManager Music(GameObject holder, AudioSource source)
+    {
+        AudioManager audio = holder.AddComponent<AudioManager>();
+        audio.m_MusicSource = source;
+        for (int i = 0; i < 3; i++)
+        {
+            audio.m_MusicTracks.Add(new AudioClip { name = "MusicStyle" + i });
+        }
+        return audio;
+    }
+
+    /// <summary>
+    /// Every sound the scene holds, the music aside, takes the effects volume.
+    /// </summary>
+    public static void EffectSounds()
+    {
+        AudioManager audio = Object.FindObjectOfType<AudioManager>();
+        foreach (AudioSource source in Resources.FindObjectsOfTypeAll<AudioSource>())
+        {
+            if (source != audio.m_MusicSource)
+            {
+                audio.m_SfxSources.Add(source);
+            }
+        }
+    }
 }

@@ -29,12 +29,8 @@ public static class StartScreenScene
         motion.m_PointSelectCar_CARS = Point("PointSelectCar_CARS", motion.transform, 270f);
 
         SceneKit.Add<GoogleAdmobAdsHandler>("Ads", null);
-        AudioManager audio = SceneKit.Add<AudioManager>("AudioManager", null);
-        audio.m_MusicSource = audio.gameObject.AddComponent<AudioSource>();
-        for (int i = 0; i < 3; i++)
-        {
-            audio.m_MusicTracks.Add(new AudioClip { name = "MusicStyle" + i });
-        }
+        GameObject music = SceneKit.Node("AudioManager");
+        SceneKit.Music(music, music.AddComponent<AudioSource>());
         SceneKit.Add<DaylyBonus>("DaylyBonus", null);
         MenuLobby lobby = StartScreenLobby.Lobby();
         SceneKit.Add<LevelSelectionMenuManger>("LevelSelection", null);
@@ -60,6 +56,7 @@ public static class StartScreenScene
         root.StartScreenLoadingObj = RaceLoadingWindow.Build(null);
         StartScreenGarage.Build(root);
         StartScreenLobby.Windows(root, lobby);
+        SceneKit.EffectSounds();
     }
 
     /// <summary>
@@ -205,6 +202,11 @@ public static class StartScreenScene
         race.TextCompentitionName_2d = SceneKit.Label("CompetitionName", ui);
         race.TextTotalGainedStars_2d = SceneKit.Label("StarsTotal", ui);
         race.TextCurrentGainedStars_2d = SceneKit.Label("StarsCompetition", ui);
+        race.CompetitionUnLocked_2d = Pivot("CompetitionUnlocked", ui, "Competition open");
+        race.CompetitionLocked_2d = Pivot("CompetitionLocked", ui, "Competition locked, it needs:");
+        race.TextNumOfUnlockMudra_2d = SceneKit.Label("CompetitionUnlockCoins", race.CompetitionLocked_2d.transform);
+        race.TextNumOfUnlockStars_2d = SceneKit.Label("CompetitionUnlockStars", race.CompetitionLocked_2d.transform);
+        race.m_ButtonUnlockCompetition_2d = SceneKit.Button("ButtonUnlockCompetition", race.CompetitionLocked_2d.transform, race.OnClick_UnlockCompetition).gameObject;
         SceneKit.Button("ButtonCompetitionPrev", ui, race.OnClickCompetitionPrev);
         SceneKit.Button("ButtonCompetitionNext", ui, race.OnClickCompetitionNext);
         race.m_LevelsList_2D = LevelList(ui);
@@ -212,6 +214,16 @@ public static class StartScreenScene
         SceneKit.Button("ButtonRaceNext", ui, race.OnClickRaceNext);
         race.TextLevelName_2d = SceneKit.Label("LevelName", ui);
         race.TextCurrentLevelStars_2d = SceneKit.Label("LevelStars", ui);
+        race.Star_1_ON_2d = Pivot("Star1On", ui, "*");
+        race.Star_2_ON_2d = Pivot("Star2On", ui, "*");
+        race.Star_3_ON_2d = Pivot("Star3On", ui, "*");
+        race.Star_4_ON_2d = Pivot("Star4On", ui, "*");
+        race.Star_5_ON_2d = Pivot("Star5On", ui, "*");
+        race.Star_1_OFF_2d = Pivot("Star1Off", ui, "-");
+        race.Star_2_OFF_2d = Pivot("Star2Off", ui, "-");
+        race.Star_3_OFF_2d = Pivot("Star3Off", ui, "-");
+        race.Star_4_OFF_2d = Pivot("Star4Off", ui, "-");
+        race.Star_5_OFF_2d = Pivot("Star5Off", ui, "-");
         race.TextLevelScores_2d = SceneKit.Label("LevelScore", ui);
         race.TextLevelCarCategory_2d = SceneKit.Label("LevelCarCategory", ui);
         race.TextLevelNumLaps_2d = SceneKit.Label("LevelLaps", ui);
@@ -301,6 +313,7 @@ public static class StartScreenScene
         button.m_PivotUnLockedState = SceneKit.Node("Unlocked", button.transform);
         button.m_OneLevelNameText_unLocked = SceneKit.Label("Name", button.m_PivotUnLockedState.transform);
         button.m_PivotSelected = Pivot("Selected", button.transform, "(selected)");
+        button.m_OneLevelNameText_selected = SceneKit.Label("NameSelected", button.m_PivotSelected.transform);
         button.m_PivotComingSoon = Pivot("ComingSoon", button.transform, "Coming soon");
         list.m_OneButton = button;
         return list;

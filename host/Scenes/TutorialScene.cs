@@ -39,6 +39,7 @@ public static partial class RaceScene
         TutorialTrigger(triggers, TutorialTriggerType.NOS_STOP_OR_HANDBRAKE, 81f, 0.35f);
         TutorialTrigger(triggers, TutorialTriggerType.TURN_LEFT, 114f, 0.35f);
         TutorialTrigger(triggers, TutorialTriggerType.FINISH, 132f, 3f);
+        SceneKit.EffectSounds();
     }
 
     static void TutorialTrigger(Transform parent, TutorialTriggerType type, float s, float timeToHide)
