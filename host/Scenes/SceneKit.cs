@@ -40,7 +40,7 @@ public static class SceneKit
     /// <summary>
     /// The scene's music player: its source and one track per music style of the settings windows.
     /// </summary>
-    public static AudioManager Music(GameObject holder, AudioSource source)
+    public static void Music(GameObject holder, AudioSource source)
     {
         AudioManager audio = holder.AddComponent<AudioManager>();
         audio.m_MusicSource = source;
@@ -48,7 +48,6 @@ public static class SceneKit
         {
             audio.m_MusicTracks.Add(new AudioClip { name = "MusicStyle" + i });
         }
-        return audio;
     }
 
     /// <summary>
