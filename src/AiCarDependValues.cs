@@ -309,6 +309,10 @@ public class AiCarDependValues : MonoBehaviour
         RegistrateAiCar();
         RCEventHandler.StartRace += OnRaceStart;
     }
+    void OnDestroy()
+    {
+        RCEventHandler.StartRace -= OnRaceStart;
+    }
     void Update()
     {
         if (m_CarCtrl)
