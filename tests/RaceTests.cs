@@ -159,7 +159,7 @@ public class RaceTests
         using (HostRun run = new HostRun())
         {
             string output = Race(run, Drive.Concat(new[] { "wait 5", "show", "wait 10", "click GamePlayWndReplay.OnClickSkip",
-                "click WndRacePassed.OnClick_Continue", "wait 1", "show" }).ToArray());
+                "click WndRacePassed.OnClick_Continue", "wait 1", "show", "wait 15" }).ToArray());
             string popups = After(output, "show");
             Assert.Contains("TextOnAir: \"On air\"", popups);
             Assert.Contains("TextOffRoad: \"Off road\"", popups);
@@ -167,6 +167,8 @@ public class RaceTests
             string details = After(output, "show", 2);
             Assert.DoesNotContain("OnAirValue: \"0\"", details);
             Assert.DoesNotContain("OffroadValue: \"0\"", details);
+            // The car drives on after the finish; its contacts no longer count or play the voice.
+            Assert.DoesNotContain("VoiceOver : Play : OvertakingOpponent", After(output, "wait 15"));
         }
     }
 

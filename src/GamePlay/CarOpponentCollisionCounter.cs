@@ -50,7 +50,7 @@ namespace GamePlay
         }
         void OnCollisionEnter(Collision collision)
         {
-            if (collision.transform.tag == "AI")
+            if (enabled && collision.transform.tag == "AI")
             {				
 				AICollided();
             }
@@ -113,6 +113,11 @@ namespace GamePlay
             RCEventHandler.EndRace -= OnEndRace;
             StopAllCoroutines();
             enabled = false;
+        }
+
+        void OnDestroy()
+        {
+            RCEventHandler.EndRace -= OnEndRace;
         }
 	}
 }
