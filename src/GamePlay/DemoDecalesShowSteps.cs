@@ -88,10 +88,16 @@ public class DemoDecalesShowSteps : MonoBehaviour
 				counter++;
 			}
 
+			// An empty list has nothing to show, so wait a frame before checking again.
+			if (ls.Count == 0)
+			{
+				yield return null;
+				continue;
+			}
+
 			current++;
 
-			// If the list is empty, current becomes 1 and never equals 0, so the index stays
-			// unused; with no yield the loop never ends.
+			// Reached only with a non-empty list, so current-1 is a valid index here.
 			if (current == ls.Count)
 			{
 				// The last child is hidden here because no later pass within this cycle would turn
