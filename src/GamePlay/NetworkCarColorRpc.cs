@@ -29,6 +29,11 @@ namespace GamePlay
         // Only RGB goes over the network, so alpha is dropped and arrives as 1 on the other side.
         m_CurrentColorVector = new Vector3(c.r, c.g, c.b);
         
+        if (m_PaintShopColor == null)
+        {
+            m_PaintShopColor = this.transform.GetComponent<PaintShopOneCar>();
+        }
+
         if (m_PaintShopColor)
         {
             m_PaintShopColor.SetColorRaw(m_CurrentCarColorRaw);
