@@ -237,6 +237,10 @@ namespace GamePlay
                 //Перед запуском, обновляем пресет
                 RefreshNOSPreset();
                 //Переводим машину в режим NOSgave
+                if (_nosCoroutine != null)
+                {
+                    StopCoroutine(_nosCoroutine);
+                }
                 _nosCoroutine = StartCoroutine(StartNosCoroutine(NosUseTime));
             }
         }
