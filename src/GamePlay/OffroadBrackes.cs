@@ -305,5 +305,10 @@ namespace GamePlay
             StopAllCoroutines();
             this.enabled = false;
         }
+
+        void OnDestroy()
+        {
+            RCEventHandler.EndRace -= OnEndRace;
+        }
     }
 }
