@@ -263,5 +263,10 @@ namespace GamePlay
             StopAllCoroutines();
             this.enabled = false;
         }
+
+        void OnDestroy()
+        {
+            RCEventHandler.EndRace -= OnEndRace;
+        }
     }
 }
