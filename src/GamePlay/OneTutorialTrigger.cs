@@ -43,9 +43,6 @@ namespace GamePlay {
 			if(IsTimedPopup) // timed popup show and hide automaticly
 				return;
 
-			// Deactivated before the isExited check, so the object hides even on a repeated exit.
-			gameObject.SetActive (false);
-
 			if (isExited)
 				return;
 			isEntered = false;
