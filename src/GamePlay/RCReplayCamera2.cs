@@ -78,7 +78,12 @@ namespace GamePlay
             // Hide everything first so only the chosen transition's OnEnable runs and owns the
             // camera pivot.
             HideAll();
-            CameraAnimations[currentTransision].gameObject.SetActive(true);
+            for (int i = 0; i < CameraAnimations.Count && !CameraAnimations[currentTransision]; i++)
+            {
+                currentTransision = (currentTransision + 1) % CameraAnimations.Count;
+            }
+            if (CameraAnimations[currentTransision])
+                CameraAnimations[currentTransision].gameObject.SetActive(true);
 		}
 
 		private void PlayTransition(RCReplayOneTransition one)
