@@ -980,8 +980,7 @@ namespace GamePlay
 			pos = _rank.ToString () + "-" + pos;
 
 			// Only rows made by FillPlayersTab can be updated; a car that finishes before its row
-			// has been added gets only the error log here, and the sibling lookup below then
-			// throws KeyNotFoundException.
+			// has been added gets only the error log here, and no row is moved below.
 			if (ItemsList_2d.ContainsKey (_name)) {
 				ItemsList_2d [_name].Setup (_rank, _name, time, false);
 				ItemsList_2d [_name].StartBlinking ();
@@ -1013,8 +1012,12 @@ namespace GamePlay
 
 			// Both tables use the 2d sibling index, so the two tables must hold their rows in the
 			// same order.
-			ItemsList_2d [_name].transform.SetSiblingIndex (newPlayerPosNum);
-			ItemsList_3d [_name].transform.SetSiblingIndex (newPlayerPosNum);
+			if (ItemsList_2d.ContainsKey (_name)) {
+				ItemsList_2d [_name].transform.SetSiblingIndex (newPlayerPosNum);
+			}
+			if (ItemsList_3d.ContainsKey (_name)) {
+				ItemsList_3d [_name].transform.SetSiblingIndex (newPlayerPosNum);
+			}
 
 			// Forces the layout to take the new sibling order in the same frame.
 			Canvas.ForceUpdateCanvases ();
@@ -1032,6 +1035,13 @@ namespace GamePlay
 		/// parents while the hidden ones stay.
 		/// </summary>
 		private void CleanUpTable () {
+			if (ItemsList_2d != null) {
+				ItemsList_2d.Clear ();
+			}
+			if (ItemsList_3d != null) {
+				ItemsList_3d.Clear ();
+			}
+
 			foreach (Transform child in ParentForOneItem) {
 				child.gameObject.SetActive(false);
 			}
