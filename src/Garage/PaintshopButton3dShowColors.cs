@@ -22,6 +22,7 @@ namespace Garage
         public GameObject HoverSpriteObj;
 
         private bool isAnimateFill = false;
+        private Coroutine loadingProcessCo;
         bool isHovered = false;
         bool isCoolingDown = false;
 
@@ -76,7 +77,7 @@ namespace Garage
 
             // The flags are set after StartCoroutine, but the coroutine's first step ends before
             // any wait, so isStopCoroutine is cleared before the timer can be checked.
-            StartCoroutine(LoadingProcessCo());
+            loadingProcessCo = StartCoroutine(LoadingProcessCo());
             
             isAnimateFill = true;
             isStopCoroutine = false;
@@ -86,10 +87,14 @@ namespace Garage
         {
             Debug.Log("PaintshopButton3dShowColors : HideLoadingProcess");
 
-            // Setting the flag is what cancels a pending click: the coroutine reads it after its
+            // Stopping the coroutine cancels a pending click; the flag is also read after its
             // wait and skips OnLoadingFinished.
             isStopCoroutine = true;
-            StopCoroutine("LoadingProcessCo");
+            if (loadingProcessCo != null)
+            {
+                StopCoroutine(loadingProcessCo);
+                loadingProcessCo = null;
+            }
 
             isAnimateFill = false;
             // The fill image stays active and only its fill is reset; ForceHideLoadingSprite runs
