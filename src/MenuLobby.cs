@@ -355,7 +355,7 @@ public class MenuLobby : CustomPhotonConnections
         }
         else
         {
-            setOfflineMode(m_IsMultiplayer);
+            setOfflineMode(!m_IsMultiplayer);
         }
     }
     
