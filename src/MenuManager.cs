@@ -293,7 +293,8 @@ public class MenuManager : MonoBehaviour
     void showMainmenu()
     {
         // MainMenu hides CuurentScreen, so pointing it at MainMenuScreen first means only the main
-        // menu gets toggled. Whatever screen was actually open stays active.
+        // menu gets toggled. The screen that was open is hidden before that.
+        CuurentScreen.gameObject.SetActive(false);
         CuurentScreen = MainMenuScreen;
         MainMenu();
     }
