@@ -121,6 +121,10 @@ public class MeshMerger : MonoBehaviour
 
         // Now assemble the mesh
         Mesh mesh = new Mesh();
+        if (numVertices > 65535)
+        {
+            mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
+        }
         mesh.name = gameObject.name;
         mesh.vertices = vertices;
         mesh.normals = normals;
@@ -132,6 +136,11 @@ public class MeshMerger : MonoBehaviour
         mesh.bindposes = bindPoses;
 
         // Add a skinned mesh renderer to the object
+        MeshRenderer ownRenderer = GetComponent<MeshRenderer>();
+        if (ownRenderer)
+        {
+            DestroyImmediate(ownRenderer);
+        }
         SkinnedMeshRenderer skinnedMeshRenderer = gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		skinnedMeshRenderer.sharedMesh = mesh;
         skinnedMeshRenderer.bones = transforms;

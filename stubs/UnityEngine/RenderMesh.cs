@@ -35,6 +35,8 @@ namespace UnityEngine
             m_BoneWeights = (BoneWeight[])source.m_BoneWeights.Clone();
         }
 
+        public Rendering.IndexFormat indexFormat { get; set; }
+
         public Vector3[] vertices
         {
             get { return (Vector3[])m_Vertices.Clone(); }
@@ -105,5 +107,13 @@ namespace UnityEngine
                 return m_Mesh;
             }
         }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum IndexFormat
+    {
+        UInt32 = 1
     }
 }
