@@ -590,7 +590,7 @@ public class MultiplayerGameManager : CustomPhotonConnections {
 	}
     public void SendNonMasterRestarted()
     {
-        photonView.RPC("OnNonMasterRestarted", PhotonTargets.MasterClient);
+        photonView.RPC("OnNonMasterRestarted", PhotonTargets.MasterClient, PhotonNetwork.player);
     }
 
     [PunRPC]
