@@ -406,11 +406,11 @@ public class NetworkPlayerController : Photon.MonoBehaviour
 
 			SetDisableCarControls ();
 
-			// owner is null-checked here only. The next line dereferences it anyway.
+			// owner is null-checked before its name is used.
 			if (photonView.owner != null) {				
 				setGameObjectName (photonView.owner.name);
+				setPlayerName (photonView.owner.name, true);
 			}
-			setPlayerName (photonView.owner.name, true);
 			// This asks the owner's client, through an RPC, to send back its display name and
 			// profile picture.
 			requestGameCenterPlayerImage();
@@ -533,7 +533,7 @@ public class NetworkPlayerController : Photon.MonoBehaviour
 
 		// The 4x4 texture is a placeholder. LoadImageIntoTexture resizes it to the downloaded
 		// image.
-		Texture2D tex = new Texture2D (4, 4, TextureFormat.DXT1, false);
+		Texture2D tex = new Texture2D (4, 4, TextureFormat.RGBA32, false);
 
 		using(WWW www = new WWW(googleImageURl))
 		{

@@ -9,6 +9,7 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
+        RGBA32 = 4,
         DXT1 = 10
     }
 
