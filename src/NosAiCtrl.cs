@@ -156,6 +156,10 @@ public class NosAiCtrl : MonoBehaviour
 		{
 			CarCtrl.StartBoostAI(isEnabled, _boostVal);
 		}
+		else
+		{
+			CarCtrl.StartBoostAI(false, _boostVal);
+		}
 
 		//AI SETUP
 		if (!AICarCtrl)
