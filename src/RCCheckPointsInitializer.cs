@@ -125,8 +125,8 @@ public class RCCheckPointsInitializer : MonoBehaviour {
                     {
                         if (maxInt < previousWayPointsContainer.waypoints[previousWayPointsContainer.waypoints.Count - 1].GetComponent<RCCheckPoint>().ID)
                         {
-                            maxInt = previousWayPointsContainer.waypoints.Count;
-                            CpID = previousWayPointsContainer.waypoints[previousWayPointsContainer.waypoints.Count - 1].GetComponent<RCCheckPoint>().ID;
+                            maxInt = previousWayPointsContainer.waypoints[previousWayPointsContainer.waypoints.Count - 1].GetComponent<RCCheckPoint>().ID;
+                            CpID = previousWayPointsContainer.waypoints[previousWayPointsContainer.waypoints.Count - 1].GetComponent<RCCheckPoint>().ID + 1;
                         }
                         previousWayPointsContainer = m_Path[i-(++saveIndex)];
                     }
@@ -181,6 +181,13 @@ public class RCCheckPointsInitializer : MonoBehaviour {
                          
                     int index = 1;
                     previousWayPointsContainer = m_Path[i-index];
+                    if (!previousWayPointsContainer.HasAlternative)
+                    {
+                        RCCheckPoint lastCpInContainer = previousWayPointsContainer.waypoints[previousWayPointsContainer.waypoints.Count-1].GetComponent<RCCheckPoint>();
+                        cp.DistanceCovered = RCMathf.DistanceExcudingYaxies(cp.transform.position,
+                                                              lastCpInContainer.transform.position);
+                        lastCpInContainer.NextCheckPointerNodes.Add(cp);
+                    }
                     while (previousWayPointsContainer.HasAlternative)
                     {
                         RCCheckPoint previousCpInContainer = previousWayPointsContainer.waypoints[previousWayPointsContainer.waypoints.Count-1].GetComponent<RCCheckPoint>();
