@@ -124,13 +124,13 @@ public class RCGameIntializer : MonoBehaviour
     {
         Debug.Log("RCGameIntializer : InstantiateAIRacers ...");
         if (Vechicle.AIPrefabs.Length == 0)
-            yield return null;
+            yield break;
 
         var m_RCSpawnPoints = m_SpawnPointsCurrent;
         if (m_RCSpawnPoints == null)
         {
             Debug.LogError("RCGameIntializer : m_RCSpawnPoints == null");
-            yield return null;
+            yield break;
         }
 
         // Used below as a 1-based column index, so it must stay between 1 and 8 or the table
