@@ -170,15 +170,20 @@ public class RCRankCalculation : MonoBehaviour
     }
     void Update()
     {
-        // Cars on a higher lap rank first, and on the same lap the one with less distance
-        // remaining wins. Example: lap 3 with 500 left ranks above lap 2 with 10 left.
-        m_RankedCars = m_RankedCars.OrderByDescending(x => x.m_CheckPointCounter.Lap)
+        // Finished cars come first and keep their rank. Among the rest, cars on a higher lap rank
+        // first, and on the same lap the one with less distance remaining wins. Example: lap 3
+        // with 500 left ranks above lap 2 with 10 left.
+        m_RankedCars = m_RankedCars.OrderByDescending(x => x.m_finishedSucces)
+            .ThenByDescending(x => x.m_CheckPointCounter.Lap)
             .ThenBy(x => x.m_CheckPointCounter.DistanceRemaining).ToList() ;
         int rank = 1;
         foreach (RankedCar item in m_RankedCars)
         {
-            item.m_CheckPointCounter.SetRank(rank);
-            item.m_CarRank = rank;
+            if (!item.m_finishedSucces)
+            {
+                item.m_CheckPointCounter.SetRank(rank);
+                item.m_CarRank = rank;
+            }
             rank++;
         }
 
@@ -357,10 +362,9 @@ public class RCRankCalculation : MonoBehaviour
     private int ResortListWithTime(string _carName)
     {
         int returnedRank = 0;
-        // Unfinished cars have m_finTime 0 and sort ahead of finished ones, so a finisher's rank
-        // counts the unfinished cars before it. Update then overwrites these ranks on the next
-        // frame.
-        List<RankedCar> sortedList = m_RankedCars.OrderBy(o => o.m_finTime).ToList();
+        // Finished cars are sorted by time ahead of unfinished ones, whose ranks Update
+        // overwrites on the next frame.
+        List<RankedCar> sortedList = m_RankedCars.OrderBy(o => !o.m_finishedSucces).ThenBy(o => o.m_finTime).ToList();
         int index = 0;
         foreach (RankedCar _car in sortedList)
         {
