@@ -31,23 +31,7 @@ public class RCRelativeToPlayer : MonoBehaviour
 
 		// Runs on each main-racer announcement and reapplies the level, which also overwrites
 		// MaxSpeed read from the racer.
-		RCEventHandler.MainRacerEnter+= delegate(Transform Racer) 
-		{
-			m_MainRacer = Racer;
-			// Needs m_RCCCarController, which is assigned below in Start; an event raised before
-			// that finds it null.
-			m_RCCCarController.steerHelperStrength = 1.0f;
-			m_RCCCarControllerMainRacer = Racer.GetComponent<RCC_CarControllerV3>();
-			m_RCCheckPointCounterMainRacer = Racer.GetComponent<RCCheckPointCounter>();
-			if(m_RCCCarControllerMainRacer == null)
-			{
-				return;
-			}
-			MaxSpeed = m_RCCCarControllerMainRacer.maxspeed;
-
-			AdjestToDifficultyLevel(m_DifficultyLevel);
-
-		};
+		RCEventHandler.MainRacerEnter+= OnMainRacerEnter;
 
 		m_RCCCarController = GetComponent<RCC_CarControllerV3>();
 		AdjestToDifficultyLevel (m_DifficultyLevel);
@@ -57,6 +41,28 @@ public class RCRelativeToPlayer : MonoBehaviour
 			GetComponentInChildren<RCVehicleBody>().GetComponent<MeshRenderer>().material.color = palette.colors[Random.Range(0,palette.colors.Length)];
 	}
 	
+	private void OnMainRacerEnter(Transform Racer)
+	{
+		m_MainRacer = Racer;
+		// Needs m_RCCCarController, which Start assigns after subscribing; an event raised
+		// before that finds it null.
+		m_RCCCarController.steerHelperStrength = 1.0f;
+		m_RCCCarControllerMainRacer = Racer.GetComponent<RCC_CarControllerV3>();
+		m_RCCheckPointCounterMainRacer = Racer.GetComponent<RCCheckPointCounter>();
+		if(m_RCCCarControllerMainRacer == null)
+		{
+			return;
+		}
+		MaxSpeed = m_RCCCarControllerMainRacer.maxspeed;
+
+		AdjestToDifficultyLevel(m_DifficultyLevel);
+	}
+
+	private void OnDestroy ()
+	{
+		RCEventHandler.MainRacerEnter-= OnMainRacerEnter;
+	}
+
 	private void Update ()
 	{
 		if(m_RCCCarController == null )
