@@ -39,14 +39,21 @@ public class RCRepalyCamera : MonoBehaviour
 		this.m_Camswitch = false;
 		// The racer is delivered by event; until it fires, LateUpdate returns early because
 		// m_Racer is null.
-		RCEventHandler.MainRacerEnter += delegate(Transform Racer)
-		{
-			this.m_Racer = Racer;	
-			// Snap this rig onto the racer so offsets below start from the car's position.
-			transform.position = m_Racer.transform.position;
-		};
+		RCEventHandler.MainRacerEnter += OnMainRacerEnter;
 
 		TimeCountCameraSwitch = 0f;
+	}
+
+	private void OnMainRacerEnter(Transform Racer)
+	{
+		this.m_Racer = Racer;	
+		// Snap this rig onto the racer so offsets below start from the car's position.
+		transform.position = m_Racer.transform.position;
+	}
+
+	void OnDestroy()
+	{
+		RCEventHandler.MainRacerEnter -= OnMainRacerEnter;
 	}
 
 	void OnEnable()
