@@ -12,12 +12,17 @@ public class RCVehicleMapHandler : MonoBehaviour
     public GameObject m_LocalPlayerRepresentPrefab;
     public GameObject m_RemotePlayerRepresentPrefab;
 
+    private GameObject m_SpawnedMarker;
+
     /// <summary>
-    /// Destroys the GameObject this handler is on, not the spawned marker.
+    /// Destroys the spawned marker, not the GameObject this handler is on.
     /// </summary>
     public void KillMarker()
     {
-        Destroy(transform.gameObject);
+        if (m_SpawnedMarker)
+        {
+            Destroy(m_SpawnedMarker);
+        }
     }
 
     /// <summary>
@@ -85,6 +90,8 @@ public class RCVehicleMapHandler : MonoBehaviour
             Debug.LogError("RCVehicleMapHandler : AtachToMinimap : _marker == null");
             return;
         }
+
+        m_SpawnedMarker = _marker.gameObject;
 
         bool _isMainCar = true;
         if (GetComponent<RCC_AICarController>())
