@@ -250,11 +250,11 @@ public class RC_HCAIController : RCC_AICarController {
             obstacleLayers
             ) && !hit.collider.isTrigger && hit.transform.root != transform)
         {
-            // The 40° rays reuse wR1/hit1 and wL1/hit4, so their result, hit or miss, replaces
-            // that of the 25° rays.
+            // The 40° rays reuse wR1/hit1 and wL1/hit4, so a hit replaces the result of the
+            // 25° rays.
             Debug.DrawRay(raysStartPos, Quaternion.AngleAxis(40, transform.up) * fwd * wideRyaLen, Color.red); wR1 = Mathf.Lerp(-0.3f, 0, (hit.distance / wideRyaLen)); hit1 = true;
         }
-        else { wR1 = 0; hit1 = false; }
+        else if (!hit1) { wR1 = 0; hit1 = false; }
 
         if (Physics.Raycast(
             raysStartPos,
@@ -266,7 +266,7 @@ public class RC_HCAIController : RCC_AICarController {
         {
             Debug.DrawRay(raysStartPos, Quaternion.AngleAxis(-40, transform.up) * fwd * wideRyaLen, Color.red); wL1 = Mathf.Lerp(0.3f, 0, (hit.distance / wideRyaLen)); hit4 = true;
         }
-        else { wL1 = 0; hit4 = false; }
+        else if (!hit4) { wL1 = 0; hit4 = false; }
 
         if (Physics.Raycast(
             raysStartPos,
