@@ -55,8 +55,8 @@ public class SeasonPrefsDataManager
     #region Public_Function
     private SeasonPrefsDataManager()
     {
-        // A file that is corrupt or holds a type not in the list makes Deserialize throw here, and
-        // the singleton is then never created.
+        // A file that is corrupt or holds a type not in the list is logged and skipped, and the
+        // season list then starts empty.
         LoadSeason();       // Load the information store in file
     }
 
@@ -94,9 +94,17 @@ public class SeasonPrefsDataManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SeasonPrefsBinder();
-            FileStream file = File.Open(solneNiaSEASONSPREFSPATH, FileMode.Open);
-            m_solneNiaSeasonList = (List<solneNiaPrefsSeason>)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                using (FileStream file = File.Open(solneNiaSEASONSPREFSPATH, FileMode.Open))
+                {
+                    m_solneNiaSeasonList = (List<solneNiaPrefsSeason>)bf.Deserialize(file);
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("SeasonPrefsDataManager : LoadSeason : " + e.Message);
+            }
         }
     } // Load season data stored in file
 
