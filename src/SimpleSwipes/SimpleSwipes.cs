@@ -120,9 +120,9 @@ namespace SimpleSwipes
 
             float maxDist = Screen.width / 100f * horizontalMaxSwipePercents;
             bool isAllow = false;
-            float dist = Mathf.Abs(startPos.y - endPos.y);
+            float dist = Mathf.Abs(startPos.x - endPos.x);
             lastHorDistance = dist;
-            if (dist >= maxDist) isAllow = false; else isAllow = true;
+            if (dist >= maxDist) isAllow = true; else isAllow = false;
             return isAllow;
         }
         /// <summary>
@@ -292,7 +292,7 @@ namespace SimpleSwipes
 
         void OnSwipeUp()
         {
-            DebugSwipeUpObj.text = "OnSwipeUp";
+            if (DebugSwipeUpObj) DebugSwipeUpObj.text = "OnSwipeUp";
             // The label text still changes when the flag then ignores the swipe.
             if (isSwiped_UP) return;
             StartCoroutine(SwipeRezet());
@@ -305,7 +305,7 @@ namespace SimpleSwipes
 
         void OnSwipeDown()
         {
-            DebugSwipeUpObj.text = "OnSwipeDown";
+            if (DebugSwipeUpObj) DebugSwipeUpObj.text = "OnSwipeDown";
             if (isSwiped_DOWN) return;
             StartCoroutine(SwipeRezet());
             isSwiped_DOWN = true;
@@ -317,7 +317,7 @@ namespace SimpleSwipes
 
         void OnSwipeRight()
         {
-            DebugSwipeUpObj.text = "OnSwipeRight";
+            if (DebugSwipeUpObj) DebugSwipeUpObj.text = "OnSwipeRight";
             if (isSwiped_RIGHT) return;
             StartCoroutine(SwipeRezet());
             isSwiped_RIGHT = true;
@@ -329,7 +329,7 @@ namespace SimpleSwipes
 
         void OnSwipeLeft()
         {
-            DebugSwipeUpObj.text = "OnSwipeLeft";
+            if (DebugSwipeUpObj) DebugSwipeUpObj.text = "OnSwipeLeft";
             if (isSwiped_LEFT) return;
             StartCoroutine(SwipeRezet());
             isSwiped_LEFT = true;
