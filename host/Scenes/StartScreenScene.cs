@@ -334,6 +334,7 @@ public static class StartScreenScene
             StartScreenOneLevelPreview2 slot = SceneKit.Add<StartScreenOneLevelPreview2>("Slot" + i, zone.transform);
             slot.transform.position = new Vector3(i * 10f, 0f, 0f);
             slot.m_OnFocusedPos = new Vector3(i * 10f, 2f, -5f);
+            slot.m_notFocusedPos = slot.transform.position;
             slot.gameObject.SetActive(false);
             zone.AllRaces.Add(slot);
         }

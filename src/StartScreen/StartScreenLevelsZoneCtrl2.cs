@@ -157,11 +157,11 @@ namespace StartScreen
         /// </summary>
         public void OnVisualsSetuped()
         {
-            foreach (var OneProto in m_DictLevelVisuals)
+            foreach (var OneProto in m_InstancedVisuals)
             {
-                int currNum = OneProto.m_CurrentVisual.m_CurrPlaceNum;
+                int currNum = OneProto.m_CurrPlaceNum;
 
-                OneProto.m_CurrentVisual.m_notFocusedPos = AllRaces[currNum].m_notFocusedPos;
+                OneProto.m_notFocusedPos = AllRaces[currNum].m_notFocusedPos;
             }
         }
 
