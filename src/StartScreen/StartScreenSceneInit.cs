@@ -114,7 +114,7 @@ namespace StartScreen
 
                 StereoController sereoController = Camera.main.transform.GetComponent<StereoController>();
                 if(sereoController){
-                    sereoController.gameObject.SetActive(isEnable);
+                    sereoController.enabled = isEnable;
                 }
             }      
 
