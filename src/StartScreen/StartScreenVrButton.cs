@@ -39,6 +39,7 @@ namespace StartScreen
 		float ignoreSecondClickTimer = 2.0f;
 		bool isAnimateFill;
 		bool isCoolingDown;
+		Coroutine loadingProcessCo;
 
 
 		public void OnClick()
@@ -125,7 +126,6 @@ namespace StartScreen
 			{
 				Debug.Log("DOWN");
 			}
-			OnClick();
 		}
 
 		public void OnPointerUp(PointerEventData eventData)
@@ -191,7 +191,7 @@ namespace StartScreen
 
 			// The flags are set after StartCoroutine, so they apply from the coroutine's first
 			// wait onward.
-			StartCoroutine(LoadingProcessCo());
+			loadingProcessCo = StartCoroutine(LoadingProcessCo());
 
 			isAnimateFill = true;
 			isStopCoroutine = false;
@@ -200,7 +200,11 @@ namespace StartScreen
 		void HideLoadingProcess()
 		{
 			isStopCoroutine = true;
-			StopCoroutine("LoadingProcessCo");
+			if (loadingProcessCo != null)
+			{
+				StopCoroutine(loadingProcessCo);
+				loadingProcessCo = null;
+			}
 
 			isAnimateFill = false;
 			
