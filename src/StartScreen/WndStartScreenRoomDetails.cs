@@ -54,6 +54,7 @@ namespace StartScreen
         InputField _currentInputField;
         Vector3 _keyBoardNewPos;
         Vector3 _keyBoardNewScale;
+        Coroutine _hideKeyboardCoroutine;
 
         public float m_SpeedHideShowKeyBoard = 5.0f;
         private List<LevelRoom> _lastRooms;
@@ -103,7 +104,8 @@ namespace StartScreen
 
             if (isShow)
             {
-                StopCoroutine("HideKeyboardTimed");
+                if (_hideKeyboardCoroutine != null)
+                    StopCoroutine(_hideKeyboardCoroutine);
                 if (m_PivotKeboardVr)
                 {
                     m_PivotKeboardVr.SetActive(true);
@@ -120,7 +122,7 @@ namespace StartScreen
             {
                 SetKeyBoardHideAnimation();
                 // Lets the hide animation play for one second before the pivot is deactivated.
-                StartCoroutine(HideKeyboardTimed(1));
+                _hideKeyboardCoroutine = StartCoroutine(HideKeyboardTimed(1));
 
             }
 
