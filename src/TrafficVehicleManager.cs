@@ -45,8 +45,8 @@ public class TrafficVehicleManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Spawns a traffic car at a waypoint. Reverse traffic is turned around by inverting the spawn
-    /// rotation. The spawn waypoint must have an RCCheckPoint, whose ID becomes the car's starting
+    /// Spawns a traffic car at a waypoint. Reverse traffic is turned around by yawing the spawn
+    /// rotation 180 degrees. The spawn waypoint must have an RCCheckPoint, whose ID becomes the car's starting
     /// waypoint index.
     /// </summary>
     public void instantiateTraffic (GameObject trafficVehicle, Transform spawnTransform, bool isForwardTraffic)
@@ -61,7 +61,7 @@ public class TrafficVehicleManager : MonoBehaviour {
         }
         else
         {           
-            m_TrafficVehicle.transform.rotation = Quaternion.Inverse(m_TrafficVehicle.transform.rotation);
+            m_TrafficVehicle.transform.rotation = m_TrafficVehicle.transform.rotation * Quaternion.Euler(0f, 180f, 0f);
             m_RCAICarController.IsReverseTraffic = true;
         }
         RCCheckPoint _spawnCheckPoint = spawnTransform.GetComponent<RCCheckPoint> ();
