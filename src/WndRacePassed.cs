@@ -331,12 +331,17 @@ public class WndRacePassed : MonoBehaviour
     }
 
     /// <summary>
-    /// Subscribed on the static event and never unsubscribed, so the handler stays attached after
-    /// this object is destroyed.
+    /// Subscribed on the static event and unsubscribed in OnDestroy, so the handler does not stay
+    /// attached after this object is destroyed.
     /// </summary>
     void Start()
     {
         RCEventHandler.ReplayFinished += OnReplayFinished;
+    }
+
+    void OnDestroy()
+    {
+        RCEventHandler.ReplayFinished -= OnReplayFinished;
     }
 
     /// <summary>
