@@ -32,7 +32,14 @@ public class solneNiaSeason : ScriptableObject
             int seasonIdIndex = getLevelIdIndexInLevelsList(season);
             if (seasonIdIndex > -1)
             {
-                SeasonLevels.Insert(seasonIdIndex, season);
+                if (seasonIdIndex < SeasonLevels.Count)
+                {
+                    SeasonLevels[seasonIdIndex] = season;
+                }
+                else
+                {
+                    SeasonLevels.Insert(seasonIdIndex, season);
+                }
             }
         }
     }
