@@ -33,7 +33,14 @@ public class solneNiaSeasonList : ScriptableObject {
 			int seasonIdIndex = getSeasonIndex(season);
 			if (seasonIdIndex > -1)
 			{
-				solneNiaSeasons.Insert(seasonIdIndex, season);
+				if (seasonIdIndex < solneNiaSeasons.Count)
+				{
+					solneNiaSeasons[seasonIdIndex] = season;
+				}
+				else
+				{
+					solneNiaSeasons.Insert(seasonIdIndex, season);
+				}
 			}
 		}
 	}
