@@ -87,9 +87,14 @@ namespace GamePlay
             }
 
             HideAll();
+            for (int i = 0; i < CameraAnimations.Count && !CameraAnimations[currentTransision]; i++)
+            {
+                currentTransision = (currentTransision + 1) % CameraAnimations.Count;
+            }
 
             // Activating the shot triggers its OnEnable, which starts it playing.
-            CameraAnimations[currentTransision].gameObject.SetActive(true);
+            if (CameraAnimations[currentTransision])
+                CameraAnimations[currentTransision].gameObject.SetActive(true);
         }
 
 
