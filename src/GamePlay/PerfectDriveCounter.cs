@@ -170,7 +170,7 @@ public class PerfectDriveCounter : MonoBehaviour {
 	{
 		FindCarComponent();
 		ResetLastPerfect();
-		// Unsubscribed in OnEndRace; a car destroyed before the race ends stays subscribed.
+		// Unsubscribed in OnEndRace, or in OnDestroy if the car is destroyed before the race ends.
 		RCEventHandler.EndRace += this.OnEndRace;
 	}
 	
@@ -189,6 +189,11 @@ public class PerfectDriveCounter : MonoBehaviour {
 		RCEventHandler.EndRace -= this.OnEndRace;
 		StopAllCoroutines();
 		this.enabled = false;
+	}
+
+	void OnDestroy()
+	{
+		RCEventHandler.EndRace -= this.OnEndRace;
 	}
 
 
