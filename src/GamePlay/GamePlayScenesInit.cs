@@ -125,9 +125,7 @@ namespace GamePlay{
 
                 StereoController sereoController = Camera.main.transform.GetComponent<StereoController>();
                 if(sereoController){
-                    // This toggles the whole GameObject holding the StereoController, which is the
-                    // main camera itself.
-                    sereoController.gameObject.SetActive(isEnable);
+                    sereoController.enabled = isEnable;
                 }
             }      
 
