@@ -82,9 +82,17 @@ public class VehiclePrefsDataManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new VehiclePrefsBinder();
-            using (FileStream file = File.Open(VehiclesPrefsPath, FileMode.Open))
+            // As in SeasonPrefsDataManager, a corrupt file is logged and the list starts empty.
+            try
             {
-                m_RaceCityVehiclesList = (List<solneNiaPrefsVehicle>)bf.Deserialize(file);
+                using (FileStream file = File.Open(VehiclesPrefsPath, FileMode.Open))
+                {
+                    m_RaceCityVehiclesList = (List<solneNiaPrefsVehicle>)bf.Deserialize(file);
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("VehiclePrefsDataManager : LoadVehicles : " + e.Message);
             }
         }
     } // Load vehicle data stored in file
