@@ -40,11 +40,11 @@ public class RCVehicleMapHandler : MonoBehaviour
         
         if (m_MapReprentPrefab)
         {
-           GameObject scrollMomentumScroller =  GameObject.Instantiate(m_MapReprentPrefab, transform.position, transform.rotation) as GameObject;
+           GameObject newmarker =  GameObject.Instantiate(m_MapReprentPrefab, transform.position, transform.rotation) as GameObject;
 
-            AddSmoothFollow(scrollMomentumScroller);
+            AddSmoothFollow(newmarker);
 
-            AtachToMinimap(scrollMomentumScroller.transform);
+            AtachToMinimap(newmarker.transform);
         }
         else
         {
