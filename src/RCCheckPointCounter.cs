@@ -261,8 +261,8 @@ public class RCCheckPointCounter : MonoBehaviour {
 				foreach(RCCheckPoint checkpoint in m_LastPassedCheckPoint.NextCheckPointerNodes)
 				{
 					int difference = checkpoint.ID - CheckPointCounter.ID;
-					// Any checkpoint at most 5 IDs beyond the expected next one is accepted,
-					// allowing a few missed triggers.
+					// Any checkpoint ahead of the expected next one (within the 50 above) is accepted,
+					// allowing missed triggers, and so is one up to 5 IDs before it.
 					if(difference <= 5)
 					{
 						m_DistanceRemainingAtCheckPoint = CheckPointCounter.DistanceRemaining;
