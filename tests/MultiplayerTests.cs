@@ -10,7 +10,7 @@ public class MultiplayerTests
         "click WndStartScreenCarSelect.OnClickPlay", "show" }).ToArray();
 
     [Fact]
-    public void Job26_LobbyListsTheRoomsOfTheChosenLevelSavesThePlayerNameAndJoinsARoom()
+    public void LobbyListsTheRoomsOfTheChosenLevelSavesThePlayerNameAndJoinsARoom()
     {
         using (HostRun run = new HostRun())
         {
@@ -31,7 +31,7 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void Job27_TheHostStartsTheRoomsRaceSpawnsItsCarFinishesRestartsAndLeaves()
+    public void TheHostStartsTheRoomsRaceSpawnsItsCarFinishesRestartsAndLeaves()
     {
         using (HostRun run = new HostRun())
         {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 15-24: the race, entered from the car select of the first level with the default car.
+// The race, entered from the car select of the first level with the default car.
 public class RaceTests
 {
     static readonly string[] ToCarSelect = { "wait 3", "click SplashScreenImage.OnClickedNonVr", "wait 1",
@@ -46,7 +46,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job15_PlayLoadsTheTutorialUntilPassedThenTheLevelBehindTheLoadingWindow()
+    public void PlayLoadsTheTutorialUntilPassedThenTheLevelBehindTheLoadingWindow()
     {
         using (HostRun run = new HostRun())
         {
@@ -68,7 +68,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job16_TheRaceHoldsTheChosenCarTheLevelsAICarsDirectionAndTraffic()
+    public void TheRaceHoldsTheChosenCarTheLevelsAICarsDirectionAndTraffic()
     {
         using (HostRun run = new HostRun())
         {
@@ -84,7 +84,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job17_IntroAndCountdownThenTheRaceAndItsTimerRun()
+    public void IntroAndCountdownThenTheRaceAndItsTimerRun()
     {
         using (HostRun run = new HostRun())
         {
@@ -100,7 +100,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job18_GasBrakeHandbrakeCameraMirrorAndReset()
+    public void GasBrakeHandbrakeCameraMirrorAndReset()
     {
         using (HostRun run = new HostRun())
         {
@@ -121,7 +121,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job19_LapsRanksAndTheWrongWaySign()
+    public void LapsRanksAndTheWrongWaySign()
     {
         using (HostRun run = new HostRun())
         {
@@ -136,7 +136,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job20_PickupFillsTheTankSwipeUpBoostsAndAICarsUseTheirNos()
+    public void PickupFillsTheTankSwipeUpBoostsAndAICarsUseTheirNos()
     {
         using (HostRun run = new HostRun())
         {
@@ -154,7 +154,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job21_JumpOffRoadAndContactShowTheirPopupsAndTheRaceDetails()
+    public void JumpOffRoadAndContactShowTheirPopupsAndTheRaceDetails()
     {
         using (HostRun run = new HostRun())
         {
@@ -175,7 +175,7 @@ public class RaceTests
     // Perfect drive takes about 20 s clean above 60% of top speed: the Desert Cup's time trial on the
     // reversed loop (5 laps, no rivals, no traffic) gives that room.
     [Fact]
-    public void Job21_CleanFastDrivingShowsThePerfectDrivePopup()
+    public void CleanFastDrivingShowsThePerfectDrivePopup()
     {
         using (HostRun run = new HostRun())
         {
@@ -190,7 +190,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job22_PauseResumeSettingsRestartAndMainMenu()
+    public void PauseResumeSettingsRestartAndMainMenu()
     {
         using (HostRun run = new HostRun())
         {
@@ -215,7 +215,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job23_FinishShowsRankTimeCupsThenDetailsAndSavesTheRewards()
+    public void FinishShowsRankTimeCupsThenDetailsAndSavesTheRewards()
     {
         using (HostRun run = new HostRun())
         {
@@ -239,7 +239,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void Job24_AfterTheFinishTheCarDrivesOnWhileTheReplayShotsRunAndSkipEndsIt()
+    public void AfterTheFinishTheCarDrivesOnWhileTheReplayShotsRunAndSkipEndsIt()
     {
         using (HostRun run = new HostRun())
         {

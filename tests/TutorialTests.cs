@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Job 25: the tutorial, played from the car select of the first level while it is not passed.
+// The tutorial, played from the car select of the first level while it is not passed.
 public class TutorialTests
 {
     static readonly string[] ToCarSelect = { "wait 3", "click SplashScreenImage.OnClickedNonVr", "wait 1",
@@ -14,7 +14,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void Job25_EachTriggerShowsItsHintThenTheFinishSavesThePassAndLoadsTheRace()
+    public void EachTriggerShowsItsHintThenTheFinishSavesThePassAndLoadsTheRace()
     {
         using (HostRun run = new HostRun())
         {

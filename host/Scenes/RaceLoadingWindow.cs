@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start screen's race loading window (job 15): the level's name, brief, laps, racers and tip,
+/// The start screen's race loading window: the level's name, brief, laps, racers and tip,
 /// the progress bar and the Ready button, in a 2D and a VR copy; it goes along into the race scene.
 /// </summary>
 public static class RaceLoadingWindow
