@@ -152,14 +152,7 @@ public class NosAiCtrl : MonoBehaviour
 		}
 
 		//RCC START
-		if (isEnabled)
-		{
-			CarCtrl.StartBoostAI(isEnabled, _boostVal);
-		}
-		else
-		{
-			CarCtrl.StartBoostAI(false, _boostVal);
-		}
+		CarCtrl.StartBoostAI(isEnabled, _boostVal);
 
 		//AI SETUP
 		if (!AICarCtrl)

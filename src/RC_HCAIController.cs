@@ -254,7 +254,6 @@ public class RC_HCAIController : RCC_AICarController {
             // 25° rays.
             Debug.DrawRay(raysStartPos, Quaternion.AngleAxis(40, transform.up) * fwd * wideRyaLen, Color.red); wR1 = Mathf.Lerp(-0.3f, 0, (hit.distance / wideRyaLen)); hit1 = true;
         }
-        else if (!hit1) { wR1 = 0; hit1 = false; }
 
         if (Physics.Raycast(
             raysStartPos,
@@ -266,7 +265,6 @@ public class RC_HCAIController : RCC_AICarController {
         {
             Debug.DrawRay(raysStartPos, Quaternion.AngleAxis(-40, transform.up) * fwd * wideRyaLen, Color.red); wL1 = Mathf.Lerp(0.3f, 0, (hit.distance / wideRyaLen)); hit4 = true;
         }
-        else if (!hit4) { wL1 = 0; hit4 = false; }
 
         if (Physics.Raycast(
             raysStartPos,
