@@ -91,15 +91,14 @@ namespace GamePlay
         /// </summary>
         private void LinkCameraToMovedObject()
         {
-            // The camera pivot is taken from RCReplayCamera2, not RCKnockoutCamera.
-            if (RCReplayCamera2.Instance)
+            if (RCKnockoutCamera.Instance)
             {
-                CurrentCameraPivot = RCReplayCamera2.Instance.GetCameraPivot();
+                CurrentCameraPivot = RCKnockoutCamera.Instance.GetCameraPivot();
             }
             else
             {
                 Debug.LogError(
-                    "RCReplayOneTransition : LinkCameraToMovedObject : RCReplayCamera2.Instance == null");
+                    "RCReplayOneTransition : LinkCameraToMovedObject : RCKnockoutCamera.Instance == null");
             }
 
             if (CurrentCameraPivot)
