@@ -68,9 +68,9 @@ namespace Garage
                 return;
             }
 
-            // curVech is cached and only fetched when null; RefreshCurrentCarSpecs reassigns it on
-            // every car change, so it follows the visible car as long as that runs first.
-            if (curVech == null)
+            // curVech is cached and fetched again whenever it is not the shown car's
+            // (ShowCarSettingsName and ShowCarPrefabName change the car without RefreshCurrentCarSpecs).
+            if (curVech == null || curVech.transform != CurrentCarTransform)
             {
                 curVech = CurrentCarTransform.GetComponent<RCVehicle>();
             }
