@@ -26,18 +26,18 @@ public class RaceDetailsData : MonoBehaviour
 
 
     /// <summary>
-    /// Clears the lock last, because while it is set the zeroing calls would be ignored.
+    /// Clears the lock first, because while it is set the zeroing calls would be ignored.
     /// </summary>
     public void ResetAll()
     {
         Debug.Log("RaceDetailsData : ResetAll");
+        // Reopens recording for the new race.
+        SetIgnoreChanges(false);
         SetDriftTime(0);
         SetOffroadTime(0);
         SetOnAirTime(0);
         SetKnockOutCount(0);
         SetPerfectDriveCount(0);
-        // Reopens recording for the new race.
-        SetIgnoreChanges(false);
     }
 
     public void SetIgnoreChanges(bool isIgnore)
