@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Replay camera that places its child camera at fixed offsets from the racer and cycles shot
-/// numbers every few seconds. Only pansideways is ever called from LateUpdate; m_RandomCamera is
-/// advanced but not read here.
+/// numbers every few seconds; LateUpdate plays the shot that m_RandomCamera names (1 to 17).
 /// </summary>
 public class RCRepalyCamera : MonoBehaviour 
 {
@@ -123,7 +122,60 @@ public class RCRepalyCamera : MonoBehaviour
             this.m_CameraGameObject.GetComponent<Camera>().fieldOfView = 60f;
             this.get_random();
         }
-        this.pansideways(this.m_CameraGameObject);
+        switch (this.m_RandomCamera)
+        {
+        case 1:
+            this.pansideways(this.m_CameraGameObject);
+            break;
+        case 2:
+            this.panfront(this.m_CameraGameObject);
+            break;
+        case 3:
+            this.panrear(this.m_CameraGameObject);
+            break;
+        case 4:
+            this.rear_right_back_static(this.m_CameraGameObject);
+            break;
+        case 5:
+            this.rear_left_back_static(this.m_CameraGameObject);
+            break;
+        case 6:
+            this.front(this.m_CameraGameObject);
+            break;
+        case 7:
+            this.rear(this.m_CameraGameObject);
+            break;
+        case 8:
+            this.bottom_left_top_right_front(this.m_CameraGameObject);
+            break;
+        case 9:
+            this.top_left_bottom_right_front(this.m_CameraGameObject);
+            break;
+        case 10:
+            this.top_left_bottom_right_rear(this.m_CameraGameObject);
+            break;
+        case 11:
+            this.bottom_left_top_right_rear(this.m_CameraGameObject);
+            break;
+        case 12:
+            this.driver(this.m_CameraGameObject);
+            break;
+        case 13:
+            this.bottm_left_mid_bottom_right_front(this.m_CameraGameObject);
+            break;
+        case 14:
+            this.top_left_bottom_right_front_zoom_in(this.m_CameraGameObject);
+            break;
+        case 15:
+            this.top_left_bottom_right_front_zoom_out(this.m_CameraGameObject);
+            break;
+        case 16:
+            this.bottom_left_top_right_front_zoom_in(this.m_CameraGameObject);
+            break;
+        case 17:
+            this.bottom_left_top_right_front_zoom_out(this.m_CameraGameObject);
+            break;
+        }
     }
 
 	/// <summary>
