@@ -337,6 +337,11 @@ namespace GamePlay
 			CheckTutorial ();
 		}
 
+		void OnDestroy()
+		{
+			RCEventHandler.StartRace -= new RCEventHandler.Genaral (OnCountDownEnd);
+		}
+
 		// Update is called once per frame
 		void Update()
 		{
