@@ -209,11 +209,11 @@ public class LevelSelectionMenuManger : MonoBehaviour
             {
                 if (CurSeason != null && levels[i] != null)
                 {
-                    // getLevelPrefs returns null for unknown levels, and that null would throw on
-                    // the next line.
+                    // getLevelPrefs returns null for a level with no prefs entry (such as the
+                    // tutorial, ID 0); such a level is skipped here and in the next pass.
                     _level = getLevelPrefs(CurSeason.SeasonID, levels[i].LevelID);
 
-                    if (!_level.LevelIsLocked && _level.LevelNoOfStars < 1)
+                    if (_level != null && !_level.LevelIsLocked && _level.LevelNoOfStars < 1)
                     {
                         return i;
                     }
@@ -225,7 +225,7 @@ public class LevelSelectionMenuManger : MonoBehaviour
                 if (CurSeason != null && levels[i] != null)
                 {
                     _level = getLevelPrefs(CurSeason.SeasonID, levels[i].LevelID);
-                    if (!_level.LevelIsLocked)
+                    if (_level != null && !_level.LevelIsLocked)
                     {
                         return i;
                     }
